@@ -15,8 +15,6 @@ using iTextSharp.text;
 
 
 using System.Security.Principal;
-using LiveEditor.Properties;
-using LiveEditor.ProgressBarGradient_Source;
 using System.Threading;
 using System.Globalization;
 

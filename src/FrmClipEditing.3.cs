@@ -727,7 +727,7 @@ namespace LiveEditor
                         || col.HeaderText == "Clip Name" || col.HeaderText == "Clip Metadata")
                         {
                             PdfPCell pdfcell = new PdfPCell(new Phrase(col.HeaderText));
-                            pdfcell.BackgroundColor = new iTextSharp.text.Color(240, 240, 240);
+                            pdfcell.BackgroundColor = new iTextSharp.text.BaseColor(240, 240, 240);
                             pdftable.AddCell(pdfcell);
                         }
                     }

@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Xml;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using LiveEditor.Properties;
 
 namespace LiveEditor
 {
@@ -139,8 +138,8 @@ namespace LiveEditor
 					// the chain that has the same chain id. A playlist entry with no matching
 					// chain keeps whatever FilePath it had before, and the Substring at the insert
 					// can then fail.
-					this.playlist_Object = this.ReadNodeValueToStr(this.ShotcutFileName, "playlist");
-					this.chain_Object = this.ReadNodeValueToStr(this.ShotcutFileName, "chain");
+					this.playlist_Object = ReadNodeValueToStr(this.ShotcutFileName, "playlist");
+					this.chain_Object = ReadNodeValueToStr(this.ShotcutFileName, "chain");
 					foreach (FrmClipEditing.PlayList list in this.playlist_Object)
 					{
 						for (int j = 0; j < this.chain_Object.Count; j++)
@@ -185,15 +184,15 @@ namespace LiveEditor
 						// Login rights "2" and "3" record the user in DP_Name. Every other right
 						// records the user in StoryEditor. The field not used is stored as an
 						// empty string.
-						if ((this.CurRight.LoginRight == "2") || (this.CurRight.LoginRight == "3"))
+						if ((CurRight.LoginRight == "2") || (CurRight.LoginRight == "3"))
 						{
-							loginLFM = this.CurUser.LoginName;
+							loginLFM = CurUser.LoginName;
 							loginLFF = "";
 						}
 						else
 						{
 							loginLFM = "";
-							loginLFF = this.CurUser.LoginName;
+							loginLFF = CurUser.LoginName;
 						}
 						// Takes the first 10 characters of the clip's file name and keeps
 						// characters 8 and 9. For "2023010112_clip.mp4" that is "12". A file name
@@ -314,37 +313,37 @@ namespace LiveEditor
 						Ttable.DefaultCell.BorderWidth = 1f;
 						this.Cursor = Cursors.WaitCursor;
 						PdfPCell itemh = new PdfPCell(new Phrase("Items :"));
-						itemh.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						itemh.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(itemh);
 						PdfPCell dateH = new PdfPCell(new Phrase("Date"));
-						dateH.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						dateH.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(dateH);
 						PdfPCell timeh = new PdfPCell(new Phrase("Time"));
-						timeh.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						timeh.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(timeh);
 						PdfPCell Valueh = new PdfPCell(new Phrase("Value"));
-						Valueh.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						Valueh.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(Valueh);
 						PdfPCell Durationh = new PdfPCell(new Phrase("Duration"));
-						Durationh.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						Durationh.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(Durationh);
 						PdfPCell Uph = new PdfPCell(new Phrase("Up"));
-						Uph.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						Uph.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(Uph);
 						PdfPCell Downh = new PdfPCell(new Phrase("Down"));
-						Downh.BackgroundColor =new iTextSharp.text.Color(240,240,240);
+						Downh.BackgroundColor =new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(Downh);
 						PdfPCell Creatorh = new PdfPCell(new Phrase("Creator"));
-						Creatorh.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						Creatorh.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(Creatorh);
 						PdfPCell Reelh = new PdfPCell(new Phrase("Reel"));
-						Reelh.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						Reelh.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(Reelh);
 						PdfPCell Inh = new PdfPCell(new Phrase("In"));
-						Inh.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						Inh.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(Inh);
 						PdfPCell Outh = new PdfPCell(new Phrase("Out"));
-						Outh.BackgroundColor = new iTextSharp.text.Color(240,240,240);
+						Outh.BackgroundColor = new iTextSharp.text.BaseColor(240,240,240);
 						Ttable.AddCell(Outh);
 						string path = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
 						string folderPath = Path.Combine(path, "Downloads\\");
@@ -448,7 +447,7 @@ namespace LiveEditor
 						document.Add(new Paragraph("\r\n"));
 						document.Add(new Paragraph("\r\n"));
 						// The production day is written as the literal 0.
-						string productionDate="                     Lineup    Day of Production :  "+0+"     Name of DP :  " + this.CurUser.LoginName;
+						string productionDate="                     Lineup    Day of Production :  "+0+"     Name of DP :  " + CurUser.LoginName;
 						Paragraph paragraph = new Paragraph(productionDate);
 						paragraph.Alignment = 0;
 						document.Add(paragraph);
@@ -479,68 +478,68 @@ namespace LiveEditor
                     string DPot = "";
                     string And_OrDate = " and ";
 					string And_OrTime = " and ";
-					string ClipName = this.ClipNameSearch.ClipSearch;
-                    string MetaData = this.MetaDataSearch.MetaSearch;
-                    string Location = this.SearchLocation.LocationName;
+					string ClipName = ClipNameSearch.ClipSearch;
+                    string MetaData = MetaDataSearch.MetaSearch;
+                    string Location = SearchLocation.LocationName;
                     // The comparison symbols picked in the search form are mapped to SQL
                     // operators. "≠", "≤" and "≥" become "!=", "<=" and ">=". Convert.ToChar
                     // throws if the selection has more than one character. Anything that matches
                     // no symbol leaves the operator empty, which produces invalid SQL.
-                    if (this.FromDateSymbol.FromDateSymbolSelect != "")
+                    if (FromDateSymbol.FromDateSymbolSelect != "")
                     {
-                        if (this.FromDateSymbol.FromDateSymbolSelect == "=")
+                        if (FromDateSymbol.FromDateSymbolSelect == "=")
                         {
-                            TOpt = this.FromDateSymbol.FromDateSymbolSelect;
+                            TOpt = FromDateSymbol.FromDateSymbolSelect;
                         }
-                        else if (this.FromDateSymbol.FromDateSymbolSelect == ">")
+                        else if (FromDateSymbol.FromDateSymbolSelect == ">")
                         {
-                            TOpt = this.FromDateSymbol.FromDateSymbolSelect;
+                            TOpt = FromDateSymbol.FromDateSymbolSelect;
                         }
-                        else if (this.FromDateSymbol.FromDateSymbolSelect == "<")
+                        else if (FromDateSymbol.FromDateSymbolSelect == "<")
                         {
-                            TOpt = this.FromDateSymbol.FromDateSymbolSelect;
+                            TOpt = FromDateSymbol.FromDateSymbolSelect;
                         }
-                        else if (Convert.ToChar(this.FromDateSymbol.FromDateSymbolSelect) == '≠')
+                        else if (Convert.ToChar(FromDateSymbol.FromDateSymbolSelect) == '≠')
                         {
                             TOpt = "!=";
                         }
-                        else if (Convert.ToChar(this.FromDateSymbol.FromDateSymbolSelect) == '≤')
+                        else if (Convert.ToChar(FromDateSymbol.FromDateSymbolSelect) == '≤')
                         {
                             TOpt = "<=";
                         }
-                        else if (Convert.ToChar(this.FromDateSymbol.FromDateSymbolSelect) == '≥')
+                        else if (Convert.ToChar(FromDateSymbol.FromDateSymbolSelect) == '≥')
                         {
                             TOpt = ">=";
                         }
                     }
-                    if (this.ToDateSymbol.ToDateSymbolSelect != "")
+                    if (ToDateSymbol.ToDateSymbolSelect != "")
                     {
-                        if (this.ToDateSymbol.ToDateSymbolSelect == "=")
+                        if (ToDateSymbol.ToDateSymbolSelect == "=")
                         {
-                            DPot = this.ToDateSymbol.ToDateSymbolSelect;
+                            DPot = ToDateSymbol.ToDateSymbolSelect;
                         }
-                        else if (this.ToDateSymbol.ToDateSymbolSelect == ">")
+                        else if (ToDateSymbol.ToDateSymbolSelect == ">")
                         {
-                            DPot = this.ToDateSymbol.ToDateSymbolSelect;
+                            DPot = ToDateSymbol.ToDateSymbolSelect;
                         }
-                        else if (this.ToDateSymbol.ToDateSymbolSelect == "<")
+                        else if (ToDateSymbol.ToDateSymbolSelect == "<")
                         {
-                            DPot = this.ToDateSymbol.ToDateSymbolSelect;
+                            DPot = ToDateSymbol.ToDateSymbolSelect;
                         }
-                        else if (Convert.ToChar(this.ToDateSymbol.ToDateSymbolSelect) == '≠')
+                        else if (Convert.ToChar(ToDateSymbol.ToDateSymbolSelect) == '≠')
                         {
                             DPot = "!=";
                         }
-                        else if (Convert.ToChar(this.ToDateSymbol.ToDateSymbolSelect) == '≤')
+                        else if (Convert.ToChar(ToDateSymbol.ToDateSymbolSelect) == '≤')
                         {
                             DPot = "<=";
                         }
-                        else if (Convert.ToChar(this.ToDateSymbol.ToDateSymbolSelect) == '≥')
+                        else if (Convert.ToChar(ToDateSymbol.ToDateSymbolSelect) == '≥')
                         {
                             DPot = ">=";
                         }
                     }
-                    if (this.DateAndOr.DateAndOrSelect)
+                    if (DateAndOr.DateAndOrSelect)
                     {
                         And_OrDate = " and";
                     }
@@ -548,7 +547,7 @@ namespace LiveEditor
                     {
                         And_OrDate = " or";
                     }
-                    if (this.TimeAndOr.TimeAndOrSelect)
+                    if (TimeAndOr.TimeAndOrSelect)
                     {
                         And_OrTime = " and";
                     }
@@ -557,9 +556,9 @@ namespace LiveEditor
                         And_OrTime = " or";
                     }
                     string query = "Select Entry_Date,CONVERT(varchar(8),Start_Time,108) as Start_Time,CONVERT(varchar(8),End_Time,108) as End_Time,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Start_Position,End_Position,Clip_Id,Row_Id,RIGHT(CONVERT(VARCHAR,Start_DateTime,108),8) as Start_DateTime,RIGHT(CONVERT(VARCHAR,End_DateTime,108),8) as End_DateTime,Org_Start,Org_End from tb_MetaDataEntry where Delete_Status=1";
-                    if (this.FromDate.FromDateSelect != "")
+                    if (FromDate.FromDateSelect != "")
                     {
-                        if (this.ToDate.ToDateSelect != "")
+                        if (ToDate.ToDateSelect != "")
                         {
                             // When both dates are given, the from-date condition opens a
                             // parenthesis that the to-date condition closes. This way the user's
@@ -575,9 +574,9 @@ namespace LiveEditor
                     // The inner check repeats the outer one, so the to-date condition always
                     // closes a parenthesis. Giving a to-date without a from-date therefore leaves
                     // an unmatched ")" and the query fails.
-                    if (this.ToDate.ToDateSelect != "")
+                    if (ToDate.ToDateSelect != "")
                     {
-                        if (this.ToDate.ToDateSelect != "")
+                        if (ToDate.ToDateSelect != "")
                         {
                             query = query + And_OrDate + " Entry_Date " + DPot + " @ToDate)";
                         }
@@ -586,9 +585,9 @@ namespace LiveEditor
                             query = query + And_OrDate + " Entry_Date " + DPot + " @ToDate";
                         }
                     }
-                    if (this.FromTime.FromTimeSelect != "")
+                    if (FromTime.FromTimeSelect != "")
                     {
-                        if (this.ToTime.ToTimeSelect != "")
+                        if (ToTime.ToTimeSelect != "")
                         {
                             query = query + " and (CONVERT(TIME,Start_Time) >= @FromTime";
                         }
@@ -599,9 +598,9 @@ namespace LiveEditor
                     }
                     // The same bracket pairing applies to the time range. Giving a to-time alone
                     // leaves an unmatched ")".
-                    if (this.ToTime.ToTimeSelect != "")
+                    if (ToTime.ToTimeSelect != "")
                     {
-                        if (this.ToTime.ToTimeSelect != "")
+                        if (ToTime.ToTimeSelect != "")
                         {
                             query = query + And_OrTime + " CONVERT(TIME,End_Time) <= @ToTime)";
                         }
@@ -615,7 +614,7 @@ namespace LiveEditor
                         // An exact match passes the text to LIKE without wildcards, so any % or _
                         // that the user types still works as a pattern. Otherwise the text is
                         // wrapped in % on both sides to match anywhere.
-                        if (this.ClipNameExact.ClipNameExactMatch)
+                        if (ClipNameExact.ClipNameExactMatch)
                         {
                             query = query + " and Clip_Name" + " LIKE @ClipName ";
                         }
@@ -626,7 +625,7 @@ namespace LiveEditor
                     }
                     if (MetaData != "")
                     {
-                        if (this.MetaExact.MetaExactMatch)
+                        if (MetaExact.MetaExactMatch)
                         {
                             query = query + " and Clip_MetaData" + " LIKE @MetaData ";
                         }
@@ -644,10 +643,10 @@ namespace LiveEditor
                     SqlCommand sQL = new SqlCommand(query, PublicModule.thisConnection);
                     // Every parameter is added even when its condition is left out of the query.
                     // SQL Server ignores the parameters that the text does not use.
-                    sQL.Parameters.AddWithValue("@FromDate", this.FromDate.FromDateSelect ?? "");
-                    sQL.Parameters.AddWithValue("@ToDate", this.ToDate.ToDateSelect ?? "");
-                    sQL.Parameters.AddWithValue("@FromTime", this.FromTime.FromTimeSelect ?? "");
-                    sQL.Parameters.AddWithValue("@ToTime", this.ToTime.ToTimeSelect ?? "");
+                    sQL.Parameters.AddWithValue("@FromDate", FromDate.FromDateSelect ?? "");
+                    sQL.Parameters.AddWithValue("@ToDate", ToDate.ToDateSelect ?? "");
+                    sQL.Parameters.AddWithValue("@FromTime", FromTime.FromTimeSelect ?? "");
+                    sQL.Parameters.AddWithValue("@ToTime", ToTime.ToTimeSelect ?? "");
                     sQL.Parameters.AddWithValue("@ClipName", ClipName ?? "");
                     sQL.Parameters.AddWithValue("@MetaData", MetaData ?? "");
                     sQL.Parameters.AddWithValue("@Location", Location ?? "");
@@ -665,7 +664,7 @@ namespace LiveEditor
                         // shrunk to 50×50 for the grid. A missing file throws, the empty catch
                         // ends the search, and the connection is left open.
                         System.Drawing.Image thumbnailImage = System.Drawing.Image.FromFile(this.DGView.Rows[mj].Cells["ImagePath"].Value.ToString());
-                        this.DGView.Rows[mj].Cells["Thumbnail"].Value = (System.Drawing.Image)this.resizeImage(thumbnailImage, new Size(50, 50));
+                        this.DGView.Rows[mj].Cells["Thumbnail"].Value = (System.Drawing.Image)resizeImage(thumbnailImage, new Size(50, 50));
                     }
                     PublicModule.thisConnection.Close();
 					this.Cursor = Cursors.Default;

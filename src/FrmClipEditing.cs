@@ -18,7 +18,6 @@ using System.Timers;
 using System.Management;
 
 using System.Globalization;
-using ProgressBarGradient;
 namespace LiveEditor
 {
     public partial class FrmClipEditing : Form

@@ -4,10 +4,6 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using LiveEditor.Capture;
-using LiveEditor.EditingRoom;
-using LiveEditor.SubForm;
-using MetaDataEntry;
 
 namespace LiveEditor
 {
@@ -512,38 +508,38 @@ public partial class LivePreview : Form
 						// If the source matches none of the four names, the row gets no image.
 						if (this.SourceName == "MASTER 1")
 						{
-							this.ch1_capture.thumbnailEnable = true;
-							this.ch1_capture.thumbnail = this.fileName;
-							this.ch1_capture.ImageEnable = true;
+							ch1_capture.thumbnailEnable = true;
+							ch1_capture.thumbnail = this.fileName;
+							ch1_capture.ImageEnable = true;
 							// This waits 100 ms on the UI thread so the channel can produce the
 							// image before it is read into the grid cell. The form does not
 							// respond during the wait.
 							Thread.Sleep(100);
-							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = this.ch1_capture.thumbnailImage;
+							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = ch1_capture.thumbnailImage;
 						}
 						if (this.SourceName == "ISO 1")
 						{
-							this.ch2_capture.thumbnailEnable = true;
-							this.ch2_capture.thumbnail = this.fileName;
-							this.ch2_capture.ImageEnable = true;
+							ch2_capture.thumbnailEnable = true;
+							ch2_capture.thumbnail = this.fileName;
+							ch2_capture.ImageEnable = true;
 							Thread.Sleep(100);
-							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = this.ch2_capture.thumbnailImage;
+							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = ch2_capture.thumbnailImage;
 						}
 						if (this.SourceName == "MASTER 2")
 						{
-							this.ch3_capture.thumbnailEnable = true;
-							this.ch3_capture.thumbnail = this.fileName;
-							this.ch3_capture.ImageEnable = true;
+							ch3_capture.thumbnailEnable = true;
+							ch3_capture.thumbnail = this.fileName;
+							ch3_capture.ImageEnable = true;
 							Thread.Sleep(100);
-							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = this.ch3_capture.thumbnailImage;
+							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = ch3_capture.thumbnailImage;
 						}
 						if (this.SourceName == "ISO 2")
 						{
-							this.ch4_capture.thumbnailEnable = true;
-							this.ch4_capture.thumbnail = this.fileName;
-							this.ch4_capture.ImageEnable = true;
+							ch4_capture.thumbnailEnable = true;
+							ch4_capture.thumbnail = this.fileName;
+							ch4_capture.ImageEnable = true;
 							Thread.Sleep(100);
-							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = this.ch4_capture.thumbnailImage;
+							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = ch4_capture.thumbnailImage;
 						}
 					}
 					else if (!this.firstRow)
@@ -596,35 +592,35 @@ public partial class LivePreview : Form
 						this.SqlClipId = clipIdDate + now.ToString("HHmmssfff");
 						if (this.SourceName == "MASTER 1")
 						{
-							this.ch1_capture.thumbnailEnable = true;
-							this.ch1_capture.thumbnail = this.fileName;
-							this.ch1_capture.ImageEnable = true;
+							ch1_capture.thumbnailEnable = true;
+							ch1_capture.thumbnail = this.fileName;
+							ch1_capture.ImageEnable = true;
 							Thread.Sleep(100);
-							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = this.ch1_capture.thumbnailImage;
+							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = ch1_capture.thumbnailImage;
 						}
 						if (this.SourceName == "ISO 1")
 						{
-							this.ch2_capture.thumbnailEnable = true;
-							this.ch2_capture.thumbnail = this.fileName;
-							this.ch2_capture.ImageEnable = true;
+							ch2_capture.thumbnailEnable = true;
+							ch2_capture.thumbnail = this.fileName;
+							ch2_capture.ImageEnable = true;
 							Thread.Sleep(100);
-							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = this.ch2_capture.thumbnailImage;
+							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = ch2_capture.thumbnailImage;
 						}
 						if (this.SourceName == "MASTER 2")
 						{
-							this.ch3_capture.thumbnailEnable = true;
-							this.ch3_capture.thumbnail = this.fileName;
-							this.ch3_capture.ImageEnable = true;
+							ch3_capture.thumbnailEnable = true;
+							ch3_capture.thumbnail = this.fileName;
+							ch3_capture.ImageEnable = true;
 							Thread.Sleep(100);
-							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = this.ch3_capture.thumbnailImage;
+							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = ch3_capture.thumbnailImage;
 						}
 						if (this.SourceName == "ISO 2")
 						{
-							this.ch4_capture.thumbnailEnable = true;
-							this.ch4_capture.thumbnail = this.fileName;
-							this.ch4_capture.ImageEnable = true;
+							ch4_capture.thumbnailEnable = true;
+							ch4_capture.thumbnail = this.fileName;
+							ch4_capture.ImageEnable = true;
 							Thread.Sleep(100);
-							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = this.ch4_capture.thumbnailImage;
+							this.DGView.Rows[this.DGView.RowCount - 1].Cells["Thumbnail"].Value = ch4_capture.thumbnailImage;
 						}
 					}
 					else
@@ -726,35 +722,35 @@ public partial class LivePreview : Form
 						this.SqlThumbnail = sqlThumbDate + now.ToString("HHmmss") + ".jpg";
 						if (this.SourceName == "MASTER 1")
 						{
-							this.ch1_capture.ImageEnable = true;
-							this.ch1_capture.thumbnailEnable = true;
-							this.ch1_capture.thumbnail = this.fileName;
+							ch1_capture.ImageEnable = true;
+							ch1_capture.thumbnailEnable = true;
+							ch1_capture.thumbnail = this.fileName;
 							Thread.Sleep(100);
-							this.DGView.Rows[index].Cells["Thumbnail"].Value = this.ch1_capture.thumbnailImage;
+							this.DGView.Rows[index].Cells["Thumbnail"].Value = ch1_capture.thumbnailImage;
 						}
 						if (this.SourceName == "ISO 1")
 						{
-							this.ch2_capture.ImageEnable = true;
-							this.ch2_capture.thumbnailEnable = true;
-							this.ch2_capture.thumbnail = this.fileName;
+							ch2_capture.ImageEnable = true;
+							ch2_capture.thumbnailEnable = true;
+							ch2_capture.thumbnail = this.fileName;
 							Thread.Sleep(100);
-							this.DGView.Rows[index].Cells["Thumbnail"].Value = this.ch2_capture.thumbnailImage;
+							this.DGView.Rows[index].Cells["Thumbnail"].Value = ch2_capture.thumbnailImage;
 						}
 						if (this.SourceName == "MASTER 2")
 						{
-							this.ch3_capture.ImageEnable = true;
-							this.ch3_capture.thumbnailEnable = true;
-							this.ch3_capture.thumbnail = this.fileName;
+							ch3_capture.ImageEnable = true;
+							ch3_capture.thumbnailEnable = true;
+							ch3_capture.thumbnail = this.fileName;
 							Thread.Sleep(100);
-							this.DGView.Rows[index].Cells["Thumbnail"].Value = this.ch3_capture.thumbnailImage;
+							this.DGView.Rows[index].Cells["Thumbnail"].Value = ch3_capture.thumbnailImage;
 						}
 						if (this.SourceName == "ISO 2")
 						{
-							this.ch4_capture.ImageEnable = true;
-							this.ch4_capture.thumbnailEnable = true;
-							this.ch4_capture.thumbnail = this.fileName;
+							ch4_capture.ImageEnable = true;
+							ch4_capture.thumbnailEnable = true;
+							ch4_capture.thumbnail = this.fileName;
 							Thread.Sleep(100);
-							this.DGView.Rows[index].Cells["Thumbnail"].Value = this.ch4_capture.thumbnailImage;
+							this.DGView.Rows[index].Cells["Thumbnail"].Value = ch4_capture.thumbnailImage;
 						}
 						// Database records are written only for master sources, and only when the
 						// notes are non-empty after special characters are stripped. Each master
@@ -762,7 +758,7 @@ public partial class LivePreview : Form
 						// channel.
 						try
 						{
-							string loginName = this.CurUser.LoginName;
+							string loginName = CurUser.LoginName;
 							string sqlChannels = this.SqlChannels;
 							string sqlLocation = this.SqlLocation;
 							string clipNumber = "01";
