@@ -9,11 +9,11 @@ out=src/bin/Debug/net48
 dotnet build src/LiveEditor.csproj -nologo -v q
 
 if [ -z "${DISPLAY:-}" ]; then
-  Xvfb :57 -screen 0 1920x1080x24 -nolisten tcp >/dev/null 2>&1 &
+  exec 3< <(Xvfb -displayfd 1 -screen 0 1920x1080x24 -nolisten tcp 2>/dev/null)
   xvfb=$!
   trap 'kill $xvfb 2>/dev/null || true' EXIT
-  export DISPLAY=:57
-  sleep 1
+  read -r -u 3 display
+  export DISPLAY=:$display
 fi
 
 case "${1:-test}" in
