@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Configuration;
 using System.Data.SqlClient;
 
 namespace LiveEditor
@@ -10,7 +11,7 @@ namespace LiveEditor
     public class ComModules
     {
         //GLOBAL SQL CONNECTION
-        public SqlConnection thisConnection = new SqlConnection("Data Source=192.168.10.180\\SQLEXPRESS,1433;database=LiveEditor;User ID=sa;Password=<DB_PASSWORD>");
+        public SqlConnection thisConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["LiveEditor"].ConnectionString);
         public string MapDrive_Name { get { return MapDrive; } set { MapDrive = value; } }
         public string LoggerIP_Address { get { return LoggerIP; } set { LoggerIP = value; } }
         public int selectStart = 0;
