@@ -119,7 +119,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public XlHAlign HorizontalAlignment
         {
-            get { return XlHAlign.xlHAlignLeft; }
+            get { return sheet.LeftAligned.Contains(address) ? XlHAlign.xlHAlignLeft : default(XlHAlign); }
             set { if (address != null && value == XlHAlign.xlHAlignLeft) sheet.LeftAligned.Add(address); }
         }
     }
