@@ -23,10 +23,11 @@ namespace LiveEditor
     public static class ClassCommonpath
     {
         /// <summary>
-        /// Keeps its trailing backslash. It is shared process-wide and can be reassigned at run
-        /// time.
+        /// The shared drive, as a full path (where there are no drive letters, the folder Y: in
+        /// the working folder). Keeps its trailing backslash. It is shared process-wide and can be
+        /// reassigned at run time.
         /// </summary>
-        public static string Commonpath = "Y:\\";
+        public static string Commonpath = System.IO.Path.GetFullPath("Y:\\");
 
     }
 

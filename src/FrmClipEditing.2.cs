@@ -346,12 +346,12 @@ namespace LiveEditor
                     // the file is missing.
                     if (File.Exists(item.ThumbnailImage))
                     {
-                        System.Drawing.Image image = System.Drawing.Image.FromFile(item.ThumbnailImage);
+                        System.Drawing.Image image = System.Drawing.Image.FromStream(File.OpenRead(item.ThumbnailImage));
                         ProjecGridView.Rows[intCounter].Cells["PThumbnail"].Value = resizeImage(image, new Size(40, 50));
                     }
                     else
                     {
-                        System.Drawing.Image image = System.Drawing.Image.FromFile(Application.StartupPath + "\\Folder Videos.ico");
+                        System.Drawing.Image image = System.Drawing.Image.FromStream(File.OpenRead(Application.StartupPath + "\\Folder Videos.ico"));
                         ProjecGridView.Rows[intCounter].Cells["PThumbnail"].Value = resizeImage(image, new Size(40, 50));
                     }
                     intCounter++;                    
@@ -737,7 +737,7 @@ namespace LiveEditor
                 DateTimeStyles style = DateTimeStyles.AdjustToUniversal;
                 System.Globalization.CultureInfo provider = new System.Globalization.CultureInfo("en-US");
                 DateTime theDateTime = DateTime.ParseExact(FileName.Substring(0, 8), formats, provider, style);
-                string path = Path.Combine("Y:\\", "ScriptFile" + @"\" + CamPath + @"\" + theDateTime.ToString("dd-MM-yyyy") + @"\" + FileName.Substring(0, FileName.Length - 4) + ".txt");
+                string path = Path.Combine(ClassCommonpath.Commonpath, "ScriptFile" + @"\" + CamPath + @"\" + theDateTime.ToString("dd-MM-yyyy") + @"\" + FileName.Substring(0, FileName.Length - 4) + ".txt");
                 // Nothing is shown when no script file exists. Any exception, such as a name too
                 // short or a bad date, is swallowed.
                 if (System.IO.File.Exists(path))
@@ -790,7 +790,7 @@ namespace LiveEditor
                 System.Globalization.CultureInfo provider = new System.Globalization.CultureInfo("en-US");
                 DateTime theDateTime = DateTime.ParseExact(FileName.Substring(0, 8), formats, provider, style);
                 PlayList playList = new PlayList();
-                string path = Path.Combine("Y:\\", "ScriptFile" + @"\" + CamPath + @"\" + theDateTime.ToString("dd-MM-yyyy") + @"\" + FileName.Substring(0, FileName.Length - 4) + ".txt");
+                string path = Path.Combine(ClassCommonpath.Commonpath, "ScriptFile" + @"\" + CamPath + @"\" + theDateTime.ToString("dd-MM-yyyy") + @"\" + FileName.Substring(0, FileName.Length - 4) + ".txt");
                 if (System.IO.File.Exists(path))
                 {
                     File_Object.Clear();

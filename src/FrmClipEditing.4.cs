@@ -663,7 +663,7 @@ namespace LiveEditor
                         // Each thumbnail is loaded from the path in the row's ImagePath cell and
                         // shrunk to 50×50 for the grid. A missing file throws, the empty catch
                         // ends the search, and the connection is left open.
-                        System.Drawing.Image thumbnailImage = System.Drawing.Image.FromFile(this.DGView.Rows[mj].Cells["ImagePath"].Value.ToString());
+                        System.Drawing.Image thumbnailImage = System.Drawing.Image.FromStream(File.OpenRead(this.DGView.Rows[mj].Cells["ImagePath"].Value.ToString()));
                         this.DGView.Rows[mj].Cells["Thumbnail"].Value = (System.Drawing.Image)resizeImage(thumbnailImage, new Size(50, 50));
                     }
                     PublicModule.thisConnection.Close();

@@ -48,7 +48,7 @@ namespace LiveEditor
                 string TimeLine_Start = "00:00:00:00";
                 string filePath = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
                 string path;
-                path = Path.Combine(@"Y:\", "PROJECT\\");
+                path = Path.Combine(ClassCommonpath.Commonpath, "PROJECT\\");
 
                 if (!Directory.Exists(path))
                 {
@@ -292,10 +292,10 @@ namespace LiveEditor
                 string path;
                 // A dated export folder is preferred when present; otherwise the plain export
                 // folder is offered, and neither is created here.
-                path = Path.Combine(@"Y:\", "AAFfiles\\" + DateTime.Now.ToString("dd-MM-yyyy"));
+                path = Path.Combine(ClassCommonpath.Commonpath, "AAFfiles\\" + DateTime.Now.ToString("dd-MM-yyyy"));
                 if (!Directory.Exists(path))
                 {
-                    path = Path.Combine(@"Y:\", "AAFfiles\\");
+                    path = Path.Combine(ClassCommonpath.Commonpath, "AAFfiles\\");
                 }
 
                 saveFileDialog1.InitialDirectory = Path.GetFullPath(path);
@@ -488,7 +488,7 @@ namespace LiveEditor
             // cancelled.
             ts_Clear.PerformClick();
             string Projectpath;
-            Projectpath = Path.Combine(@"Y:\", "PROJECT");
+            Projectpath = Path.Combine(ClassCommonpath.Commonpath, "PROJECT");
             if (!Directory.Exists(Projectpath))
             {
                 Directory.CreateDirectory(Projectpath);

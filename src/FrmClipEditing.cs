@@ -176,14 +176,14 @@ namespace LiveEditor
                 {
                     if (File.Exists(DGView.Rows[i].Cells["ImagePath"].Value.ToString()))
                     {
-                        Image image = Image.FromFile(DGView.Rows[i].Cells["ImagePath"].Value.ToString());
+                        Image image = Image.FromStream(File.OpenRead(DGView.Rows[i].Cells["ImagePath"].Value.ToString()));
                         DGView.Rows[i].Cells["Thumbnail"].Value = resizeImage(image, new Size(50, 50));
                     }
                     else
                     {
                         // When a thumbnail file is missing, the bundled placeholder image beside
                         // the executable is used instead.
-                        Image image0 = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\No-image-icon.png");
+                        Image image0 = Image.FromStream(File.OpenRead(System.Windows.Forms.Application.StartupPath + "\\No-image-icon.png"));
                         DGView.Rows[i].Cells["Thumbnail"].Value = resizeImage(image0, new Size(50, 50));
                     }
                 }
@@ -255,7 +255,7 @@ namespace LiveEditor
                         {
                             DataRow row = datatable.Rows[i];
                             //First set list view item to ClipGroup_Name
-                            imageList1.Images.Add("Key" + row["Thumbnail"].ToString(), Image.FromFile(row["ThumbnailImage"].ToString()));
+                            imageList1.Images.Add("Key" + row["Thumbnail"].ToString(), Image.FromStream(File.OpenRead(row["ThumbnailImage"].ToString())));
                             LVClipThumbnail.LargeImageList = imageList1;
                             ListViewItem lvItem = LVClipThumbnail.Items.Add(row["ClipGroup_Name"].ToString());
                             lvItem.Tag = row["Clip_Id"].ToString();
@@ -327,7 +327,7 @@ namespace LiveEditor
             CultureInfo enUS = new CultureInfo("en-US");
             DateTime strdate = DateTime.ParseExact(PlayoutCtr.Substring(0, 8), format, enUS, DateTimeStyles.AdjustToUniversal);
             PlayList objDT = null;
-            string CashPath = Path.Combine("Y:\\", "ScriptFile\\" + uniqueName + "\\" + strdate.ToString("dd-MM-yyyy") + "\\" + PlayoutCtr.Substring(0, PlayoutCtr.Length - 4) + ".txt");
+            string CashPath = Path.Combine(ClassCommonpath.Commonpath, "ScriptFile\\" + uniqueName + "\\" + strdate.ToString("dd-MM-yyyy") + "\\" + PlayoutCtr.Substring(0, PlayoutCtr.Length - 4) + ".txt");
             if (File.Exists(CashPath))
             {
                 // File_Object is shared, so it is cleared first to keep clips from an earlier file
@@ -423,12 +423,12 @@ namespace LiveEditor
                     DGView.Rows[intRecLoad].Cells["Duration"].Value = TimeToFrames(item.Start_Time, item.End_Time);
                     if (File.Exists(item.ThumbnailImage))
                     {
-                        Image image = Image.FromFile(item.ThumbnailImage);
+                        Image image = Image.FromStream(File.OpenRead(item.ThumbnailImage));
                         DGView.Rows[intRecLoad].Cells["Thumbnail"].Value = resizeImage(image, new Size(50, 50));
                     }
                     else
                     {
-                        Image image0 = Image.FromFile(Application.StartupPath + "\\No-image-icon.png");
+                        Image image0 = Image.FromStream(File.OpenRead(Application.StartupPath + "\\No-image-icon.png"));
                         DGView.Rows[intRecLoad].Cells["Thumbnail"].Value = resizeImage(image0, new Size(50, 50));
 
                     }

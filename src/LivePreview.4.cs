@@ -584,7 +584,7 @@ namespace LiveEditor
                     saveStagingPath = "04";
                 }
 
-                string xpath = @"Y:\";
+                string xpath = ClassCommonpath.Commonpath;
                 // The script goes to Y:\ScriptFile\<SourceName>\dd-MM-yyyy, created on first use.
                 string firstpath = Path.Combine(xpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
 

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using System.Runtime.InteropServices;
 using DirectShowLib;
 
@@ -44,7 +45,8 @@ namespace LiveEditor
                     Marshal.Copy(row, 0, data.Scan0 + y * data.Stride, row.Length);
                 }
                 image.UnlockBits(data);
-                image.Save(thumbnail, ImageFormat.Jpeg);
+                using (FileStream file = File.Create(thumbnail))
+                    image.Save(file, ImageFormat.Jpeg);
                 thumbnailImage = image;
                 thumbnailEnable = false;
             }
