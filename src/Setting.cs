@@ -2304,7 +2304,7 @@ namespace LiveEditor
             "Control+Y",
             "Control+Z",
             "Alt+A",
-            "Alt +B",
+            "Alt+B",
             "Alt+C",
             "Alt+D",
             "Alt+E",
