@@ -307,7 +307,7 @@ sealed class Rewriter
         sql = Regex.Replace(sql, @"\b(NON)?CLUSTERED\b|\bON\s+\[?PRIMARY\]?(?=\s*\)?\s*$)", "", I);
         sql = Regex.Replace(sql, @"\bINT\s+IDENTITY\s*(\(\s*\d+\s*,\s*\d+\s*\))?([^,]*?)\s+PRIMARY\s+KEY\b", "INTEGER PRIMARY KEY AUTOINCREMENT$2", I);
         sql = Regex.Replace(sql, @"\bINT\s+IDENTITY\s*(\(\s*\d+\s*,\s*\d+\s*\))?", "INTEGER PRIMARY KEY AUTOINCREMENT", I);
-        sql = Regex.Replace(sql, @"\bN?(VAR)?CHAR\s*(\(\s*(\d+|MAX)\s*\))?", m =>
+        sql = Regex.Replace(sql, @"\bN?(VAR)?CHAR\b\s*(\(\s*(\d+|MAX)\s*\))?", m =>
             "NVARCHAR" + (m.Groups[3].Success && char.IsDigit(m.Groups[3].Value[0]) ? $"({m.Groups[3].Value})" : "") + " COLLATE TSQL", I);
         return sql;
     }
