@@ -9,6 +9,7 @@ export MONO_IOMAP=all
 out=src/bin/Debug/net48
 
 dotnet build src/LiveEditor.csproj -nologo -v q
+gcc -shared -fPIC -o "$out/libuser32.so" stubs/user32/user32.c
 dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q
 
 pids=()

@@ -541,7 +541,7 @@ namespace LiveEditor
                 cmd.Parameters.AddWithValue("@Clip_Id", ListSelect);
                 // The selected tree node must have a parent, since its text is used as the source
                 // name.
-                cmd.Parameters.AddWithValue("@Source_Name", treeView1.SelectedNode.Parent.Text);
+                cmd.Parameters.AddWithValue("@Source_Name", tv_Files.SelectedNode.Parent.Text);
                 String FilePath = TreeSelectFile.FilePathName;
 
                 using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))

@@ -428,8 +428,8 @@ namespace LiveEditor
 							}
 			for (int i = 0; i < 11; i++)
 						{
-							PdfPCell Line = new PdfPCell(new iTextSharp.text.Phrase(Chunk.NEWLINE));
-							Line.BorderColorBottom =  iTextSharp.text.html.WebColors.GetRGBColor("#EEEEEE");
+							PdfPCell Line = new PdfPCell(new iTextSharp.text.Phrase(Chunk.Newline));
+							Line.BorderColorBottom =  iTextSharp.text.html.WebColors.GetRgbColor("#EEEEEE");
 							Line.BorderWidthBottom = 1f;
 							Line.Border = iTextSharp.text.Rectangle.BOTTOM_BORDER;
 							Ttable.AddCell(Line);

@@ -100,12 +100,95 @@ namespace LiveEditor
                             headerCheckBox.Checked = false;
                             DGView.Rows.Clear();
                             PopulateGDViewFile();
+                            PopulateListView();
                             tp_Details.SelectedTab = tp_Details.TabPages["tp_MetaDetails"];
                             Cursor.Current = Cursors.Default;
                         }
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The story tree's folders under the node; iDirectories counts them.
+        /// </summary>
+        private void AddDirectoriesStory(TreeNode tnSubNode)
+        {
+            tv_Story.BeginUpdate();
+            iDirectories = 0;
+            try
+            {
+                DirectoryInfo[] diArray = new DirectoryInfo(tnSubNode.FullPath + "\\").GetDirectories();
+                tnSubNode.Nodes.Clear();
+                foreach (DirectoryInfo dir in diArray)
+                {
+                    iDirectories++;
+                    tnSubNode.Nodes.Add(dir.Name);
+                }
+            }
+            catch { }
+            tv_Story.EndUpdate();
+        }
+
+        /// <summary>
+        /// Appends the node's projects (.mlt); iFiles counts them.
+        /// </summary>
+        private void AddFilesStory(TreeNode tnSubNode, string strPath)
+        {
+            iFiles = 0;
+            try
+            {
+                foreach (FileInfo file in new DirectoryInfo(strPath + "\\").GetFiles())
+                {
+                    if (file.Extension.ToUpper() == ".MLT")
+                    {
+                        iFiles++;
+                        tnSubNode.Nodes.Add(file.Name);
+                    }
+                }
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// The files tree's folders under the node; iDirectories counts them.
+        /// </summary>
+        private void AddDirectoriesFilesBrowes(TreeNode tnSubNode)
+        {
+            tv_Files.BeginUpdate();
+            iDirectories = 0;
+            try
+            {
+                DirectoryInfo[] diArray = new DirectoryInfo(tnSubNode.FullPath + "\\").GetDirectories();
+                tnSubNode.Nodes.Clear();
+                foreach (DirectoryInfo dir in diArray)
+                {
+                    iDirectories++;
+                    tnSubNode.Nodes.Add(dir.Name);
+                }
+            }
+            catch { }
+            tv_Files.EndUpdate();
+        }
+
+        /// <summary>
+        /// Appends the node's recordings (.mp4); iFiles counts them.
+        /// </summary>
+        private void AddFilesBrowes(TreeNode tnSubNode, string strPath)
+        {
+            iFiles = 0;
+            try
+            {
+                foreach (FileInfo file in new DirectoryInfo(strPath + "\\").GetFiles())
+                {
+                    if (file.Extension.ToUpper() == ".MP4")
+                    {
+                        iFiles++;
+                        tnSubNode.Nodes.Add(file.Name);
+                    }
+                }
+            }
+            catch { }
         }
 
         private void tv_Files_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
@@ -147,9 +230,7 @@ namespace LiveEditor
                 // The SQL date parameter is built as yyyy-MM-dd. PopulateGDViewFile uses
                 // dd-MM-yyyy, but only for display.
                 string EntryDate = year + "-" + month + "-" + day;
-                // The source name is taken from treeView1's selected node parent. It is not read
-                // from tv_Files.
-                string sourceName = treeView1.SelectedNode.Parent.Text;
+                string sourceName = tv_Files.SelectedNode.Parent.Text;
 
                 string selStr = "Select Entry_Date,Start_Time,End_Time,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Start_Position,End_Position,Clip_Id,Row_Id,RIGHT(CONVERT(VARCHAR,Start_DateTime,108),8) as Start_DateTime,RIGHT(CONVERT(VARCHAR,End_DateTime,108),8) as End_DateTime,Org_Start,Org_End,LoginUser from tb_MetaDataEntry where Entry_Date=@EntryDate and DATEPART(hour,CONVERT(TIME,Start_DateTime)) = @Hour and Source_Name= @SourceName  and Delete_Status=1";
 
@@ -231,7 +312,7 @@ namespace LiveEditor
                 string year = DateTimeFile.Substring(0, 4);
                 string hour = DateTimeFile.Substring(8, 2);
                 string EntryDate = year + "-" + month + "-" + day;
-                string sourceName = treeView1.SelectedNode.Parent.Text;
+                string sourceName = tv_Files.SelectedNode.Parent.Text;
                 
                 // GROUP BY Clip_Id with MAX picks one thumbnail and group name per clip, so each
                 // clip shows a single icon.
@@ -362,6 +443,7 @@ namespace LiveEditor
                                     seqStop = sLine.Substring(indexOf, 12);
                                     sequNo = 0;
                                     seqStart = seqStop;
+                                    objDT.Clip_MetaData = fxLine;
                                     fxLine = "";
                                     objDT.FilePath = flnPath;
                                     // The clip name is the most recent "[ CLIPNAME ...]" tag seen
@@ -402,6 +484,7 @@ namespace LiveEditor
                     objDT.Start_Time = seqStart;
                     objDT.End_Time = Hourss + ":59:59" + ":00";
                     objDT.FilePath = flnPath;
+                    objDT.Clip_MetaData = fxLine;
                     objDT.Clip_Id = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");
                     objDT.ThumbnailImage = Application.StartupPath + "\\No-image-icon.png";
                     File_Object.Add(objDT);
@@ -421,6 +504,11 @@ namespace LiveEditor
                     DGView.Rows[intRecLoad].Cells["End_Time"].Value = item.End_Time;
                     // Duration is whatever TimeToFrames returns for the start and end strings.
                     DGView.Rows[intRecLoad].Cells["Duration"].Value = TimeToFrames(item.Start_Time, item.End_Time);
+                    // The clip's notes and its start and end within the hour in seconds, as for the
+                    // stored clips, so that double-click, View Script and the exports read them.
+                    DGView.Rows[intRecLoad].Cells["ClipMetadata"].Value = item.Clip_MetaData;
+                    DGView.Rows[intRecLoad].Cells["Start_Position"].Value = Convert.ToInt32(item.Start_Time.Substring(3, 2)) * 60 + Convert.ToInt32(item.Start_Time.Substring(6, 2));
+                    DGView.Rows[intRecLoad].Cells["End_Position"].Value = Convert.ToInt32(item.End_Time.Substring(3, 2)) * 60 + Convert.ToInt32(item.End_Time.Substring(6, 2));
                     if (File.Exists(item.ThumbnailImage))
                     {
                         Image image = Image.FromStream(File.OpenRead(item.ThumbnailImage));
