@@ -29,6 +29,6 @@ fi
 
 case "${1:-test}" in
   test)  dotnet test tests/LiveEditor.Tests -nologo ;;
-  start) cd "$out" && mono LiveEditor.exe ;;
+  start) mkdir -p "$out/C:/Encoder" && cd "$out" && mono LiveEditor.exe ;;
   *)     echo "usage: run.sh [test|start]" >&2; exit 2 ;;
 esac

@@ -82,8 +82,8 @@ namespace LiveEditor
         {
             InitializeComponent();
             // Both trees start at the common drive; FullPath is then the disk path of a node.
-            tv_Story.Nodes.Add(ClassCommonpath.Commonpath.TrimEnd('\\'));
-            tv_Files.Nodes.Add(ClassCommonpath.Commonpath.TrimEnd('\\'));
+            tv_Story.Nodes.Add(ClassCommonpath.Commonpath.TrimEnd('\\', '/'));
+            tv_Files.Nodes.Add(ClassCommonpath.Commonpath.TrimEnd('\\', '/'));
         }
 
         private void InitializeComponent()

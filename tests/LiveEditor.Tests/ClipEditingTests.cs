@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -81,15 +82,30 @@ namespace LiveEditor.Tests
             Ui.Call(form, tree + "_NodeMouseDoubleClick", Ui.Get<TreeView>(form, tree), new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0));
         }
 
+        /// <summary>A clip of the MASTER 1 recording of its hour, as the logging window stores it.</summary>
+        static void Clip(string clipId, string start, string end, string name, string notes, string group, string thumbnail)
+        {
+            using (SqlConnection db = new ComModules().thisConnection)
+            {
+                db.Open();
+                SqlCommand insert = new SqlCommand("INSERT INTO tb_MetaDataEntry (Clip_Id, Source_Name, Entry_Date, Start_Time, Start_DateTime, End_Time, Clip_Name, Clip_MetaData, "
+                    + "ThumbnailImage, Thumbnail, FilePath, ClipGroup_Name) VALUES (@Clip_Id, 'MASTER 1', '2024-03-15', @Start, @StartDateTime, @End, @Name, @Notes, @Image, @Clip_Id, @File, @Group)", db);
+                foreach (var value in new (string, object)[] { ("@Clip_Id", clipId), ("@Start", start), ("@StartDateTime", "2024-03-15 " + start.Substring(0, 8)), ("@End", end),
+                    ("@Name", name), ("@Notes", notes), ("@Image", thumbnail), ("@File", "20240315" + start.Substring(0, 2) + "000001.mp4"), ("@Group", (object)group ?? DBNull.Value) })
+                    insert.Parameters.AddWithValue(value.Item1, value.Item2);
+                insert.ExecuteNonQuery();
+            }
+        }
+
         string Status => Ui.Get<ToolStripStatusLabel>(form, "StatusLabel1").Text;
 
         DataGridView Grid(string name) => Ui.Get<DataGridView>(form, name);
 
         /// <summary>The timeline's entries as "producer in-out" and its chains as "id length file".</summary>
-        (string[] entries, string[] chains) Timeline(string file = "PROJECT/News/show.mlt")
+        (string[] entries, string[] chains) Timeline()
         {
             XmlDocument mlt = new XmlDocument();
-            mlt.Load(Path.Combine(root, file));
+            mlt.Load(Path.Combine(root, "PROJECT", "News", "show.mlt"));
             return (mlt.SelectNodes("/mlt/playlist[@id='playlist0']/entry").Cast<XmlElement>().Select(e => e.GetAttribute("producer") + " " + e.GetAttribute("in") + "-" + e.GetAttribute("out")).ToArray(),
                 mlt.SelectNodes("/mlt/chain").Cast<XmlElement>().Select(c => c.GetAttribute("id") + " " + c.SelectSingleNode("property[@name='length']").InnerText + " "
                     + c.SelectSingleNode("property[@name='resource']").InnerText.Split('\\').Last()).ToArray());
@@ -113,22 +129,29 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void DoubleClickingAProject_CopiesItToTheEditorAndListsItsClips()
+        public void DoubleClickingAProject_CopiesItToTheEditorAndListsItsClipsWithTheirNotes()
         {
             Directory.CreateDirectory("C:/Encoder"); // the host editor's folder, beside the program under Mono
-            string resource = root + "\\MASTER 1\\2024031510000001.mp4";
-            string project = "<mlt><chain id=\"chain0\" out=\"00:01:35.00\"><property name=\"length\">00:01:35.00</property><property name=\"resource\">" + resource + "</property></chain>"
+            string resource = root + "\\MASTER 1\\2024031511000001.mp4";
+            string project = "<mlt><chain id=\"chain0\" out=\"00:01:02.00\"><property name=\"length\">00:01:02.00</property><property name=\"resource\">" + resource + "</property></chain>"
                 + "<playlist id=\"playlist0\"><property name=\"shotcut:video\">1</property><property name=\"shotcut:name\">V1</property>"
-                + "<entry producer=\"chain0\" in=\"00:00:05.000\" out=\"00:00:20.480\"/><entry producer=\"chain0\" in=\"00:00:20.480\" out=\"00:01:00.000\"/></playlist></mlt>";
+                + "<entry producer=\"chain0\" in=\"00:00:10.000\" out=\"00:00:40.000\"/><entry producer=\"chain0\" in=\"00:00:40.000\" out=\"00:01:02.000\"/></playlist></mlt>";
             File.WriteAllText(Path.Combine(root, "PROJECT", "News", "show.mlt"), project);
+            Clip("24", "11:00:10:00", "11:00:40:00", "Weather", "Rain at noon", null, "");
 
             DoubleClick("tv_Story", Select("tv_Story", "PROJECT", "News", "show.mlt"));
 
             Assert.Empty(Ui.Shown);
             Assert.Equal(project, File.ReadAllText("C:/Encoder/ShotcutTimeline.mlt"));
             Assert.Equal("Project Name : show.mlt     ", Ui.Get<Label>(form, "lbl_ProjectName").Text);
-            Assert.Equal(new[] { "show 00:00:05:00 00:00:20:12 " + resource, "show 00:00:20:12 00:01:00:00 " + resource },
-                Grid("ProjecGridView").Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", new[] { "PName", "PStartTime", "PEndTime", "PFilePath" }.Select(c => r.Cells[c].Value))));
+            Assert.Equal(new[] { "show 00:00:10:00 00:00:40:00 " + resource + " Weather", "show 00:00:40:00 00:01:02:00 " + resource + " " },
+                Grid("ProjecGridView").Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", new[] { "PName", "PStartTime", "PEndTime", "PFilePath", "PClipName" }.Select(c => r.Cells[c].Value))));
+
+            // View Script on a project row shows the notes stored for its clip.
+            string shown = null;
+            Ui.OnDialog = dialog => shown = ((FrmPopup)dialog).txt_Popup.Text;
+            Ui.Call(form, "ProjectScript_Click", null, EventArgs.Empty);
+            Assert.Equal("Rain at noon", shown);
         }
 
         [Fact]
@@ -141,6 +164,26 @@ namespace LiveEditor.Tests
                 Grid("DGView").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Date"].Value + " " + (r.Cells["Start_Time"].Value + "-" + r.Cells["End_Time"].Value).Replace(" ", "")
                     + " " + r.Cells["Clip_Name"].Value + " " + r.Cells["ClipMetadata"].Value.ToString().Replace(Environment.NewLine, "\n") + " " + r.Cells["Start_Position"].Value + " " + r.Cells["End_Position"].Value));
             Assert.All(Grid("DGView").Rows.Cast<DataGridViewRow>(), r => Assert.IsAssignableFrom<Image>(r.Cells["Thumbnail"].Value));
+        }
+
+        [Fact]
+        public void SelectingARecording_ShowsItsClipGroups_WhichADoubleClickAdds()
+        {
+            string thumbnail = root + "\\ThumbNail\\15032024100005.jpg";
+            Directory.CreateDirectory(Path.Combine(root, "ThumbNail"));
+            File.Copy(Path.Combine(Application.StartupPath, "No-image-icon.png"), Path.Combine(root, "ThumbNail", "15032024100005.jpg"));
+            Clip("1503202410", "10:00:05:00", "10:00:20:12", "Gate", "", "Opening", thumbnail);
+            Clip("1503202410", "10:00:20:12", "10:01:00:00", "Speech", "", "Opening", thumbnail);
+
+            Select("tv_Files", "MASTER 1", "2024031510000001.mp4");
+            ListView groups = Ui.Get<ListView>(form, "LVClipThumbnail");
+            Assert.Equal("Opening 1503202410", string.Join(",", groups.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.Tag)));
+
+            Ui.Answer(DialogResult.Yes);
+            IntPtr list = groups.Handle; // a list keeps its selection once it has a window
+            groups.Items[0].Selected = true;
+            Ui.Call(form, "LVClipThumbnail_DoubleClick", groups, EventArgs.Empty);
+            Assert.Equal(new[] { "chain0 00:00:05.000-00:00:20.480", "chain1 00:00:20.480-00:01:00.000" }, Timeline().entries);
         }
 
         [Fact]
