@@ -481,12 +481,9 @@ namespace LiveEditor
             }
         }
 
-        /// <summary>
-        /// This handler sets a white background, whatever its name says.
-        /// </summary>
         private void HighlighGreen_Click(object sender, EventArgs e)
         {
-            richTextBox1.SelectionBackColor = Color.White;
+            richTextBox1.SelectionBackColor = Color.Green;
         }
         private void HighlighOrange_Click(object sender, EventArgs e)
         {
@@ -584,8 +581,8 @@ namespace LiveEditor
                     saveStagingPath = "04";
                 }
 
-                string xpath = @"Y:\";
-                // The script goes to Y:\ScriptFile\<SourceName>\dd-MM-yyyy, created on first use.
+                string xpath = ClassCommonpath.Commonpath;
+                // The script goes to <Commonpath>ScriptFile\<SourceName>\dd-MM-yyyy, created on first use.
                 string firstpath = Path.Combine(xpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
 
                 if (!Directory.Exists(firstpath))
@@ -594,8 +591,7 @@ namespace LiveEditor
                 }
 
                 {
-                    // The format string has no {0}, so Commonpath has no effect and the name is
-                    // yyyyMMddHHmmss plus the suffix.
+                    // The name is yyyyMMddHHmmss plus the suffix.
                     fileName = string.Format(firstpath + @"\" + DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + saveStagingPath + ".txt", ClassCommonpath.Commonpath);
 
                     richTextBox1.SaveFile(fileName, RichTextBoxStreamType.PlainText);

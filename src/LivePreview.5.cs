@@ -65,7 +65,7 @@ namespace LiveEditor
                     str = "04";
                 // There is one folder per source and per day under Y:\ScriptFile, for example
                 // Y:\ScriptFile\MASTER 1\<dd-MM-yyyy>.
-                var ScriptPath = Path.Combine(@"Y:\", @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
+                var ScriptPath = Path.Combine(ClassCommonpath.Commonpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
                 if (!Directory.Exists(ScriptPath))
                     Directory.CreateDirectory(ScriptPath);
                 // The hour in the name is the hour just finished: a save at 14:00:00 writes

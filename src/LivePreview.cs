@@ -19,7 +19,7 @@ namespace LiveEditor
         /// The helper forms are created along with this form, whether or not they are ever shown.
         /// </summary>
         FrmSerialFind serialnumber = new FrmSerialFind();
-        Form regist = new registration();
+        Form regist = new Serial();
         string serial_value = "";
         private SoundPlayer SPlay = null;
         Setting SettingForm = new Setting();
@@ -513,9 +513,9 @@ namespace LiveEditor
             TreeNode node1;
             foreach (string drive in strDrives)
             {
-                // Remove(2, 1) drops the trailing backslash, so "C:\" becomes "C:". The switch
+                // TrimEnd drops the trailing backslash, so "C:\" becomes "C:". The switch
                 // below still compares against the untouched drive string.
-                node1 = new TreeNode(drive.Remove(2, 1));
+                node1 = new TreeNode(drive.TrimEnd('\\'));
                 switch (drive)
                 {
                     case "A:\\":

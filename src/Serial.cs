@@ -14,7 +14,7 @@ namespace LiveEditor
         public Serial()
         {
             InitializeComponent();
-            pictureBox1.Image = Image.FromFile(Application.StartupPath + "\\Novel Logger.PNG");
+            pictureBox1.Image = Image.FromFile(Path.Combine(Application.StartupPath, "Novel Logger.PNG"));
         }
 
         private void but_Exit_Click(object sender, EventArgs e)
