@@ -582,7 +582,7 @@ namespace LiveEditor
                 }
 
                 string xpath = ClassCommonpath.Commonpath;
-                // The script goes to <Commonpath>ScriptFile\<SourceName>\dd-MM-yyyy, created on first use.
+                // The script goes to Y:\ScriptFile\<SourceName>\dd-MM-yyyy, created on first use.
                 string firstpath = Path.Combine(xpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
 
                 if (!Directory.Exists(firstpath))
