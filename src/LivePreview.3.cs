@@ -343,13 +343,9 @@ public partial class LivePreview : Form
 					this.ClipTextSelectStart = selectionStart + 13;
 					int caretPosition = this.richTextBox1.SelectionStart;
 					this.richTextBox1.SelectionStart = this.ClipTextSelectStart;
-					// This case is the marker on the first line of a pad that held exactly one
-					// character before it, since 1 + 14 = 15. The selection is cleared so typing
-					// does not overwrite the marker.
-					if (this.richTextBox1.GetLineFromCharIndex(caretPosition) == 0 && this.richTextBox1.TextLength == 15)
-					{
-						this.richTextBox1.SelectionLength = 0;
-					}
+					// The selection is cleared so typing does not overwrite the marker (moving
+					// SelectionStart back can leave the selection running to the end of the text).
+					this.richTextBox1.SelectionLength = 0;
 				}
 				// Return starts a new line stamped with the wall clock. It is marked handled, so
 				// the control does not add its own newline as well.

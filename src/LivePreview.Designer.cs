@@ -60,6 +60,8 @@ namespace LiveEditor
             ClipMetadata = new DataGridViewTextBoxColumn { Name = "ClipMetadata", HeaderText = "Clip Metadata" };
             DGView = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
             DGView.Columns.AddRange(new DataGridViewColumn[] { Thumbnail, Start_Time, End_Time, Duration, Clip_Name, ClipMetadata });
+            // The row numbers (DGView_RowPostPaint) are drawn in the row style's font; Mono takes it from here.
+            DGView.RowTemplate.DefaultCellStyle.Font = Control.DefaultFont;
             btn_MakeClip = new ToolStripButton("✂");
             ts_MakeClip = new ToolStripLabel("Make Clip");
             toolStripSeparator3 = new ToolStripSeparator();

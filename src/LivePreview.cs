@@ -513,9 +513,9 @@ namespace LiveEditor
             TreeNode node1;
             foreach (string drive in strDrives)
             {
-                // TrimEnd drops the trailing backslash, so "C:\" becomes "C:". The switch
-                // below still compares against the untouched drive string.
-                node1 = new TreeNode(drive.TrimEnd('\\'));
+                // TrimEnd drops the trailing separator, so "C:\" becomes "C:" (and a root "/"
+                // becomes ""). The switch below still compares against the untouched drive string.
+                node1 = new TreeNode(drive.TrimEnd('\\', '/'));
                 switch (drive)
                 {
                     case "A:\\":
