@@ -48,6 +48,7 @@ namespace LiveEditor.Tests
             LivePreview.ch2_capture = new Capture();
             LivePreview.ch3_capture = new Capture();
             LivePreview.ch4_capture = new Capture();
+            Directory.Delete(drive, true);
         }
 
         private T Get<T>(string field) => Ui.Get<T>(form, field);
