@@ -481,12 +481,9 @@ namespace LiveEditor
             }
         }
 
-        /// <summary>
-        /// This handler sets a white background, whatever its name says.
-        /// </summary>
         private void HighlighGreen_Click(object sender, EventArgs e)
         {
-            richTextBox1.SelectionBackColor = Color.White;
+            richTextBox1.SelectionBackColor = Color.Green;
         }
         private void HighlighOrange_Click(object sender, EventArgs e)
         {
@@ -594,8 +591,7 @@ namespace LiveEditor
                 }
 
                 {
-                    // The format string has no {0}, so Commonpath has no effect and the name is
-                    // yyyyMMddHHmmss plus the suffix.
+                    // The name is yyyyMMddHHmmss plus the suffix.
                     fileName = string.Format(firstpath + @"\" + DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + saveStagingPath + ".txt", ClassCommonpath.Commonpath);
 
                     richTextBox1.SaveFile(fileName, RichTextBoxStreamType.PlainText);
