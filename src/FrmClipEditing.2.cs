@@ -222,7 +222,7 @@ namespace LiveEditor
                 }
                 // Overwrites the shared working timeline with the chosen project. Any unsaved
                 // content in that file is lost.
-                System.IO.File.Copy(FileName, @"C:\Encoder\ShotcutTimeline.mlt", true);
+                System.IO.File.Copy(FileName, Path.GetFullPath(@"C:\Encoder\ShotcutTimeline.mlt"), true);
                 // Each backup name carries a timestamp prefix, so repeated loads on the same day
                 // add files rather than replace them.
                 System.IO.File.Copy(FileName, BackupFolder + DateTime.Now.ToString("ddMMyyyHHmmss") + "-" + FileName.Substring(FileName.LastIndexOf(@"\") + 1), true);
@@ -409,7 +409,7 @@ namespace LiveEditor
                 this.ProjectLoadTimeline();
                 if (NewProject == "")
                 {
-                    ShotcutFileName = "C:\\Encoder" + "\\" + "ShotcutTimeline.mlt";
+                    ShotcutFileName = Path.GetFullPath("C:\\Encoder" + "\\" + "ShotcutTimeline.mlt");
                 }
                 else
                 {
@@ -490,7 +490,7 @@ namespace LiveEditor
                         }
                         if (NewProject == "")
                         {
-                            ShotcutFileName = "C:\\Encoder" + "\\" + "ShotcutTimeline.mlt";
+                            ShotcutFileName = Path.GetFullPath("C:\\Encoder" + "\\" + "ShotcutTimeline.mlt");
                         }
                         else
                         {
@@ -585,7 +585,7 @@ namespace LiveEditor
 
                             if (NewProject == "")
                             {
-                                ShotcutFileName = "C:\\Encoder" + "\\" + "ShotcutTimeline.mlt";
+                                ShotcutFileName = Path.GetFullPath("C:\\Encoder" + "\\" + "ShotcutTimeline.mlt");
                             }
                             else
                             {
@@ -641,7 +641,7 @@ namespace LiveEditor
                         }
                         if (NewProject == "")
                         {
-                            ShotcutFileName = "C:\\Encoder" + "\\" + "ShotcutTimeline.mlt";
+                            ShotcutFileName = Path.GetFullPath("C:\\Encoder" + "\\" + "ShotcutTimeline.mlt");
                         }
                         else
                         {
@@ -667,7 +667,7 @@ namespace LiveEditor
 
                             if (NewProject == "")
                             {
-                                ShotcutFileName = "C:\\Encoder" + "\\" + "ShotcutTimeline.mlt";
+                                ShotcutFileName = Path.GetFullPath("C:\\Encoder" + "\\" + "ShotcutTimeline.mlt");
                             }
                             else
                             {
@@ -859,7 +859,7 @@ namespace LiveEditor
                     }
                     if (NewProject == "")
                     {
-                        ShotcutFileName = "C:\\Encoder" + "\\" + "ShotcutTimeline.mlt";
+                        ShotcutFileName = Path.GetFullPath("C:\\Encoder" + "\\" + "ShotcutTimeline.mlt");
                     }
                     else
                     {

@@ -27,7 +27,7 @@ namespace LiveEditor
 
             string LoadFile = "";
             if (NewProject == "")
-            { LoadFile = @"C:\Encoder\ShotcutTimeline.mlt"; }
+            { LoadFile = Path.GetFullPath(@"C:\Encoder\ShotcutTimeline.mlt"); }
             else { LoadFile = NewProject; }
 
             XmlDocument doc = new XmlDocument();
@@ -609,7 +609,7 @@ namespace LiveEditor
                     Cursor = Cursors.WaitCursor;
 
                     if (NewProject == "")
-                    { ShotcutFileName = @"C:\Encoder\ShotcutTimeline.mlt"; }
+                    { ShotcutFileName = Path.GetFullPath(@"C:\Encoder\ShotcutTimeline.mlt"); }
                     else { ShotcutFileName = NewProject; }
 
                     Write2ShotcutTimeLine(ShotcutFileName, Shotcut_Object, Tot_Duration);

@@ -257,7 +257,7 @@ namespace LiveEditor
                 // With no new project chosen, the default timeline file is read instead.
                 if (NewProject == "")
                 {
-                    ShotcutFileName = @"C:\Encoder\ShotcutTimeline.mlt";
+                    ShotcutFileName = Path.GetFullPath(@"C:\Encoder\ShotcutTimeline.mlt");
                 }
                 else
                 {

@@ -527,7 +527,7 @@ namespace LiveEditor
                 // Default ShotcutFileName Path and File Name.
                 if (NewProject == "")
                 {
-                    ShotcutFileName = @"C:\Encoder\ShotcutTimeline.mlt";
+                    ShotcutFileName = Path.GetFullPath(@"C:\Encoder\ShotcutTimeline.mlt");
                 }
                 else
                 {
@@ -660,7 +660,7 @@ namespace LiveEditor
 
                     if (NewProject == "")
                     {
-                        ShotcutFileName = @"C:\Encoder\ShotcutTimeline.mlt";
+                        ShotcutFileName = Path.GetFullPath(@"C:\Encoder\ShotcutTimeline.mlt");
                     }
                     else
                     {

@@ -7,7 +7,7 @@ namespace LiveEditor
     {
         /// <summary>
         /// Asks for a login first. Right "0" (Meta Logger) opens the logging window; rights 1-3
-        /// (Story Editor, Daily Producer, Administrator) are meant for the editing room.
+        /// (Story Editor, Daily Producer, Administrator) open the editing room.
         /// </summary>
         [STAThread]
         static void Main()
@@ -18,7 +18,7 @@ namespace LiveEditor
             if (CurRight.LoginRight == "0")
                 Application.Run(new LivePreview());
             else
-                Application.Run(new LivePreview()); // the editing room (FrmClipEditing) once it builds
+                Application.Run(new FrmClipEditing());
         }
     }
 }
