@@ -110,24 +110,11 @@ namespace LiveEditor
         }
 
         /// <summary>
-        /// The story tree's folders under the node; iDirectories counts them.
+        /// The story tree's folders under the node, listed as in the files tree.
         /// </summary>
         private void AddDirectoriesStory(TreeNode tnSubNode)
         {
-            tv_Story.BeginUpdate();
-            iDirectories = 0;
-            try
-            {
-                DirectoryInfo[] diArray = new DirectoryInfo(tnSubNode.FullPath + "\\").GetDirectories();
-                tnSubNode.Nodes.Clear();
-                foreach (DirectoryInfo dir in diArray)
-                {
-                    iDirectories++;
-                    tnSubNode.Nodes.Add(dir.Name);
-                }
-            }
-            catch { }
-            tv_Story.EndUpdate();
+            AddDirectoriesFilesBrowes(tnSubNode);
         }
 
         /// <summary>
@@ -135,27 +122,15 @@ namespace LiveEditor
         /// </summary>
         private void AddFilesStory(TreeNode tnSubNode, string strPath)
         {
-            iFiles = 0;
-            try
-            {
-                foreach (FileInfo file in new DirectoryInfo(strPath + "\\").GetFiles())
-                {
-                    if (file.Extension.ToUpper() == ".MLT")
-                    {
-                        iFiles++;
-                        tnSubNode.Nodes.Add(file.Name);
-                    }
-                }
-            }
-            catch { }
+            AddFilesOfType(tnSubNode, strPath, ".MLT");
         }
 
         /// <summary>
-        /// The files tree's folders under the node; iDirectories counts them.
+        /// The tree's folders under the node; iDirectories counts them.
         /// </summary>
         private void AddDirectoriesFilesBrowes(TreeNode tnSubNode)
         {
-            tv_Files.BeginUpdate();
+            tnSubNode.TreeView.BeginUpdate();
             iDirectories = 0;
             try
             {
@@ -168,7 +143,7 @@ namespace LiveEditor
                 }
             }
             catch { }
-            tv_Files.EndUpdate();
+            tnSubNode.TreeView.EndUpdate();
         }
 
         /// <summary>
@@ -176,12 +151,17 @@ namespace LiveEditor
         /// </summary>
         private void AddFilesBrowes(TreeNode tnSubNode, string strPath)
         {
+            AddFilesOfType(tnSubNode, strPath, ".MP4");
+        }
+
+        private void AddFilesOfType(TreeNode tnSubNode, string strPath, string extension)
+        {
             iFiles = 0;
             try
             {
                 foreach (FileInfo file in new DirectoryInfo(strPath + "\\").GetFiles())
                 {
-                    if (file.Extension.ToUpper() == ".MP4")
+                    if (file.Extension.ToUpper() == extension)
                     {
                         iFiles++;
                         tnSubNode.Nodes.Add(file.Name);
