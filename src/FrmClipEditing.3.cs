@@ -853,9 +853,8 @@ namespace LiveEditor
                 }
 
 
-                // The loop stops before the last grid row. Data starts at sheet row 2 because row
-                // 1 holds the headers.
-                for (int i = 0; i < (DGView.Rows.Count - 1); i++)
+                // Data starts at sheet row 2 because row 1 holds the headers.
+                for (int i = 0; i < DGView.Rows.Count; i++)
                 {
                     for (int j = 0; j < DGView.Columns.Count; j++)
                     {

@@ -571,12 +571,11 @@ namespace LiveEditor
                             query = query + " and Entry_Date " + TOpt + " @FromDate";
                         }
                     }
-                    // The inner check repeats the outer one, so the to-date condition always
-                    // closes a parenthesis. Giving a to-date without a from-date therefore leaves
-                    // an unmatched ")" and the query fails.
+                    // The to-date condition closes the parenthesis only when a from-date opened
+                    // it.
                     if (ToDate.ToDateSelect != "")
                     {
-                        if (ToDate.ToDateSelect != "")
+                        if (FromDate.FromDateSelect != "")
                         {
                             query = query + And_OrDate + " Entry_Date " + DPot + " @ToDate)";
                         }
@@ -596,11 +595,10 @@ namespace LiveEditor
                             query = query + " and CONVERT(TIME,Start_Time) >= @FromTime";
                         }
                     }
-                    // The same bracket pairing applies to the time range. Giving a to-time alone
-                    // leaves an unmatched ")".
+                    // The same bracket pairing applies to the time range.
                     if (ToTime.ToTimeSelect != "")
                     {
-                        if (ToTime.ToTimeSelect != "")
+                        if (FromTime.FromTimeSelect != "")
                         {
                             query = query + And_OrTime + " CONVERT(TIME,End_Time) <= @ToTime)";
                         }
@@ -661,9 +659,10 @@ namespace LiveEditor
                     for (int mj = 0; mj < this.DGView.Rows.Count; mj++)
                     {
                         // Each thumbnail is loaded from the path in the row's ImagePath cell and
-                        // shrunk to 50×50 for the grid. A missing file throws, the empty catch
-                        // ends the search, and the connection is left open.
-                        System.Drawing.Image thumbnailImage = System.Drawing.Image.FromStream(File.OpenRead(this.DGView.Rows[mj].Cells["ImagePath"].Value.ToString()));
+                        // shrunk to 50×50 for the grid. A missing file gives the bundled
+                        // placeholder, as in PopulateGDView.
+                        string imagePath = this.DGView.Rows[mj].Cells["ImagePath"].Value.ToString();
+                        System.Drawing.Image thumbnailImage = System.Drawing.Image.FromStream(File.OpenRead(File.Exists(imagePath) ? imagePath : Application.StartupPath + "\\No-image-icon.png"));
                         this.DGView.Rows[mj].Cells["Thumbnail"].Value = (System.Drawing.Image)resizeImage(thumbnailImage, new Size(50, 50));
                     }
                     PublicModule.thisConnection.Close();
