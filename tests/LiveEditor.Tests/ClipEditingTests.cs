@@ -31,7 +31,6 @@ namespace LiveEditor.Tests
         [Fact]
         public void DoubleClickingAProject_CopiesItToTheEditorAndListsItsClipsWithTheirNotes()
         {
-            Directory.CreateDirectory("C:/Encoder"); // the host editor's folder, beside the program under Mono
             string resource = root + "\\MASTER 1\\2024031511000001.mp4";
             string project = "<mlt><chain id=\"chain0\" out=\"00:01:02.00\"><property name=\"length\">00:01:02.00</property><property name=\"resource\">" + resource + "</property></chain>"
                 + "<playlist id=\"playlist0\"><property name=\"shotcut:video\">1</property><property name=\"shotcut:name\">V1</property>"

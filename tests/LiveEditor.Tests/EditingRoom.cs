@@ -32,6 +32,7 @@ namespace LiveEditor.Tests
             foreach (string image in new[] { "No-image-icon.png", "Folder Videos.ico" })
                 if (!File.Exists(Path.Combine(Application.StartupPath, image)))
                     File.Copy(Path.Combine(Path.GetDirectoryName(typeof(FrmClipEditing).Assembly.Location), image), Path.Combine(Application.StartupPath, image));
+            Directory.CreateDirectory("C:/Encoder"); // the host editor's folder, beside the program under Mono
             ClassCommonpath.Commonpath = root + "\\";
             form = new FrmClipEditing();
             Ui.Set(form, "NewProject", root + "\\PROJECT\\News\\show.mlt");
