@@ -143,9 +143,9 @@ namespace LiveEditor
                 }
                 else
                 {
-                    // Outside hour 00 the stored end time keeps the current hour but fixes minutes
-                    // and seconds at 59:59.
-                    SqlEndTime = DateTime.Now.ToString("HH") + ":" + 59 + ":" + 59 + ":" + Math.Round((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
+                    // Outside hour 00 the stored end time takes the hour just finished and fixes
+                    // minutes and seconds at 59:59.
+                    SqlEndTime = DateTime.Now.AddHours(-1).ToString("HH") + ":" + 59 + ":" + 59 + ":" + Math.Round((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
                 }
 
                 SelectStart = SelectTimeAdd;

@@ -65,13 +65,12 @@ namespace LiveEditor
                     str = "04";
                 // There is one folder per source and per day under Y:\ScriptFile, for example
                 // Y:\ScriptFile\MASTER 1\<dd-MM-yyyy>.
-                var ScriptPath = Path.Combine(ClassCommonpath.Commonpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
+                var ScriptPath = Path.Combine(ClassCommonpath.Commonpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.AddHours(-1).ToString("dd-MM-yyyy"));
                 if (!Directory.Exists(ScriptPath))
                     Directory.CreateDirectory(ScriptPath);
-                // The hour in the name is the hour just finished: a save at 14:00:00 writes
-                // yyyyMMdd + "13" + "0000" + suffix + ".txt". At midnight, HH is 0 and the
-                // computed hour becomes -1.
-                fileName = string.Format(ScriptPath + "\\" + DateTime.Now.Date.ToString("yyyyMMdd") + (object)(int.Parse(DateTime.Now.ToString("HH")) - 1) + "0000" + str + ".txt", (object)ClassCommonpath.Commonpath);
+                // The folder's date and the name's date and hour are those of the hour just
+                // finished: a save at 14:00:00 writes yyyyMMdd + "13" + "0000" + suffix + ".txt".
+                fileName = string.Format(ScriptPath + "\\" + DateTime.Now.AddHours(-1).ToString("yyyyMMddHH") + "0000" + str + ".txt", (object)ClassCommonpath.Commonpath);
                 // The script is saved as plain text, so any rich formatting is dropped. An
                 // existing file with the same name is overwritten.
                 richTextBox1.SaveFile(fileName, RichTextBoxStreamType.PlainText);
@@ -1111,11 +1110,13 @@ namespace LiveEditor
         private void btn_Clear_Click(object sender, EventArgs e)
         {
             DGView.Rows.Clear();
+            firstRow = false;
         }
 
         private void ts_Clear_Click(object sender, EventArgs e)
         {
             DGView.Rows.Clear();
+            firstRow = false;
         }
 
         /// <summary>

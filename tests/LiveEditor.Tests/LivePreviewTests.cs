@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using User.Windows.Forms;
@@ -251,18 +252,38 @@ namespace LiveEditor.Tests
             parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Controls(child)));
 
         [Fact]
-        public void Job11_HourlyCut_ClosesTheSegmentAndLogsItToTheHourEnd()
+        public void Job11_HourlyCut_ClosesTheSegmentAndFilesItUnderTheHourJustFinished()
         {
-            Key(Keys.Control | Keys.T);
-            pad.AppendText("First hour");
+            // The local clock is set to 09:59 (seconds as UTC's), so the next whole minute is
+            // 10:00:00, when the timer's tick makes the cut.
+            DateTime next = DateTime.UtcNow.AddMinutes(1);
+            TimeZoneInfo.ClearCachedData();
+            object cachedData = typeof(TimeZoneInfo).GetField("s_cachedData", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            cachedData.GetType().GetField("_localTimeZone", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(cachedData, TimeZoneInfo.CreateCustomTimeZone("cut", TimeSpan.FromMinutes(600 - next.Hour * 60 - next.Minute), "cut", "cut"));
+            try
+            {
+                Key(Keys.Control | Keys.T);
+                pad.AppendText("First hour");
+                while (DateTime.Now.Minute != 0)
+                    System.Threading.Thread.Sleep(10);
 
-            Ui.Call(form, "SendKeyFunction");
+                Click("timer1_Tick");
 
-            Assert.Equal(2, grid.RowCount);
-            Assert.Matches(TimeCode, Cell(0, "End_Time"));
-            Assert.Contains("First hour", Cell(0, "ClipMetadata"));
-            DataTable rows = Query("SELECT End_Position FROM tb_MetaDataEntry WHERE Clip_Id = @ClipId", Get<string>("SqlClipId"));
-            Assert.Equal(new object[] { "3599", "3599" }, rows.Rows.Cast<DataRow>().Select(row => row["End_Position"]));
+                Assert.Equal(2, grid.RowCount);
+                Assert.Contains("First hour", Cell(0, "ClipMetadata"));
+                DataTable rows = Query("SELECT End_Time, End_Position FROM tb_MetaDataEntry WHERE Clip_Id = @ClipId", Get<string>("SqlClipId"));
+                Assert.Equal(2, rows.Rows.Count);
+                Assert.All(rows.Rows.Cast<DataRow>(), row => Assert.Matches(@"^09:59:59:\d\d$", (string)row["End_Time"]));
+                Assert.All(rows.Rows.Cast<DataRow>(), row => Assert.Equal("3599", row["End_Position"]));
+                DateTime finished = DateTime.Now.AddHours(-1);
+                string script = Path.Combine(drive, "ScriptFile", "MASTER 1", finished.ToString("dd-MM-yyyy"), finished.ToString("yyyyMMdd") + "09000001.txt");
+                Assert.Contains("First hour", File.ReadAllText(script));
+            }
+            finally
+            {
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]
@@ -297,15 +318,21 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job14_ClearGrid_RemovesTheRows()
+        public void Job14_ClearGrid_RemovesTheRowsAndTheNextCtrlTOpensANewSegment()
         {
             MarkSegment("Free kick");
 
             Click("btn_Clear_Click");
             Assert.Equal(0, grid.RowCount);
-            Key(Keys.Control | Keys.T);
+            MarkSegment("Throw-in");
+            Assert.Equal(2, grid.RowCount);
+            Assert.Contains("Throw-in", Cell(0, "ClipMetadata"));
+            Assert.Equal(2, Query("SELECT Clip_Id FROM tb_MetaDataEntry WHERE Clip_Id = @ClipId", Get<string>("SqlClipId")).Rows.Count);
+
             Click("ts_Clear_Click");
             Assert.Equal(0, grid.RowCount);
+            Key(Keys.Control | Keys.T);
+            Assert.Equal(1, grid.RowCount);
         }
 
         [Fact]
