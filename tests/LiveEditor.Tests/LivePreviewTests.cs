@@ -271,6 +271,7 @@ namespace LiveEditor.Tests
                 Click("timer1_Tick");
 
                 Assert.Equal(2, grid.RowCount);
+                Assert.Matches(TimeCode, Cell(0, "End_Time"));
                 Assert.Contains("First hour", Cell(0, "ClipMetadata"));
                 DataTable rows = Query("SELECT End_Time, End_Position FROM tb_MetaDataEntry WHERE Clip_Id = @ClipId", Get<string>("SqlClipId"));
                 Assert.Equal(2, rows.Rows.Count);
