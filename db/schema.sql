@@ -63,6 +63,8 @@ CREATE TABLE tb_ProjectEntry (
 );
 GO
 
+-- The built-in account logs in as admin / admin. User_Password holds a salted PBKDF2 hash
+-- (FrmLogin.HashPassword), here of the password admin.
 INSERT INTO tb_UserMast (User_Firstname, User_Lastname, User_Loginname, User_Password, User_Address, User_Righ, User_RightID)
-VALUES ('Admin', 'User', 'admin', 'admin', '', 'Administrator', 3);
+VALUES ('Admin', 'User', 'admin', 'ZP5Qyv64vyvkpWR2Nkth9Q==:EZVgdvrWq+czLsJR4yzeUjh0q4dSTSRqkWpkdpdOWkI=', '', 'Administrator', 3);
 GO

@@ -117,6 +117,7 @@ namespace LiveEditor
         string AudioCard4 = "";
 
         int DeleteUser = 0;
+        string EditPassword = "";
 
         /// <summary>
         /// Required designer variable.
@@ -159,7 +160,9 @@ namespace LiveEditor
             LVFunctionKey.Columns.Add("Value Assign", 500);
             #endregion
 
-            m_FilterGraph = new FilterGraph() as IFilterGraph2;
+            // One graph per form: Load runs again on each ShowDialog, and Dispose releases it.
+            if (m_FilterGraph == null)
+                m_FilterGraph = new FilterGraph() as IFilterGraph2;
             
             cmbVideo1.Items.Clear();
             cmbAudio1.Items.Clear();
@@ -1326,24 +1329,33 @@ namespace LiveEditor
             PublicModule.thisConnection.Open();
 
             SqlCommand adp = new SqlCommand(strSQLQuery, PublicModule.thisConnection);
-            SqlDataReader dt = adp.ExecuteReader();
-            lv_Registor.Items.Clear();
-
-            while (dt.Read())
+            try
             {
-                ListViewItem item = new ListViewItem(dt.GetInt32(0).ToString());
-                item.SubItems.Add(dt.GetString(1));             //  1
-                item.SubItems.Add(dt.GetString(2));             //  2
-                item.SubItems.Add(dt.GetString(3));             //  3
-                item.SubItems.Add(dt.GetString(4));             //  4
-                item.SubItems.Add(dt.GetString(5));             //  5
-                item.SubItems.Add(dt.GetString(6));             //  6
-                lv_Registor.Items.Add(item);
-            }
+                SqlDataReader dt = adp.ExecuteReader();
+                lv_Registor.Items.Clear();
 
-            dt.Close();
-            PublicModule.thisConnection.Close();
-            adp.Dispose();
+                while (dt.Read())
+                {
+                    ListViewItem item = new ListViewItem(dt.GetInt32(0).ToString());
+                    item.SubItems.Add(dt.GetString(1));             //  1
+                    item.SubItems.Add(dt.GetString(2));             //  2
+                    item.SubItems.Add(dt.GetString(3));             //  3
+                    // The password is stored as a salted hash: the list shows none, and the
+                    // hash is kept in Tag for an edit that leaves the password empty.
+                    item.SubItems.Add("");                          //  4
+                    item.Tag = dt.GetString(4);
+                    item.SubItems.Add(dt.GetString(5));             //  5
+                    item.SubItems.Add(dt.GetString(6));             //  6
+                    lv_Registor.Items.Add(item);
+                }
+
+                dt.Close();
+            }
+            finally
+            {
+                PublicModule.thisConnection.Close();
+                adp.Dispose();
+            }
         }
         private void btn_RDelete_Click(object sender, System.EventArgs e)
         {
@@ -1358,15 +1370,22 @@ namespace LiveEditor
                         {
                             string UserCode = each.SubItems[0].Text;
                             
-                            lv_Registor.Items.Remove(each);                                                        
-                            
                             string Query = "delete from tb_UserMast where User_Code = @UserCode";
                             PublicModule.thisConnection.Open();
                             SqlCommand cmd = new SqlCommand(Query, PublicModule.thisConnection);
                             cmd.Parameters.AddWithValue("@UserCode", UserCode);
-                            cmd.ExecuteNonQuery();
-                            PublicModule.thisConnection.Close();
-                            cmd.Dispose();
+                            try
+                            {
+                                cmd.ExecuteNonQuery();
+                            }
+                            finally
+                            {
+                                PublicModule.thisConnection.Close();
+                                cmd.Dispose();
+                            }
+
+                            // The row leaves the list only once it has left the database.
+                            lv_Registor.Items.Remove(each);
                         }
                     }
                 }
@@ -1386,7 +1405,8 @@ namespace LiveEditor
                 txt_FirstName.Text = item.SubItems[1].Text;
                 txt_LastName.Text = item.SubItems[2].Text;
                 txt_LoginName.Text = item.SubItems[3].Text;
-                txt_Password.Text = item.SubItems[4].Text;
+                txt_Password.Text = string.Empty;
+                EditPassword = (string)item.Tag;
                 txt_Address.Text = item.SubItems[5].Text;
                 cb_Rights.SelectedIndex = cb_Rights.FindStringExact(item.SubItems[6].Text.Trim());
 
@@ -1432,15 +1452,21 @@ namespace LiveEditor
                 cmd.Parameters.AddWithValue("@FirstName", txt_FirstName.Text);
                 cmd.Parameters.AddWithValue("@LastName", txt_LastName.Text);
                 cmd.Parameters.AddWithValue("@LoginName", txt_LoginName.Text);
-                cmd.Parameters.AddWithValue("@Password", txt_Password.Text);
+                // A password left empty keeps the stored hash; a typed one is hashed.
+                cmd.Parameters.AddWithValue("@Password", txt_Password.Text == "" ? EditPassword : FrmLogin.HashPassword(txt_Password.Text));
                 cmd.Parameters.AddWithValue("@Address", txt_Address.Text);
                 cmd.Parameters.AddWithValue("@Right", cb_Rights.Text);
                 cmd.Parameters.AddWithValue("@RightID", cb_Rights.SelectedIndex.ToString());
                 cmd.Parameters.AddWithValue("@UserCode", DeleteUser);
-                cmd.ExecuteNonQuery();
-
-                PublicModule.thisConnection.Close();
-                cmd.Dispose();
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    PublicModule.thisConnection.Close();
+                    cmd.Dispose();
+                }
 
                 txt_FirstName.Text = string.Empty;
                 txt_LastName.Text = string.Empty;
@@ -1465,17 +1491,31 @@ namespace LiveEditor
             cmd2.Parameters.AddWithValue("@FirstName", txt_FirstName.Text);
             cmd2.Parameters.AddWithValue("@LastName", txt_LastName.Text);
             cmd2.Parameters.AddWithValue("@LoginName", txt_LoginName.Text);
-            cmd2.Parameters.AddWithValue("@Password", txt_Password.Text);
+            cmd2.Parameters.AddWithValue("@Password", FrmLogin.HashPassword(txt_Password.Text));
             cmd2.Parameters.AddWithValue("@Address", txt_Address.Text);
             cmd2.Parameters.AddWithValue("@Right", cb_Rights.Text);
             cmd2.Parameters.AddWithValue("@RightID", cb_Rights.SelectedIndex.ToString());
-            cmd2.ExecuteNonQuery();
+            try
+            {
+                cmd2.ExecuteNonQuery();
+            }
+            finally
+            {
+                PublicModule.thisConnection.Close();
+                cmd2.Dispose();
+            }
 
-            PublicModule.thisConnection.Close();
-            cmd2.Dispose();
+            txt_FirstName.Text = string.Empty;
+            txt_LastName.Text = string.Empty;
+            txt_LoginName.Text = string.Empty;
+            txt_Password.Text = string.Empty;
+            txt_Address.Text = string.Empty;
+            cb_Rights.SelectedIndex = 0;
+
             btn_RSave.Enabled = true;
             btn_RDelete.Enabled = true;
             btn_REdit.Enabled = false;
+            UserRight_Load();
             MessageBox.Show("User Name added successfully ....!", "Confirmation", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
@@ -1497,6 +1537,9 @@ namespace LiveEditor
                 {
                     components.Dispose();
                 }
+                // The graph is a COM object on Windows; the stand-in's is a plain object.
+                if (m_FilterGraph != null && Marshal.IsComObject(m_FilterGraph))
+                    Marshal.ReleaseComObject(m_FilterGraph);
             }
             base.Dispose( disposing );
         }

@@ -109,10 +109,16 @@ namespace LiveEditor.Tests
             Click("btn_RSave_Click");
             Assert.Equal(new[] { "User Name added successfully ....!" }, Ui.Shown);
             Assert.Equal("0", LogIn("priya", "pw42"));
+            using (System.Data.SqlClient.SqlConnection connection = new ComModules().thisConnection)
+            {
+                connection.Open();
+                Assert.NotEqual("pw42", new System.Data.SqlClient.SqlCommand("SELECT User_Password FROM tb_UserMast WHERE User_Loginname = 'priya'", connection).ExecuteScalar());
+            }
             using (Setting logger = Open())
                 Assert.False(Ui.Get<Button>(logger, "btn_UserRight").Enabled);
 
             Click("btn_UserRight_Click");
+            Assert.Equal("", list.Items.Cast<ListViewItem>().Single(item => item.SubItems[3].Text == "priya").SubItems[4].Text);
             list.Items.Cast<ListViewItem>().Single(item => item.SubItems[3].Text == "priya").Selected = true;
             Click("lv_Registor_DoubleClick");
             Assert.Equal("Priya", Get<TextBox>("txt_FirstName").Text);
