@@ -150,9 +150,9 @@ namespace LiveEditor
 
                 foreach (FileInfo file in fiArray)
                 {
-                    // The comparison is exact and case-sensitive. ".mp4" matches but ".MP4" does
-                    // not, and ".MKV" matches but ".mkv" does not.
-                    if (file.Extension == ".mp4" || file.Extension == ".wmv" || file.Extension == ".mov" || file.Extension == ".MKV" || file.Extension == ".avi" || file.Extension == ".MPEG-2" || file.Extension == ".AVCHD" || file.Extension == ".FLV" || file.Extension == ".F4V")
+                    // The extension is compared in upper case, so ".mp4", ".MP4" and ".Mp4" all match.
+                    string extension = file.Extension.ToUpperInvariant();
+                    if (extension == ".MP4" || extension == ".WMV" || extension == ".MOV" || extension == ".MKV" || extension == ".AVI" || extension == ".MPEG-2" || extension == ".AVCHD" || extension == ".FLV" || extension == ".F4V")
                     {
                         iFiles++;
 

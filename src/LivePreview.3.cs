@@ -347,16 +347,18 @@ public partial class LivePreview : Form
 					// SelectionStart back can leave the selection running to the end of the text).
 					this.richTextBox1.SelectionLength = 0;
 				}
-				// Return starts a new line stamped with the wall clock. It is marked handled, so
-				// the control does not add its own newline as well.
+				// Return starts a new line stamped with the wall clock. Its key press is
+				// suppressed, so the control does not add its own newline as well.
 				if (e.KeyCode == Keys.Return)
 				{
 					this.richTextBox1.Focus();
 					DateTime now = DateTime.Now;
 					this.richTextBox1.AppendText("\n" + now.ToString("HH:mm:ss") + " ", Color.Blue, FontStyle.Regular, FontStyle.Regular);
-					e.Handled = true;
+					e.SuppressKeyPress = true;
 				}
-				if (e.Control && e.KeyCode == Keys.B)
+				// SelectionFont is null for a selection of several fonts, which these keys then leave
+				// as it is.
+				if (e.Control && e.KeyCode == Keys.B && this.richTextBox1.SelectionFont != null)
 				{
 					Font selectionFont;
 					Font currentFont = this.richTextBox1.SelectionFont;
@@ -373,7 +375,7 @@ public partial class LivePreview : Form
 					this.richTextBox1.SelectionFont = selectionFont;
 					this.richTextBox1.Focus();
 				}
-				if (e.Control && e.KeyCode == Keys.I)
+				if (e.Control && e.KeyCode == Keys.I && this.richTextBox1.SelectionFont != null)
 				{
 					Font selectionFont;
 					Font currentFont = this.richTextBox1.SelectionFont;
@@ -388,22 +390,16 @@ public partial class LivePreview : Form
 					this.richTextBox1.SelectionFont = selectionFont;
 					this.richTextBox1.Focus();
 				}
-				if (e.Control && e.KeyCode == Keys.R)
+				// Ctrl+R makes the selection regular: bold, italic, underline and strikeout are cleared.
+				if (e.Control && e.KeyCode == Keys.R && this.richTextBox1.SelectionFont != null)
 				{
 					Font selectionFont;
 					Font currentFont = this.richTextBox1.SelectionFont;
-					if (currentFont.Italic)
-					{
-						selectionFont = new Font(currentFont, currentFont.Style & ~FontStyle.Regular);
-					}
-					else
-					{
-						selectionFont = new Font(currentFont, currentFont.Style | FontStyle.Regular);
-					}
+					selectionFont = new Font(currentFont, FontStyle.Regular);
 					this.richTextBox1.SelectionFont = selectionFont;
 					this.richTextBox1.Focus();
 				}
-				if (e.Control && e.KeyCode == Keys.U)
+				if (e.Control && e.KeyCode == Keys.U && this.richTextBox1.SelectionFont != null)
 				{
 					Font selectionFont;
 					Font currentFont = this.richTextBox1.SelectionFont;
@@ -447,29 +443,29 @@ public partial class LivePreview : Form
 						timeCode[1] = now.ToString("HH:mm:ss");
 						timeCode[2] = ":";
 						now = DateTime.Now;
-						// The frame field scales milliseconds to 25 per second and rounds. For
-						// example, 480 ms gives 12. Values at 980 ms and above round to 25, so the
-						// field ranges from 00 to 25. DateTime.Now is read again for each part, so
+						// The frame field scales milliseconds to 25 per second and rounds down. For
+						// example, 480 ms gives 12 and 980 ms gives 24, so the field ranges from 00
+						// to 24. DateTime.Now is read again for each part, so
 						// the fields can come from slightly different instants.
-						timeCode[3] = Math.Round(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
+						timeCode[3] = Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						timeCode[4] = " ]";
 						this.richTextBox1.AppendText(string.Concat(timeCode), Color.Blue, FontStyle.Bold, FontStyle.Underline);
 						this.BeginEnd = 1;
 						now = DateTime.Now;
 						string clockText = now.ToString("HH:mm:ss").ToString();
 						now = DateTime.Now;
-						this.StartTime = clockText + ":" + Math.Round(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
+						this.StartTime = clockText + ":" + Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						now = DateTime.Now;
 						this.S_Time = now.ToString();
 						now = DateTime.Now;
 						// The position is minutes times 60 plus seconds, plus milliseconds times
-						// 0.01. For 12:34.560 that is 754 + 5.6 = 759.6. Hours are not part of it,
+						// 0.001. For 12:34.560 that is 754 + 0.56 = 754.56. Hours are not part of it,
 						// so the value repeats every hour.
 						int minuteSeconds = Convert.ToInt32(now.ToString("mm")) * 60;
 						now = DateTime.Now;
 						int totalSeconds = minuteSeconds + Convert.ToInt32(now.ToString("ss"));
 						now = DateTime.Now;
-						double fraction = (double)now.Millisecond * 0.01;
+						double fraction = (double)now.Millisecond * 0.001;
 						double position = (double)totalSeconds + fraction;
 						this.SqlStartPosition = position.ToString();
 						// A new grid row is opened holding only the start time. The end time,
@@ -548,14 +544,14 @@ public partial class LivePreview : Form
 						timeCode[1] = now.ToString("HH:mm:ss");
 						timeCode[2] = ":";
 						now = DateTime.Now;
-						timeCode[3] = Math.Round(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
+						timeCode[3] = Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						timeCode[4] = " ]";
 						this.richTextBox1.AppendText(string.Concat(timeCode), Color.Blue, FontStyle.Bold, FontStyle.Underline);
 						this.BeginEnd = 1;
 						now = DateTime.Now;
 						string clockText = now.ToString("HH:mm:ss").ToString();
 						now = DateTime.Now;
-						this.StartTime = clockText + ":" + Math.Round(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
+						this.StartTime = clockText + ":" + Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						now = DateTime.Now;
 						this.S_Time = now.ToString();
 						now = DateTime.Now;
@@ -563,7 +559,7 @@ public partial class LivePreview : Form
 						now = DateTime.Now;
 						int totalSeconds = minuteSeconds + Convert.ToInt32(now.ToString("ss"));
 						now = DateTime.Now;
-						double fraction = (double)now.Millisecond * 0.01;
+						double fraction = (double)now.Millisecond * 0.001;
 						double position = (double)totalSeconds + fraction;
 						this.SqlStartPosition = position.ToString();
 						int index = this.DGView.Rows.Add();
@@ -631,7 +627,7 @@ public partial class LivePreview : Form
 						timeCode[1] = now.ToString("HH:mm:ss");
 						timeCode[2] = ":";
 						now = DateTime.Now;
-						timeCode[3] = Math.Round(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
+						timeCode[3] = Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						timeCode[4] = " ]";
 						this.richTextBox1.AppendText(string.Concat(timeCode), Color.Blue, FontStyle.Bold, FontStyle.Underline);
 						// SelectTimeAdd is the text position just after the new timecode, where
@@ -640,7 +636,7 @@ public partial class LivePreview : Form
 						now = DateTime.Now;
 						string clockText = now.ToString("HH:mm:ss").ToString();
 						now = DateTime.Now;
-						this.StartTime = clockText + ":" + Math.Round(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
+						this.StartTime = clockText + ":" + Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						now = DateTime.Now;
 						this.E_Time = now.ToString();
 						now = DateTime.Now;
@@ -648,7 +644,7 @@ public partial class LivePreview : Form
 						now = DateTime.Now;
 						int totalSeconds = minuteSeconds + Convert.ToInt32(now.ToString("ss"));
 						now = DateTime.Now;
-						double fraction = (double)now.Millisecond * 0.01;
+						double fraction = (double)now.Millisecond * 0.001;
 						double position = (double)totalSeconds + fraction;
 						this.SqlEndPosition = position.ToString();
 						now = DateTime.Now;

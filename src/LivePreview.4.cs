@@ -50,16 +50,17 @@ namespace LiveEditor
                 SelectEnd = richTextBox1.TextLength - SelectStart;
 
                 //Taking Start time
-                richTextBox1.AppendText("\n[ " + DateTime.Now.ToString("HH:mm:ss") + ":" + Math.Round((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00") + " ]", Color.Blue, FontStyle.Bold, FontStyle.Underline);
+                richTextBox1.AppendText("\n[ " + DateTime.Now.ToString("HH:mm:ss") + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00") + " ]", Color.Blue, FontStyle.Bold, FontStyle.Underline);
                 // The position just after the appended stamp becomes the start of the next note's
                 // text, through SelectStart further down.
                 SelectTimeAdd = richTextBox1.TextLength;
-                StartTime = (DateTime.Now.ToString("HH:mm:ss").ToString() + ":" + Math.Round((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00"));
+                StartTime = (DateTime.Now.ToString("HH:mm:ss").ToString() + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00"));
 
                 //Taking End time
                 if (DateTime.Now.ToString("HH") == "00")
                 {
-                    E_Time = DateTime.Now.Date.AddDays(-1).ToString();
+                    // Hour 00 is booked to the previous day, so the end is that day's 23:59:59.
+                    E_Time = DateTime.Now.Date.AddSeconds(-1).ToString();
                 }
                 else
                 {
@@ -80,7 +81,7 @@ namespace LiveEditor
                 // pinned to 23:59:59 plus the current frame instead of the real clock.
                 if (DateTime.Now.ToString("HH") == "00")
                 {
-                    EndTime = "23:" + 59 + ":" + 59 + ":" + Math.Round((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
+                    EndTime = "23:" + 59 + ":" + 59 + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
                 }
                 else
                 {
@@ -139,13 +140,13 @@ namespace LiveEditor
                 //Taking End time
                 if (DateTime.Now.ToString("HH") == "00")
                 {
-                    SqlEndTime = "23:" + 59 + ":" + 59 + ":" + Math.Round((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
+                    SqlEndTime = "23:" + 59 + ":" + 59 + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
                 }
                 else
                 {
                     // Outside hour 00 the stored end time takes the hour just finished and fixes
                     // minutes and seconds at 59:59.
-                    SqlEndTime = DateTime.Now.AddHours(-1).ToString("HH") + ":" + 59 + ":" + 59 + ":" + Math.Round((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
+                    SqlEndTime = DateTime.Now.AddHours(-1).ToString("HH") + ":" + 59 + ":" + 59 + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
                 }
 
                 SelectStart = SelectTimeAdd;
@@ -335,7 +336,9 @@ namespace LiveEditor
             }
             catch
             {
-
+                // Shown once the tick is done, so the box holds up neither the hourly save nor the
+                // capture restarts that follow this call.
+                BeginInvoke(new Action(() => MessageBox.Show("Failed to data entry......!")));
             }
             
         }
@@ -353,6 +356,10 @@ namespace LiveEditor
         {
             Font currentFont = richTextBox1.SelectionFont;
             Font newFont;
+            // SelectionFont is null for a selection of several fonts, which the style buttons and
+            // the font name and size lists then leave as it is.
+            if (currentFont == null)
+                return;
 
             // Each style button toggles one flag and keeps the others, and its grey background
             // shows whether the flag is now on.
@@ -383,6 +390,8 @@ namespace LiveEditor
         {
             Font currentFont = richTextBox1.SelectionFont;
             Font newFont;
+            if (currentFont == null)
+                return;
 
             if (currentFont.Underline == true)
 
@@ -411,6 +420,8 @@ namespace LiveEditor
         {
             Font currentFont = richTextBox1.SelectionFont;
             Font newFont;
+            if (currentFont == null)
+                return;
 
             if (currentFont.Bold == true)
 
@@ -439,6 +450,8 @@ namespace LiveEditor
         {
             Font currentFont = richTextBox1.SelectionFont;
             Font newFont;
+            if (currentFont == null)
+                return;
 
             if (currentFont.Strikeout == true)
 
@@ -496,6 +509,8 @@ namespace LiveEditor
         private void CBFontName_SelectedIndexChanged(object sender, EventArgs e)
         {
             Font oldfont;
+            if (richTextBox1.SelectionFont == null)
+                return;
             
                 oldfont = new Font(
                 (CBFontName.SelectedItem.ToString()),
@@ -513,6 +528,8 @@ namespace LiveEditor
             float.TryParse(CBFontSize.SelectedItem.ToString(), out value);
 
             Font oldfont;
+            if (richTextBox1.SelectionFont == null)
+                return;
 
             oldfont = new Font(
                 richTextBox1.SelectionFont.Name,
@@ -537,7 +554,7 @@ namespace LiveEditor
             // is not kept.
             saveFileDialog1.FileName = "LiveEditorText.txt";
             saveFileDialog1.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            saveFileDialog1.Filter = "TXT|.txt";
+            saveFileDialog1.Filter = "TXT|*.txt";
             saveFileDialog1.Title = "Save";
 
             if (saveFileDialog1.ShowDialog() == DialogResult.OK)

@@ -47,10 +47,11 @@ namespace LiveEditor
                 ch4_Setting = ChannelSetting.FunSetting("ISO2");
                 Channal4();
             }
-            // This block runs only when a tick lands inside second 0 of minute 0. Minute and
-            // second are read by separate DateTime.Now calls.
-            if (DateTime.Now.Minute == 0 && DateTime.Now.Second == 0)
+            // This block runs on the first tick of each new hour, so a tick that drifts past
+            // second 0 still makes the cut.
+            if (DateTime.Now.Hour != tickHour)
             {
+                tickHour = DateTime.Now.Hour;
                 // The two-digit suffix marks the source in the file name. An unknown SourceName
                 // leaves it empty.
                 string str = "";
@@ -273,12 +274,18 @@ namespace LiveEditor
             // A null SqlClipId is sent as DBNull. A comparison with NULL matches no row, so
             // nothing is updated.
             sqlCommand.Parameters.AddWithValue("@ClipId", (object)SqlClipId ?? DBNull.Value);
-            // The shared connection is opened and closed around this one command. If
-            // ExecuteNonQuery throws, the connection stays open and the command is not disposed.
+            // The shared connection is opened and closed around this one command, and closed
+            // even when ExecuteNonQuery throws.
             PublicModule.thisConnection.Open();
-            sqlCommand.ExecuteNonQuery();
-            PublicModule.thisConnection.Close();
-            sqlCommand.Dispose();
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                PublicModule.thisConnection.Close();
+                sqlCommand.Dispose();
+            }
             // The new id is ddMMyyyy followed by HHmmssfff, which is 17 digits and fits the
             // NUMERIC(18,0) cast above.
             SqlClipId = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");

@@ -26,6 +26,8 @@ namespace LiveEditor
         FrmClipName FormClipName = new FrmClipName();
         //======== Preview Variable Start Here =================       
         int iCount = 0;
+        // The hour of the last timer tick; a tick in another hour makes the hourly cut.
+        int tickHour = DateTime.Now.Hour;
         int newVolume = 0;
         int BeginEnd = 0;
         string StartTime = "";
@@ -627,8 +629,8 @@ namespace LiveEditor
         public void FillUserCombox()
         {
 
-            // Open throws if the connection is already open. If Fill throws, Close on the shared
-            // connection is never reached.
+            // Open throws if the connection is already open. If Fill throws, the shared connection
+            // is still closed.
             PublicModule.thisConnection.Open();
 
             DataTable dtComboBox = new DataTable();
@@ -636,9 +638,17 @@ namespace LiveEditor
             String sqlQuery = "SELECT User_Loginname, User_RightID FROM tb_UserMast where User_RightID = 1";
 
             SqlCommand myCommand = new SqlCommand(sqlQuery, PublicModule.thisConnection);
-            using (SqlDataAdapter sda = new SqlDataAdapter(myCommand))
+            try
             {
-                sda.Fill(dtComboBox);
+                using (SqlDataAdapter sda = new SqlDataAdapter(myCommand))
+                {
+                    sda.Fill(dtComboBox);
+                }
+            }
+            finally
+            {
+                PublicModule.thisConnection.Close();
+                myCommand.Dispose();
             }
             // A synthetic "All" row with User_RightID 10 goes in at index 0, so it is the first
             // entry and the default choice. The query only returns users whose right ID is 1, so a
@@ -653,9 +663,6 @@ namespace LiveEditor
             this.ts_AssigntoUser.ComboBox.DataSource = dtComboBox;
             this.ts_AssigntoUser.ComboBox.DisplayMember = "User_Loginname";
             this.ts_AssigntoUser.ComboBox.ValueMember = "User_RightID";
-
-            PublicModule.thisConnection.Close();
-            myCommand.Dispose();
         }
 
         #endregion

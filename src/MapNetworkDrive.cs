@@ -1,6 +1,7 @@
 using IWshRuntimeLibrary;
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace LiveEditor
 {
@@ -42,10 +43,10 @@ namespace LiveEditor
         /// <param name="isPersistent">Flag that indicates the drive to be mapped back during boot</param>
         public void DisconnectDrive(string driveLetter, bool willForce, bool isPersistent)
         {
-            // A drive letter without a trailing separator (for example "Z:") resolves to that
-            // drive's current directory, so the check passes only while the drive exists. If it is
-            // absent, nothing is removed and no error is raised.
-            if (Directory.Exists(driveLetter))
+            // The mapping is removed even while its server or share is unreachable (a folder
+            // check would then fail). If the letter has no mapping, the call throws and nothing
+            // else is done.
+            try
             {
                 // Disconnect the specified drive.
                 object force = willForce;
@@ -53,6 +54,9 @@ namespace LiveEditor
                 // MapDrive calls this with force and persistent both true, so any existing mapping
                 // on the letter is dropped, including one restored at logon.
                 _networkShell.RemoveNetworkDrive(driveLetter, ref force, ref persist);
+            }
+            catch (COMException)
+            {
             }
         }
 

@@ -1,10 +1,15 @@
 namespace LiveEditor
 {
+    using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
 
     public static class RichTextBoxExtensions
     {
+        // One Font per style, made once and shared by every call. The box may keep drawing with a
+        // font it was given, so the fonts are kept rather than disposed.
+        private static readonly Dictionary<FontStyle, Font> Fonts = new Dictionary<FontStyle, Font>();
+
         /// <summary>
         /// Add Text at the end of RichtextBox with certain text properties
         /// </summary>
@@ -19,8 +24,10 @@ namespace LiveEditor
             box.SelectionStart = box.TextLength;
             box.SelectionColor = color;
             // The two styles are OR-ed, so passing FontStyle.Regular for either argument just
-            // leaves the other unchanged. A new Font is made on every call.
-            Font style = new Font("Times New Roman", 12, (Style | Underline));
+            // leaves the other unchanged.
+            Font style;
+            if (!Fonts.TryGetValue(Style | Underline, out style))
+                Fonts[Style | Underline] = style = new Font("Times New Roman", 12, (Style | Underline));
             box.SelectionFont = style; 
             box.AppendText(text);
             // Resetting colour and font after the append keeps later typing and the trailing space
@@ -46,7 +53,9 @@ namespace LiveEditor
             // Same steps as AppendText, including the trailing space.
             box.SelectionStart = box.TextLength;
             box.SelectionColor = color;
-            Font style = new Font("Times New Roman", 12, (Style | Underline));
+            Font style;
+            if (!Fonts.TryGetValue(Style | Underline, out style))
+                Fonts[Style | Underline] = style = new Font("Times New Roman", 12, (Style | Underline));
             box.SelectionFont = style;
             box.AppendText(text);
             box.SelectionLength = box.TextLength;

@@ -183,7 +183,8 @@ namespace LiveEditor.Tests
             Assert.Matches(@"^00:00:0\d$", Cell(0, "Duration"));
             Assert.Contains("Goal by number 9", Cell(0, "ClipMetadata"));
             Assert.Equal(Cell(0, "End_Time"), Cell(1, "Start_Time"));
-            DataTable rows = Query("SELECT Source_Name, LoginUser, Clip_MetaData, Start_Time, End_Time, LocationName FROM tb_MetaDataEntry WHERE Clip_Id = @ClipId ORDER BY Source_Name", Get<string>("SqlClipId"));
+            DataTable rows = Query("SELECT Source_Name, LoginUser, Clip_MetaData, Start_Time, End_Time, LocationName, Start_Position FROM tb_MetaDataEntry WHERE Clip_Id = @ClipId ORDER BY Source_Name", Get<string>("SqlClipId"));
+            int[] start = Cell(0, "Start_Time").Split(':').Select(int.Parse).ToArray();
             Assert.Equal(new[] { "ISO 1", "MASTER 1" }, rows.Rows.Cast<DataRow>().Select(row => (string)row["Source_Name"]));
             foreach (DataRow row in rows.Rows)
             {
@@ -192,6 +193,8 @@ namespace LiveEditor.Tests
                 Assert.Equal(Cell(0, "Start_Time"), row["Start_Time"]);
                 Assert.Equal(Cell(0, "End_Time"), row["End_Time"]);
                 Assert.Equal("Studio", row["LocationName"]);
+                // Seconds into the hour, milliseconds included: as the timecode's mm:ss and frames.
+                Assert.InRange(double.Parse((string)row["Start_Position"]) - start[1] * 60 - start[2] - start[3] / 25.0, 0, 0.1);
             }
         }
 
@@ -254,19 +257,20 @@ namespace LiveEditor.Tests
         [Fact]
         public void Job11_HourlyCut_ClosesTheSegmentAndFilesItUnderTheHourJustFinished()
         {
-            // The local clock is set to 09:59 (seconds as UTC's), so the next whole minute is
-            // 10:00:00, when the timer's tick makes the cut.
-            DateTime next = DateTime.UtcNow.AddMinutes(1);
+            // The local clock is set to 10:00 (seconds as UTC's, past second 0), and the last
+            // tick was in hour 09, so this tick makes the cut even though it missed 10:00:00.
+            while (DateTime.UtcNow.Second == 0 || DateTime.UtcNow.Second > 57)
+                System.Threading.Thread.Sleep(10);
+            DateTime now = DateTime.UtcNow;
             TimeZoneInfo.ClearCachedData();
             object cachedData = typeof(TimeZoneInfo).GetField("s_cachedData", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             cachedData.GetType().GetField("_localTimeZone", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(cachedData, TimeZoneInfo.CreateCustomTimeZone("cut", TimeSpan.FromMinutes(600 - next.Hour * 60 - next.Minute), "cut", "cut"));
+                .SetValue(cachedData, TimeZoneInfo.CreateCustomTimeZone("cut", TimeSpan.FromMinutes(600 - now.Hour * 60 - now.Minute), "cut", "cut"));
             try
             {
                 Key(Keys.Control | Keys.T);
                 pad.AppendText("First hour");
-                while (DateTime.Now.Minute != 0)
-                    System.Threading.Thread.Sleep(10);
+                Ui.Set(form, "tickHour", 9);
 
                 Click("timer1_Tick");
 
@@ -280,6 +284,12 @@ namespace LiveEditor.Tests
                 DateTime finished = DateTime.Now.AddHours(-1);
                 string script = Path.Combine(drive, "ScriptFile", "MASTER 1", finished.ToString("dd-MM-yyyy"), finished.ToString("yyyyMMdd") + "09000001.txt");
                 Assert.Contains("First hour", File.ReadAllText(script));
+
+                // A cut that cannot close a segment (the grid was cleared) says so.
+                Click("btn_Clear_Click");
+                Ui.Call(form, "SendKeyFunction");
+                Application.DoEvents();
+                Assert.Contains("Failed to data entry......!", Ui.Shown);
             }
             finally
             {
@@ -355,6 +365,7 @@ namespace LiveEditor.Tests
             string folder = drive + "Match";
             Directory.CreateDirectory(folder + "/First half");
             File.WriteAllText(folder + "/game.mp4", "");
+            File.WriteAllText(folder + "/replay.MP4", "");
             File.WriteAllText(folder + "/game.txt", "");
             TreeView tree = Get<TreeView>("treeView1");
             TreeNode node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "");
@@ -366,8 +377,8 @@ namespace LiveEditor.Tests
 
             tree.SelectedNode = node;
 
-            Assert.Equal("1 Folder(s)  1 File(s)", Get<ToolStripStatusLabel>("StatusLabel1").Text);
-            Assert.Equal(new[] { "First half", "game.mp4" }, node.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal("1 Folder(s)  2 File(s)", Get<ToolStripStatusLabel>("StatusLabel1").Text);
+            Assert.Equal(new[] { "First half", "game.mp4", "replay.MP4" }, node.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(n => n, StringComparer.Ordinal));
             Click("btn_FolderView_Click");
             Assert.True(Get<SplitContainer>("FirstSplit").Panel1Collapsed);
         }
