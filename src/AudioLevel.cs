@@ -23,10 +23,10 @@ namespace LiveEditor
 
         int ISampleGrabberCB.BufferCB(double SampleTime, IntPtr pBuffer, int BufferLen)
         {
-            if (savedArray == null)
+            if (savedArray == null || savedArray.Length < BufferLen / 2)
             {
-                // Allocated once on first use and reused for every later buffer.
-                savedArray = new short[50000];
+                // Allocated on first use and reused for later buffers; a larger buffer grows it.
+                savedArray = new short[Math.Max(50000, BufferLen / 2)];
             }
             // BufferLen counts bytes; halving it gives the number of 16-bit samples to copy.
             Marshal.Copy(pBuffer, savedArray, 0, BufferLen / 2);
@@ -73,14 +73,14 @@ namespace LiveEditor
                 sampleCnt = BufferLen / 2;
             }
 
-            // At most 250 entries are read, so 125 left/right pairs.
+            // sampleCnt counts left/right pairs; at most 250 pairs are read.
             if (sampleCnt > MAXSAMPLES)
             {
                 sampleCnt = MAXSAMPLES;
             }
 
             // Stepping by two visits one left/right pair per pass.
-            for (int i = 0; i < sampleCnt; i += 2)
+            for (int i = 0; i < sampleCnt * 2; i += 2)
             {
                 // Math.Abs throws OverflowException on short.MinValue, so -32768 is clamped to
                 // 32767.

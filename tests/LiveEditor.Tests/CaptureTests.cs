@@ -39,7 +39,14 @@ namespace LiveEditor.Tests
             AudioLevel level = (AudioLevel)meter;
             Assert.Equal(1000, level.PeakLeft);
             Assert.Equal(32767, level.PeakRight);
-            Assert.True(level.Left > 0 && level.Right > 2 * level.Left);
+            Assert.Equal(1000, level.Left);
+            Assert.True(level.Right > 2 * level.Left);
+
+            // A buffer over 100,000 bytes is measured too.
+            short[] large = new short[60000];
+            large[0] = 300;
+            WithBuffer(large, (ptr, bytes) => meter.BufferCB(0, ptr, bytes));
+            Assert.Equal(300, level.PeakLeft);
         }
 
         [Fact]
