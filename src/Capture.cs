@@ -673,6 +673,9 @@ namespace LiveEditor
         /// </summary>
         public void InitializeGraph()
         {            
+            // A graph left from an earlier build is released as the first step of the build
+            // below, so it does not keep running in the preview or holding the devices.
+            IFilterGraph2 oldGraph = m_FilterGraph;
             m_FilterGraph = new FilterGraph() as IFilterGraph2;
             m_mediaCtrl = m_FilterGraph as IMediaControl;
             mediaSeeking = (IMediaSeeking)m_FilterGraph;
@@ -686,6 +689,11 @@ namespace LiveEditor
                 Marshal.ReleaseComObject(capGraph);
                 capGraph = null;
             }
+            // So is the earlier graph's ROT entry.
+            if (m_rot != null)
+            {
+                m_rot.Dispose();
+            }
             m_rot = new DsROTEntry(m_FilterGraph);
 
             DsDevice[] captureDevice;
@@ -694,6 +702,27 @@ namespace LiveEditor
 
             try
             {
+                // The earlier graph and its source filters go first, so the devices are free.
+                if (oldGraph != null)
+                {
+                    Marshal.ReleaseComObject(oldGraph);
+                    m_bRunning = false;
+                }
+                if (capFilter != null)
+                {
+                    Marshal.ReleaseComObject(capFilter);
+                    capFilter = null;
+                }
+                if (AcapFilter != null)
+                {
+                    Marshal.ReleaseComObject(AcapFilter);
+                    AcapFilter = null;
+                }
+                if (infiniteAudio != null)
+                {
+                    Marshal.ReleaseComObject(infiniteAudio);
+                    infiniteAudio = null;
+                }
                 capGraph = new CaptureGraphBuilder2() as ICaptureGraphBuilder2;
                 hr = capGraph.SetFiltergraph(m_FilterGraph);
                 DsError.ThrowExceptionForHR(hr);
@@ -832,7 +861,7 @@ namespace LiveEditor
             {
                 // Releases only these local wrapper references. The graph keeps its own references
                 // to the filters it holds, so the running pipeline stays intact. capFilter,
-                // AcapFilter and infiniteAudio are not released here.
+                // AcapFilter and infiniteAudio are not released here but in CloseInterfaces.
                 if (capGraph != null)
                 {
                     Marshal.ReleaseComObject(capGraph);
@@ -908,6 +937,12 @@ namespace LiveEditor
                     throw new NotSupportedException("Unknown Grabber Media Format");
                 }
                 VideoInfoHeader videoInfoHeader = (VideoInfoHeader)Marshal.PtrToStructure(media.formatPtr, typeof(VideoInfoHeader));
+                // The grabber reads the frames as they arrive, so it takes the connected size
+                // before any override below.
+                grabber.m_videoWidth = videoInfoHeader.BmiHeader.Width;
+                grabber.m_videoHeight = videoInfoHeader.BmiHeader.Height;
+                // Bytes per row with no padding. For RGB32 at 720 wide that is 720 * 4 = 2880.
+                grabber.m_stride = grabber.m_videoWidth * (videoInfoHeader.BmiHeader.BitCount / 8);
                 if (m_Frames != 0)
                 {
                     // For example, VideoFrames = 25 gives 10,000,000 / 25 = 400,000 (100 ns
@@ -921,15 +956,11 @@ namespace LiveEditor
                 }
                 Width = videoInfoHeader.BmiHeader.Width;
                 Height = videoInfoHeader.BmiHeader.Height;
-                // For example, a BitRate of 629,440,000 gives 6294.
-                VBitRate = videoInfoHeader.BitRate / 100000;
+                // For example, a BitRate of 629,440,000 gives 629440.
+                VBitRate = videoInfoHeader.BitRate / 1000;
                 // A zero AvgTimePerFrame throws DivideByZeroException here, which ends in the
                 // catch below.
                 Frames = 10000000 / videoInfoHeader.AvgTimePerFrame;
-                grabber.m_videoWidth = videoInfoHeader.BmiHeader.Width;
-                grabber.m_videoHeight = videoInfoHeader.BmiHeader.Height;
-                // Bytes per row with no padding. For RGB32 at 720 wide that is 720 * 4 = 2880.
-                grabber.m_stride = grabber.m_videoWidth * (videoInfoHeader.BmiHeader.BitCount / 8);
 
                 DsUtils.FreeAMMediaType(media);
                 media = null;
@@ -1004,9 +1035,9 @@ namespace LiveEditor
         }
 
         /// <summary>
-        /// Reports fixed values of 44,100 Hz, 16 bits and 2 channels, whatever the connected format
-        /// is. The connection is already made, so the SetMediaType call below only affects later
-        /// connections.
+        /// Reports the connected format's sample rate and bitrate, then asks for 44,100 Hz, 16 bits
+        /// and 2 channels. The connection is already made, so the SetMediaType call below only
+        /// affects later connections.
         /// </summary>
         private void SetAudioSampleGrabber(ISampleGrabber sampGrabber)
         {
@@ -1027,6 +1058,10 @@ namespace LiveEditor
                 //retrieve the size info
                 WaveFormatEx wfex = new WaveFormatEx();
                 wfex = (WaveFormatEx)Marshal.PtrToStructure(media.formatPtr, typeof(WaveFormatEx));
+                Samples = wfex.nSamplesPerSec;
+                // For example 16-bit stereo at 44,100 Hz: 176,400 * 8 / 1000 = 1411.2, which
+                // rounds to 1411 kb/s.
+                m_AudioBiteRate = (int)Math.Round((double)(wfex.nAvgBytesPerSec * 8) / 1000);
                 wfex.wBitsPerSample = 16;
                 wfex.nSamplesPerSec = 44100;
                 wfex.nChannels = 2;
@@ -1040,9 +1075,6 @@ namespace LiveEditor
                 Marshal.StructureToPtr(wfex, media.formatPtr, false);
                 sampGrabber.SetMediaType(media);
 
-                Samples = wfex.nSamplesPerSec;
-                // 176,400 * 8 / 1000 = 1411.2, which rounds to 1411 kb/s.
-                m_AudioBiteRate = (int)Math.Round((double)(wfex.nAvgBytesPerSec * 8) / 1000);
                 // Only formatPtr is freed; the type's other members are not.
                 Marshal.FreeCoTaskMem(media.formatPtr); media.formatPtr = IntPtr.Zero;
             }
@@ -1058,7 +1090,7 @@ namespace LiveEditor
 
         /// <summary>
         /// Makes the graph's video window a child of PreviewWindow. PreviewWindow must not be null
-        /// here. The Resize handler is added on every call, so calling this twice adds it twice.
+        /// here. The Resize handler is removed before it is added, so it is hooked only once.
         /// </summary>
         public void SetupVideoWindow()
         {
@@ -1075,6 +1107,7 @@ namespace LiveEditor
                 if (hr < 0) Marshal.ThrowExceptionForHR(hr);
 
                 //Position video window in client rect of owner window
+                previewWindow.Resize -= new EventHandler(onPreviewWindowResize);
                 previewWindow.Resize += new EventHandler(onPreviewWindowResize);
                 // Sizes the window once at once, so it fills the client area before it is shown.
                 onPreviewWindowResize(this, null);
@@ -1186,9 +1219,10 @@ namespace LiveEditor
         }
 
         /// <summary>
-        /// Stops the graph, then releases renderer, grabber and control references. The ROT entry
-        /// and graph are handled after the try block, so they are released even when an earlier
-        /// step throws. Called from both Dispose and the finalizer.
+        /// Stops the graph, hides and detaches its window, then releases source, renderer, grabber
+        /// and control references. The ROT entry and graph are handled after the try block, so
+        /// they are released even when an earlier step throws. Called from both Dispose and the
+        /// finalizer.
         /// </summary>
         private void CloseInterfaces()
         {
@@ -1198,6 +1232,18 @@ namespace LiveEditor
                 if (m_mediaCtrl != null)
                 {
                     int hr = m_mediaCtrl.Stop();                   
+
+                    // The window is hidden and detached from the preview control while the graph
+                    // is still held.
+                    if (mediaEventEx != null)
+                        mediaEventEx.SetNotifyWindow(IntPtr.Zero, WM_GRAPHNOTIFY, IntPtr.Zero);
+                    if (videoWindow != null)
+                    {
+                        videoWindow.put_Visible(OABool.False);
+                        videoWindow.put_Owner(IntPtr.Zero);                        
+                    }
+                    if (previewWindow != null)
+                        previewWindow.Resize -= new EventHandler(onPreviewWindowResize);
                     
                     // capGraph is normally already null here, because InitializeGraph releases it
                     // in its finally block.
@@ -1205,6 +1251,21 @@ namespace LiveEditor
                     {
                         Marshal.ReleaseComObject(capGraph);
                         capGraph = null;
+                    }
+                    if (capFilter != null)
+                    {
+                        Marshal.ReleaseComObject(capFilter);
+                        capFilter = null;
+                    }
+                    if (AcapFilter != null)
+                    {
+                        Marshal.ReleaseComObject(AcapFilter);
+                        AcapFilter = null;
+                    }
+                    if (infiniteAudio != null)
+                    {
+                        Marshal.ReleaseComObject(infiniteAudio);
+                        infiniteAudio = null;
                     }
                     
                     if (AudioDecoder != null)
@@ -1276,14 +1337,6 @@ namespace LiveEditor
                     pDisplay = null;
                     m_mediaCtrl = null;
                     m_bRunning = false;
-
-                    if (mediaEventEx != null)
-                        mediaEventEx.SetNotifyWindow(IntPtr.Zero, WM_GRAPHNOTIFY, IntPtr.Zero);
-                    if (videoWindow != null)
-                    {
-                        videoWindow.put_Visible(OABool.False);
-                        videoWindow.put_Owner(IntPtr.Zero);                        
-                    }
                 }
             }
             catch (Exception e)
