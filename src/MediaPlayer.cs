@@ -415,8 +415,15 @@ namespace LiveEditor
                 bool found = (info.name == pinname);
                 DsUtils.FreePinInfo(info);
                 if (found)
+                {
+                    Marshal.FreeCoTaskMem(fetched);
+                    Marshal.ReleaseComObject(epins);
                     return pins[0];
+                }
+                Marshal.ReleaseComObject(pins[0]);
             }
+            Marshal.FreeCoTaskMem(fetched);
+            Marshal.ReleaseComObject(epins);
             checkHR(-1, "Pin not found");
             return null;
         }
@@ -689,6 +696,13 @@ namespace LiveEditor
 
                 // Grab the size info
                 VideoInfoHeader videoInfoHeader = (VideoInfoHeader)Marshal.PtrToStructure(media.formatPtr, typeof(VideoInfoHeader));
+                // The grabber reads the frames as they arrive, so it takes the connected size
+                // before any override below.
+                this.grabber.m_videoWidth = videoInfoHeader.BmiHeader.Width;
+                this.grabber.m_videoHeight = videoInfoHeader.BmiHeader.Height;
+                // Bytes per row of the grabbed frame. With the RGB32 type set on the video
+                // grabber, a 1920-pixel row is 1920 * (32 / 8) = 7680 bytes.
+                this.grabber.m_stride = this.grabber.m_videoWidth * (videoInfoHeader.BmiHeader.BitCount / 8);
                 // A non-zero m_Frames overrides the negotiated frame time. It is in 100 ns units,
                 // so 25 gives 10000000 / 25 = 400000.
                 if (m_Frames != 0)
@@ -706,16 +720,11 @@ namespace LiveEditor
 
                 this.Width = videoInfoHeader.BmiHeader.Width;
                 this.Height = videoInfoHeader.BmiHeader.Height;
-                // BitRate is in bits per second, so 5,000,000 bps is stored as 50.
-                this.VBitRate = videoInfoHeader.BitRate / 100000;
+                // BitRate is in bits per second, so 5,000,000 bps is stored as 5000 kb/s.
+                this.VBitRate = videoInfoHeader.BitRate / 1000;
                 // Converts 100 ns units back to frames per second. Example: 400000 gives 25.
                 // Integer division truncates, so 333667 (29.97 fps) gives 29.
                 this.Frames = 10000000 / videoInfoHeader.AvgTimePerFrame;
-                this.grabber.m_videoWidth = videoInfoHeader.BmiHeader.Width;
-                this.grabber.m_videoHeight = videoInfoHeader.BmiHeader.Height;
-                // Bytes per row of the grabbed frame. With the RGB32 type set on the video
-                // grabber, a 1920-pixel row is 1920 * (32 / 8) = 7680 bytes.
-                this.grabber.m_stride = this.grabber.m_videoWidth * (videoInfoHeader.BmiHeader.BitCount / 8);
                 DsUtils.FreeAMMediaType(media);
                 media = null;
             }
@@ -741,6 +750,8 @@ namespace LiveEditor
 
                 DsUtils.FreeAMMediaType(media);
                 media = null;
+                // Mode 1 selects the buffer callback, so grabber receives each frame.
+                hr = sampGrabber.SetCallback(grabber, 1);
                 DsError.ThrowExceptionForHR(hr);
             }
             catch (Exception excp)
@@ -838,6 +849,7 @@ namespace LiveEditor
                     Marshal.ThrowExceptionForHR(hr);
 
                 // Use helper function to position video window in client rect of main application window
+                this.PreviewWindow.Resize -= new EventHandler(this.onPreviewWindowResize);
                 this.PreviewWindow.Resize += new EventHandler(this.onPreviewWindowResize);
                 // Called once immediately so the video fills the current client area before it is
                 // made visible.
@@ -997,6 +1009,18 @@ namespace LiveEditor
                     // The graph is stopped before its filters are released, so that no streaming
                     // thread still uses them.
                     int hr = this.m_mediaCtrl.Stop();
+                    // The window is hidden and detached from its owner while the graph is still
+                    // held.
+                    if (this.mediaEventEx != null)
+                        this.mediaEventEx.SetNotifyWindow(IntPtr.Zero, WM_GRAPHNOTIFY, IntPtr.Zero);
+                    if (this.videoWindow != null)
+                    {
+                        this.videoWindow.put_Visible(DsHlp.OAFALSE);
+                        this.videoWindow.put_Owner(IntPtr.Zero);
+
+                    }
+                    if (this.PreviewWindow != null)
+                        this.PreviewWindow.Resize -= new EventHandler(this.onPreviewWindowResize);
                     if (this.capGraph != null)
                     {
                         Marshal.ReleaseComObject(this.capGraph);
@@ -1078,15 +1102,6 @@ namespace LiveEditor
                     this.basicVideo = null;
                     this.basicAudio = null;
                     this.mediaDet = null;
-
-                    if (this.mediaEventEx != null)
-                        this.mediaEventEx.SetNotifyWindow(IntPtr.Zero, WM_GRAPHNOTIFY, IntPtr.Zero);
-                    if (this.videoWindow != null)
-                    {
-                        this.videoWindow.put_Visible(DsHlp.OAFALSE);
-                        this.videoWindow.put_Owner(IntPtr.Zero);
-
-                    }
                 }
             }
             catch (Exception excp)

@@ -310,14 +310,17 @@ namespace LiveEditor
             }
         }
         /// <summary>
-        /// Releases only the video window and the source filter; the graph and its other interfaces
-        /// stay alive.
+        /// Hides and detaches the video window and releases the source filter; the graph and its
+        /// other interfaces stay alive.
         /// </summary>
         public void Reset()
         {
             if ((videoWindow != null))
             {
-                Marshal.ReleaseComObject(videoWindow);
+                // The video window is the graph object itself, so it is let go here and released
+                // with the graph in CloseInterfaces.
+                videoWindow.put_Visible(OABool.False);
+                videoWindow.put_Owner(IntPtr.Zero);
                 videoWindow = null;
             }
             if ((SMM_TimelinePreviewSource != null))
@@ -455,9 +458,16 @@ namespace LiveEditor
                     DsError.ThrowExceptionForHR(hr);
                 }
 
-                // Builds the video path from the source to the renderer, and the builder inserts
-                // any decoders it needs.
-                hr = capGraph.RenderStream(null, MediaType.Video, SMM_TimelinePreviewSource, null, VideoRender);
+                // Builds the video path from the source through the video grabber to the
+                // renderer, and the builder inserts any decoders it needs.
+                VideoSampleGrabber = new SampleGrabber() as ISampleGrabber;
+                VideobaseGrabFlt = VideoSampleGrabber as IBaseFilter;
+                ConfigureSampleGrabber(VideoSampleGrabber);
+                hr = m_FilterGraph.AddFilter(VideobaseGrabFlt, "SampleGrabber for Video");
+                DsError.ThrowExceptionForHR(hr);
+                hr = capGraph.RenderStream(null, MediaType.Video, SMM_TimelinePreviewSource, null, VideobaseGrabFlt);
+                DsError.ThrowExceptionForHR(hr);
+                hr = capGraph.RenderStream(null, MediaType.Video, VideobaseGrabFlt, null, VideoRender);
                 DsError.ThrowExceptionForHR(hr);
 
                 AudioSampleGrabber = new SampleGrabber() as ISampleGrabber;
@@ -481,8 +491,9 @@ namespace LiveEditor
                 hr = capGraph.RenderStream(null, MediaType.Audio, AudiobaseGrabFlt, null, DefaultAudio);
                 DsError.ThrowExceptionForHR(hr);
 
-                // Has to run after the grabber's input is connected, because it reads the
-                // connected media type.
+                // These have to run after the grabbers' inputs are connected, because they read
+                // the connected media types.
+                SaveSizeInfo();
                 SetAudioSampleGrabber(AudioSampleGrabber);
                 SetupVideoWindow();
 
@@ -541,9 +552,8 @@ namespace LiveEditor
             {
                 int hr;
                 AMMediaType media = new AMMediaType();
-                // VideoSampleGrabber is only released in this class and never assigned, so this
-                // call needs it to be set before SaveSizeInfo runs; a null value ends up in the
-                // catch.
+                // VideoSampleGrabber is set by InitializeGraph and kept until CloseInterfaces;
+                // before that a null value ends up in the catch.
                 hr = VideoSampleGrabber.GetConnectedMediaType(media);
                 DsError.ThrowExceptionForHR(hr);
                 if ((media.formatType != FormatType.VideoInfo) || (media.formatPtr == IntPtr.Zero))
@@ -551,6 +561,13 @@ namespace LiveEditor
                     throw new NotSupportedException("Unknown Grabber Media Format");
                 }
                 VideoInfoHeader videoInfoHeader = (VideoInfoHeader)Marshal.PtrToStructure(media.formatPtr, typeof(VideoInfoHeader));
+                // The grabber reads the frames as they arrive, so it takes the connected size
+                // before any override below.
+                grabber.m_videoWidth = videoInfoHeader.BmiHeader.Width;
+                grabber.m_videoHeight = videoInfoHeader.BmiHeader.Height;
+                // Stride is the row size in bytes for the grabber's frame buffer; a width of 1920
+                // at 32 bits per pixel gives 1920 * 4 = 7680.
+                grabber.m_stride = grabber.m_videoWidth * (videoInfoHeader.BmiHeader.BitCount / 8);
                 if (m_Frames != 0)
                 {
                     // Overrides the frame duration when a frame rate was set through VideoFrames;
@@ -566,18 +583,13 @@ namespace LiveEditor
                 }
                 Width = videoInfoHeader.BmiHeader.Width;
                 Height = videoInfoHeader.BmiHeader.Height;
-                // BitRate divided by 100000 keeps VBitRate in units of 100 kbit/s; for example
-                // 8000000 bit/s gives 80.
-                VBitRate = videoInfoHeader.BitRate / 100000;
+                // BitRate divided by 1000 keeps VBitRate in kbit/s; for example 8000000 bit/s
+                // gives 8000.
+                VBitRate = videoInfoHeader.BitRate / 1000;
                 // AvgTimePerFrame is in 100-nanosecond units, so 10000000 divided by it gives
                 // whole frames per second; 400000 gives 25. A zero value from the header throws
                 // DivideByZeroException, which the catch below turns into the message box.
                 Frames = 10000000 / videoInfoHeader.AvgTimePerFrame;
-                grabber.m_videoWidth = videoInfoHeader.BmiHeader.Width;
-                grabber.m_videoHeight = videoInfoHeader.BmiHeader.Height;
-                // Stride is the row size in bytes for the grabber's frame buffer; a width of 1920
-                // at 32 bits per pixel gives 1920 * 4 = 7680.
-                grabber.m_stride = grabber.m_videoWidth * (videoInfoHeader.BmiHeader.BitCount / 8);
                 DsUtils.FreeAMMediaType(media);
                 media = null;
 
@@ -602,6 +614,8 @@ namespace LiveEditor
                 DsError.ThrowExceptionForHR(hr);
                 DsUtils.FreeAMMediaType(media);
                 media = null;
+                // Mode 1 selects the buffer callback, so grabber receives each frame.
+                hr = sampGrabber.SetCallback(grabber, 1);
                 DsError.ThrowExceptionForHR(hr);
             }
             catch (Exception ex)
@@ -653,9 +667,13 @@ namespace LiveEditor
                 WaveFormatEx wfx = new WaveFormatEx();
                 wfx = (WaveFormatEx)Marshal.PtrToStructure(mediaType.formatPtr, typeof(WaveFormatEx));
 
-                // These fields force 16-bit stereo PCM at 44100 Hz no matter what the connected
-                // pin reported, so Samples and AudioBiteRate always show these numbers and not the
-                // file's own values.
+                // Samples and AudioBiteRate report the connected format. Converts bytes per second
+                // to kilobits per second, rounded: 176400 * 8 / 1000 = 1411.2, stored as 1411.
+                Samples = wfx.nSamplesPerSec;
+                m_AudioBiteRate = (int)Math.Round(((wfx.nAvgBytesPerSec * 8.0) / 1000.0));
+
+                // These fields then ask for 16-bit stereo PCM at 44100 Hz, whatever the connected
+                // pin reported.
                 wfx.wBitsPerSample = 16;
                 wfx.nSamplesPerSec = 44100;
                 wfx.nChannels = 2;
@@ -674,11 +692,6 @@ namespace LiveEditor
                 Marshal.StructureToPtr(wfx, mediaType.formatPtr, false);
                 sampGrabber.SetMediaType(mediaType);
 
-
-                Samples = wfx.nSamplesPerSec;
-                // Converts bytes per second to kilobits per second, rounded: 176400 * 8 / 1000 =
-                // 1411.2, stored as 1411.
-                m_AudioBiteRate = (int)Math.Round(((wfx.nAvgBytesPerSec * 8.0) / 1000.0));
                 // The format block is owned by this method once GetConnectedMediaType fills it,
                 // and it is freed here. On an exception before this line it is not freed.
                 Marshal.FreeCoTaskMem(mediaType.formatPtr);
@@ -707,6 +720,7 @@ namespace LiveEditor
                 hr = videoWindow.put_WindowStyle(WindowStyle.Child | WindowStyle.ClipChildren);
 
                 if (hr < 0) Marshal.ThrowExceptionForHR(hr);
+                PreviewWindow.Resize -= new EventHandler(this.onPreviewWindowResize);
                 PreviewWindow.Resize += new EventHandler(this.onPreviewWindowResize);
                 // Sizes the video window once at once, because Resize only fires on later changes
                 // to the panel.
@@ -866,6 +880,17 @@ namespace LiveEditor
                     // streaming thread touches them during the teardown.
                     int hr = m_mediaCtrl.Stop();
 
+                    // Disable event callbacks
+                    if (mediaEventEx != null) mediaEventEx.SetNotifyWindow(IntPtr.Zero, WM_GRAPHNOTIFY, IntPtr.Zero);
+
+                    // remove video window, while the graph is still held
+                    if (videoWindow != null)
+                    {
+                        videoWindow.put_Visible(OABool.False);
+                        videoWindow.put_Owner(IntPtr.Zero);
+                    }
+                    if (PreviewWindow != null) PreviewWindow.Resize -= new EventHandler(this.onPreviewWindowResize);
+
                     if ((capGraph != null))
                     {
                         Marshal.ReleaseComObject(capGraph);
@@ -875,6 +900,11 @@ namespace LiveEditor
                     {
                         Marshal.ReleaseComObject(capFilter);
                         capFilter = null;
+                    }
+                    if ((SMM_TimelinePreviewSource != null))
+                    {
+                        Marshal.ReleaseComObject(SMM_TimelinePreviewSource);
+                        SMM_TimelinePreviewSource = null;
                     }
 
                     if ((MicrosoftDTVAudioDecoder != null))
@@ -948,16 +978,6 @@ namespace LiveEditor
                     basicVideo = null;
                     basicAudio = null;
                     mediaDet = null;
-
-                    // Disable event callbacks
-                    if (mediaEventEx != null) mediaEventEx.SetNotifyWindow(IntPtr.Zero, WM_GRAPHNOTIFY, IntPtr.Zero);
-
-                    // remove video window
-                    if (videoWindow != null)
-                    {
-                        videoWindow.put_Visible(OABool.False);
-                        videoWindow.put_Owner(IntPtr.Zero);
-                    }
                 }
             }
 
