@@ -346,13 +346,15 @@ namespace LiveEditor
                     // the file is missing.
                     if (File.Exists(item.ThumbnailImage))
                     {
-                        System.Drawing.Image image = System.Drawing.Image.FromStream(File.OpenRead(item.ThumbnailImage));
-                        ProjecGridView.Rows[intCounter].Cells["PThumbnail"].Value = resizeImage(image, new Size(40, 50));
+                        using (Stream stream = File.OpenRead(item.ThumbnailImage))
+                        using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                            ProjecGridView.Rows[intCounter].Cells["PThumbnail"].Value = resizeImage(image, new Size(40, 50));
                     }
                     else
                     {
-                        System.Drawing.Image image = System.Drawing.Image.FromStream(File.OpenRead(Application.StartupPath + "\\Folder Videos.ico"));
-                        ProjecGridView.Rows[intCounter].Cells["PThumbnail"].Value = resizeImage(image, new Size(40, 50));
+                        using (Stream stream = File.OpenRead(Application.StartupPath + "\\Folder Videos.ico"))
+                        using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                            ProjecGridView.Rows[intCounter].Cells["PThumbnail"].Value = resizeImage(image, new Size(40, 50));
                     }
                     intCounter++;                    
                 }
@@ -362,6 +364,8 @@ namespace LiveEditor
             {
                 Cursor.Current = Cursors.Default;
                 PublicModule.thisConnection.Close();
+                ProjecGridView.ReadOnly = true;
+                MessageBox.Show("Failed to load project details......!");
             }
             Cursor.Current = Cursors.Default;
         }
@@ -688,6 +692,7 @@ namespace LiveEditor
             catch
             {
                 Cursor.Current = Cursors.Default;
+                MessageBox.Show("Failed to add file to timeline......!");
             }
         }
 

@@ -136,15 +136,19 @@ namespace LiveEditor
                     dockProcess.Refresh();
 
                     if (dockProcess.HasExited)
+                    {
+                        this.TopMost = false;
+                        Cursor.Current = Cursors.Default;
                         return;
+                    }
 
                     hWndDocked = dockProcess.MainWindowHandle;
                 }
 
                 IntPtr parentHandle = dockProcess.MainWindowHandle;
 
-                // Each call adds another SizeChanged handler, so after several restarts the resize
-                // runs once per call made.
+                // The handler is removed before it is added, so restarts leave a single one.
+                this.SizeChanged -= new System.EventHandler(ShotcutTimeline_Resize);
                 this.SizeChanged += new System.EventHandler(ShotcutTimeline_Resize);
 
                 // SetParent makes the editor window a child of the panel. Its previous parent is
@@ -207,13 +211,18 @@ namespace LiveEditor
                     dockProcess.Refresh();
 
                     if (dockProcess.HasExited)
+                    {
+                        this.TopMost = false;
+                        Cursor.Current = Cursors.Default;
                         return;
+                    }
 
                     hWndDocked = dockProcess.MainWindowHandle;
                 }
 
                 IntPtr parentHandle = dockProcess.MainWindowHandle;
 
+                this.SizeChanged -= new System.EventHandler(ShotcutTimeline_Resize);
                 this.SizeChanged += new System.EventHandler(ShotcutTimeline_Resize);
 
                 hWndOriginalParent = SetParent(hWndDocked, ShotcutTimeline.Handle);

@@ -133,7 +133,6 @@ namespace LiveEditor
                             string HourFirstEDL;
                             string IsoValue = "";
                             string IsoTrackValue = "";
-                            bool DateCheck = false;
                             double M1_Hour = 1;
                             // The ISO half restarts the record time at zero but keeps counting
                             // event numbers on from the master half.
@@ -204,13 +203,11 @@ namespace LiveEditor
 
                                 double Average_Hour;
                                 Average_Hour = TotalSecond(TimeLine_Start) + TotalSecond(pl.Duration);
-                                // The hour is bumped only once per export: after the running
-                                // position first passes 3599 seconds, the ISO hour goes from 01 to
-                                // 02 and never rises further.
-                                if (Average_Hour > 3599 && DateCheck == false)
+                                // The ISO hour starts at 01 and rises by one each time the
+                                // running position passes another full hour (3599 s, 7199 s, ...).
+                                while (Average_Hour > 3600 * M1_Hour - 1)
                                 {
                                     M1_Hour = M1_Hour + 1;
-                                    DateCheck = true;
                                 }
 
                                 TimeLine_Start = Sec2StringFramestruncate((TotalSecond(TimeLine_Start) + TotalSecond(pl.Duration)));

@@ -237,15 +237,17 @@ namespace LiveEditor
                 {
                     if (File.Exists(DGView.Rows[i].Cells["ImagePath"].Value.ToString()))
                     {
-                        Image image = Image.FromStream(File.OpenRead(DGView.Rows[i].Cells["ImagePath"].Value.ToString()));
-                        DGView.Rows[i].Cells["Thumbnail"].Value = resizeImage(image, new Size(50, 50));
+                        using (Stream stream = File.OpenRead(DGView.Rows[i].Cells["ImagePath"].Value.ToString()))
+                        using (Image image = Image.FromStream(stream))
+                            DGView.Rows[i].Cells["Thumbnail"].Value = resizeImage(image, new Size(50, 50));
                     }
                     else
                     {
                         // When a thumbnail file is missing, the bundled placeholder image beside
                         // the executable is used instead.
-                        Image image0 = Image.FromStream(File.OpenRead(System.Windows.Forms.Application.StartupPath + "\\No-image-icon.png"));
-                        DGView.Rows[i].Cells["Thumbnail"].Value = resizeImage(image0, new Size(50, 50));
+                        using (Stream stream0 = File.OpenRead(System.Windows.Forms.Application.StartupPath + "\\No-image-icon.png"))
+                        using (Image image0 = Image.FromStream(stream0))
+                            DGView.Rows[i].Cells["Thumbnail"].Value = resizeImage(image0, new Size(50, 50));
                     }
                 }
 
@@ -491,13 +493,15 @@ namespace LiveEditor
                     DGView.Rows[intRecLoad].Cells["End_Position"].Value = Convert.ToInt32(item.End_Time.Substring(3, 2)) * 60 + Convert.ToInt32(item.End_Time.Substring(6, 2));
                     if (File.Exists(item.ThumbnailImage))
                     {
-                        Image image = Image.FromStream(File.OpenRead(item.ThumbnailImage));
-                        DGView.Rows[intRecLoad].Cells["Thumbnail"].Value = resizeImage(image, new Size(50, 50));
+                        using (Stream stream = File.OpenRead(item.ThumbnailImage))
+                        using (Image image = Image.FromStream(stream))
+                            DGView.Rows[intRecLoad].Cells["Thumbnail"].Value = resizeImage(image, new Size(50, 50));
                     }
                     else
                     {
-                        Image image0 = Image.FromStream(File.OpenRead(Application.StartupPath + "\\No-image-icon.png"));
-                        DGView.Rows[intRecLoad].Cells["Thumbnail"].Value = resizeImage(image0, new Size(50, 50));
+                        using (Stream stream0 = File.OpenRead(Application.StartupPath + "\\No-image-icon.png"))
+                        using (Image image0 = Image.FromStream(stream0))
+                            DGView.Rows[intRecLoad].Cells["Thumbnail"].Value = resizeImage(image0, new Size(50, 50));
 
                     }
                     DGView.Rows[intRecLoad].Cells["ImagePath"].Value = item.ThumbnailImage;
@@ -615,9 +619,10 @@ namespace LiveEditor
                 objDT.Start_Time = Start_DateTime;
                 objDT.End_Time = End_DateTime;
 
-                // TimeToFrames must return hh:mm:ss:ff, or ParseExact throws. Note that ff here is
-                // parsed as hundredths of a second.
-                TimeSpan ts = TimeSpan.ParseExact(TimeToFrames(Start_DateTime, End_DateTime), @"hh\:mm\:ss\:ff", null);
+                // TimeToFrames must return hh:mm:ss:FF, or ParseExact throws. The frame field is
+                // in 1/25 s, so each frame adds 40 ms.
+                string span = TimeToFrames(Start_DateTime, End_DateTime);
+                TimeSpan ts = TimeSpan.ParseExact(span.Substring(0, 8), @"hh\:mm\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(span.Substring(9)) * 40);
                 // Clips are laid end to end. Each starts where the previous one ended, and
                 // global_StPosition carries that running end in milliseconds between calls.
                 objDT.TimeLine_Start = global_StPosition.ToString();
