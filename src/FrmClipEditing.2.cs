@@ -167,9 +167,9 @@ namespace LiveEditor
                 Addelement10.InnerText = "0";
                 XmlElement Addelement11 = doc.CreateElement("property");
                 Addelement11.SetAttribute("name", "shotcut:caption");
-                // Takes exactly 20 characters after the last backslash. A file name shorter than
-                // 20 characters makes Substring throw, and the project is not saved.
-                Addelement11.InnerText = VideFile.Substring(VideFile.LastIndexOf(@"\") + 1,20);
+                // Takes at most 20 characters after the last backslash, the whole name of a
+                // recording; a shorter file name is taken whole.
+                Addelement11.InnerText = VideFile.Substring(VideFile.LastIndexOf(@"\") + 1, Math.Min(20, VideFile.Length - VideFile.LastIndexOf(@"\") - 1));
 
                 XmlElement Addelement12 = doc.CreateElement("property");
                 Addelement12.SetAttribute("name", "xml");
@@ -459,9 +459,9 @@ namespace LiveEditor
                                 playList.End_Position = EndPosition1.ToString();
                                 playList.Start_Time = StartTime.Value.ToString();
                                 playList.End_Time = EndTime.Value.ToString();
-                                // The "ff" format reads the frame field as hundredths of a second.
-                                // Frame 13 becomes 0.13 s, not 13/25 s.
-                                TimeSpan d = TimeSpan.ParseExact(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()), "hh\\:mm\\:ss\\:ff", null);
+                                // The frame field counts 25ths of a second: frame 13 is 13/25 s.
+                                string durFrames = TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString());
+                                TimeSpan d = TimeSpan.ParseExact(durFrames.Substring(0, 8), "hh\\:mm\\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(durFrames.Substring(9)) * 1000 / 25);
                                 playList.TimeLine_Start = global_StPosition.ToString();
                                 // global_StPosition is not reset here. Clips are laid end to end
                                 // in ticks, following anything placed by earlier calls.
@@ -547,7 +547,8 @@ namespace LiveEditor
                                 playList.End_Position = EndPosition1.ToString();
                                 playList.Start_Time = StartTime.Value.ToString();
                                 playList.End_Time = EndTime.Value.ToString();
-                                TimeSpan d = TimeSpan.ParseExact(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()), "hh\\:mm\\:ss\\:ff", null);
+                                string durFrames = TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString());
+                                TimeSpan d = TimeSpan.ParseExact(durFrames.Substring(0, 8), "hh\\:mm\\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(durFrames.Substring(9)) * 1000 / 25);
                                 playList.TimeLine_Start = global_StPosition.ToString();
                                 global_DurPosition = (global_StPosition) + d.Ticks;
                                 playList.TimeLine_End = global_DurPosition.ToString();

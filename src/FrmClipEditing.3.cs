@@ -391,7 +391,7 @@ namespace LiveEditor
         }
 
         /// <summary>
-        /// Returns HH:MM:SS:FF. The frame part is computed from the whole seconds only.
+        /// Returns HH:MM:SS:FF. The frame part is the fraction of a second at 25 frames per second.
         /// </summary>
         public static String Sec2StringFrames(double seconds)//if actual frame using function
         {
@@ -400,8 +400,8 @@ namespace LiveEditor
             secs %= 3600;
             int m = (int)(secs / 60);
             secs %= 60;
-            int seconds2 = ((int)secs) * 1000;
-            int frames = ((seconds2 / 1000) * 25) % 25;
+            int seconds2 = (int)Math.Round(secs * 1000);
+            int frames = ((seconds2 % 1000) * 25) / 1000;
 
             string sSecs = ((int)secs).ToString();
             String sMins = m.ToString();
@@ -467,11 +467,11 @@ namespace LiveEditor
             int h = Convert.ToInt32(time.Substring(0, 2)) * 3600;
             int m = Convert.ToInt32(time.Substring(3, 2)) * 60;
             int s = Convert.ToInt32(time.Substring(6, 2));
-            // A seconds field above 59 is carried into the minute and set to 0.
+            // A seconds field above 59 carries its whole minute (60 seconds) out of the field.
             if (s > 59)
             {
-                m = m + 1;
-                s = 0;
+                m = m + 60;
+                s = s - 60;
             }
             decimal dec = Math.Round(Convert.ToDecimal(time.Substring(9)) / 25, 3);
             result = h + m + s + Convert.ToDouble(dec);
@@ -538,71 +538,79 @@ namespace LiveEditor
                 String sQuery = "Select Clip_Id,Start_Time,End_Time,Start_Position,End_Position,Duration,Thumbnail,ThumbnailImage,ClipGroup_Name from tb_MetaDataEntry where Clip_Id=@Clip_Id and Source_Name= @Source_Name";
                 PublicModule.thisConnection.Open();
                 SqlCommand cmd = new SqlCommand(sQuery, PublicModule.thisConnection);
-                cmd.Parameters.AddWithValue("@Clip_Id", ListSelect);
-                // The selected tree node must have a parent, since its text is used as the source
-                // name.
-                cmd.Parameters.AddWithValue("@Source_Name", tv_Files.SelectedNode.Parent.Text);
-                String FilePath = TreeSelectFile.FilePathName;
-
-                using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
+                try
                 {
-                    using (DataTable set = new DataTable())
+                    cmd.Parameters.AddWithValue("@Clip_Id", ListSelect);
+                    // The selected tree node must have a parent, since its text is used as the source
+                    // name.
+                    cmd.Parameters.AddWithValue("@Source_Name", tv_Files.SelectedNode.Parent.Text);
+                    String FilePath = TreeSelectFile.FilePathName;
+
+                    using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
                     {
-                        adapter.Fill(set);
-
-                        for (int i = 0; i < set.Rows.Count; i++)
+                        using (DataTable set = new DataTable())
                         {
-                            PlayList playList = new PlayList();
+                            adapter.Fill(set);
 
-                            playList.Clip_Id = set.Rows[i]["Clip_Id"].ToString();
-                            string start_Position = set.Rows[i]["Start_Time"].ToString();
-                            // Only the first 8 characters (HH:mm:ss) are parsed, so the sub-second
-                            // part is dropped here.
-                            start_Position = DateTime.Parse(start_Position.Substring(0, 8)).ToString("HH:mm:ss"); //("00:15:47.2300000");
+                            for (int i = 0; i < set.Rows.Count; i++)
+                            {
+                                PlayList playList = new PlayList();
 
-                            // Only minutes and seconds are counted, e.g. 00:15:47 gives 947.
-                            float StPos = (Convert.ToInt32(start_Position.Substring(3, 2)) * 60) + (Convert.ToInt32(start_Position.Substring(6, 2)));
-                            playList.Start_Position = StPos.ToString();
+                                playList.Clip_Id = set.Rows[i]["Clip_Id"].ToString();
+                                string start_Position = set.Rows[i]["Start_Time"].ToString();
+                                // Only the first 8 characters (HH:mm:ss) are parsed, so the sub-second
+                                // part is dropped here.
+                                start_Position = DateTime.Parse(start_Position.Substring(0, 8)).ToString("HH:mm:ss"); //("00:15:47.2300000");
 
-                            string end_Position = set.Rows[i]["End_Time"].ToString();
-                            end_Position = DateTime.Parse(end_Position.Substring(0, 8)).ToString("HH:mm:ss"); //("00:16:11.4640000");
-                            float EndPos = (Convert.ToInt32(end_Position.Substring(3, 2)) * 60) + (Convert.ToInt32(end_Position.Substring(6, 2)));
-                            playList.End_Position = EndPos.ToString();
+                                // Only minutes and seconds are counted, e.g. 00:15:47 gives 947.
+                                float StPos = (Convert.ToInt32(start_Position.Substring(3, 2)) * 60) + (Convert.ToInt32(start_Position.Substring(6, 2)));
+                                playList.Start_Position = StPos.ToString();
 
-                            playList.Start_Time = set.Rows[i]["Start_Time"].ToString();
-                            playList.End_Time = set.Rows[i]["End_Time"].ToString();
+                                string end_Position = set.Rows[i]["End_Time"].ToString();
+                                end_Position = DateTime.Parse(end_Position.Substring(0, 8)).ToString("HH:mm:ss"); //("00:16:11.4640000");
+                                float EndPos = (Convert.ToInt32(end_Position.Substring(3, 2)) * 60) + (Convert.ToInt32(end_Position.Substring(6, 2)));
+                                playList.End_Position = EndPos.ToString();
 
-                            // TimeToFrames must return "hh:mm:ss:ff". This span is the clip's
-                            // length.
-                            TimeSpan span = TimeSpan.ParseExact(TimeToFrames(set.Rows[i]["Start_Time"].ToString(), set.Rows[i]["End_Time"].ToString()), @"hh\:mm\:ss\:ff", null);
+                                playList.Start_Time = set.Rows[i]["Start_Time"].ToString();
+                                playList.End_Time = set.Rows[i]["End_Time"].ToString();
 
-                            // global_StPosition carries across calls, so each clip starts where
-                            // the previous one ended. With a 2 s clip (20,000,000 ticks) after
-                            // position 0, the clip gets TimeLine_Start 0 and TimeLine_End
-                            // 20,000,000, and the next clip starts at 20,000,000.
-                            playList.TimeLine_Start = (global_StPosition).ToString();
-                            global_DurPosition = (global_StPosition + span.Ticks);
-                            playList.TimeLine_End = (global_DurPosition).ToString();
-                            global_StPosition = global_DurPosition;
+                                // TimeToFrames must return "hh:mm:ss:ff", ff in 25ths of a second.
+                                // This span is the clip's length.
+                                string durFrames = TimeToFrames(set.Rows[i]["Start_Time"].ToString(), set.Rows[i]["End_Time"].ToString());
+                                TimeSpan span = TimeSpan.ParseExact(durFrames.Substring(0, 8), @"hh\:mm\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(durFrames.Substring(9)) * 1000 / 25);
 
-                            playList.Duration = Convert.ToString(span.TotalMilliseconds);
-                            playList.Minutes = Convert.ToString(span.Minutes);
-                            playList.Seconds = Convert.ToString(span.Seconds);
-                            playList.Milliseconds = Convert.ToString(span.TotalMilliseconds);
+                                // global_StPosition carries across calls, so each clip starts where
+                                // the previous one ended. With a 2 s clip (20,000,000 ticks) after
+                                // position 0, the clip gets TimeLine_Start 0 and TimeLine_End
+                                // 20,000,000, and the next clip starts at 20,000,000.
+                                playList.TimeLine_Start = (global_StPosition).ToString();
+                                global_DurPosition = (global_StPosition + span.Ticks);
+                                playList.TimeLine_End = (global_DurPosition).ToString();
+                                global_StPosition = global_DurPosition;
 
-                            playList.Ticks = Convert.ToString(span.Ticks);
+                                playList.Duration = Convert.ToString(span.TotalMilliseconds);
+                                playList.Minutes = Convert.ToString(span.Minutes);
+                                playList.Seconds = Convert.ToString(span.Seconds);
+                                playList.Milliseconds = Convert.ToString(span.TotalMilliseconds);
 
-                            playList.ThumbnailImage = set.Rows[i]["ThumbnailImage"].ToString();
+                                playList.Ticks = Convert.ToString(span.Ticks);
 
-                            playList.FilePath = FilePath;
+                                playList.ThumbnailImage = set.Rows[i]["ThumbnailImage"].ToString();
 
-                            Shotcut_Object.Add(playList);
+                                playList.FilePath = FilePath;
+
+                                Shotcut_Object.Add(playList);
+                            }
                         }
                     }
                 }
+                finally
+                {
+                    PublicModule.thisConnection.Close();
+                }
                 
-                // The connection is still open from the query above. Both catch and finally close
-                // it and dispose the command, on success and on failure.
+                // The finally above has closed the connection. Both catch and finally close it
+                // again, which does nothing, and dispose the command, on success and on failure.
                 try
                 {
 

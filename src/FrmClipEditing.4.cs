@@ -196,8 +196,8 @@ namespace LiveEditor
 						}
 						// Takes the first 10 characters of the clip's file name and keeps
 						// characters 8 and 9. For "2023010112_clip.mp4" that is "12". A file name
-						// shorter than 10 characters throws here, and the empty catch below then
-						// ends the whole save with nothing reported.
+						// shorter than 10 characters throws here, and the catch below then ends
+						// the save with the error shown.
 						string END = s.FilePath.Substring(s.FilePath.LastIndexOf("\\") + 1, 10).Substring(8, 2);
 						string querry = "INSERT INTO tb_ProjectEntry (Project_Id,Project_Name,StoryEditor,DP_Name,Entry_Date,Start_Time,Start_Position,Org_Start,End_Time,End_Position,Org_End,Duration,Clip_ID,ThumbnailImage,FilePath,Delete_Status) VALUES (@Project_Id,@Project_Name,@StoryEditor,@DP_Name,@Entry_Date,@Start_Time,@Start_Position,@Org_Start,@End_Time,@End_Position,@Org_End,@Duration,@Clip_ID,@ThumbnailImage,@FilePath,1)";
 						sQL = new SqlCommand(querry, PublicModule.thisConnection);
@@ -223,13 +223,15 @@ namespace LiveEditor
 						sQL.ExecuteNonQuery();
 					}
 					PublicModule.thisConnection.Close();
-					// sQL is still null when the playlist is empty, so this line throws. The empty
-					// catch then swallows that exception.
-					sQL.Dispose();
+					// sQL is still null when the playlist is empty.
+					if (sQL != null)
+						sQL.Dispose();
 				}
 			}
-			catch
+			catch (Exception error)
 			{
+				PublicModule.thisConnection.Close();
+				MessageBox.Show(error.Message, "Error Occured", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 			// This runs whether the save succeeds or fails, so the form never stays on top after a
 			// save attempt.
@@ -462,8 +464,10 @@ namespace LiveEditor
 						}
 				}
 			}
-			catch
+			catch (Exception error)
 			{
+				this.Cursor = Cursors.Default;
+				MessageBox.Show(error.Message, "Error Occured", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 		}
 
@@ -572,7 +576,7 @@ namespace LiveEditor
                         }
                     }
                     // The to-date condition closes the parenthesis only when a from-date opened
-                    // it.
+                    // it. Alone, it joins the rest of the filter by "and", as the from-date does.
                     if (ToDate.ToDateSelect != "")
                     {
                         if (FromDate.FromDateSelect != "")
@@ -581,7 +585,7 @@ namespace LiveEditor
                         }
                         else
                         {
-                            query = query + And_OrDate + " Entry_Date " + DPot + " @ToDate";
+                            query = query + " and Entry_Date " + DPot + " @ToDate";
                         }
                     }
                     if (FromTime.FromTimeSelect != "")
@@ -595,7 +599,8 @@ namespace LiveEditor
                             query = query + " and CONVERT(TIME,Start_Time) >= @FromTime";
                         }
                     }
-                    // The same bracket pairing applies to the time range.
+                    // The same bracket pairing, and the same "and" for a to-time alone, apply to
+                    // the time range.
                     if (ToTime.ToTimeSelect != "")
                     {
                         if (FromTime.FromTimeSelect != "")
@@ -604,7 +609,7 @@ namespace LiveEditor
                         }
                         else
                         {
-                            query = query + And_OrTime + " CONVERT(TIME,End_Time) <= @ToTime";
+                            query = query + " and CONVERT(TIME,End_Time) <= @ToTime";
                         }
                     }
                     if (ClipName != "")
@@ -669,8 +674,11 @@ namespace LiveEditor
 					this.Cursor = Cursors.Default;
 				}
 			}
-			catch
+			catch (Exception error)
 			{
+				PublicModule.thisConnection.Close();
+				this.Cursor = Cursors.Default;
+				MessageBox.Show(error.Message, "Error Occured", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 		}
 

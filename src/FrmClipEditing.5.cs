@@ -79,7 +79,7 @@ namespace LiveEditor
 
                                 // The first 16 characters of the file name act as the clip bar
                                 // code; every name shorter than 16 characters throws here and the
-                                // whole export silently ends in the empty catch.
+                                // export ends with the error shown.
                                 string BarCode = pl.FilePath.Substring(pl.FilePath.LastIndexOf("\\") + 1, 16);
                                 //Save track number
                                 file.Write(TrackNumber.ToString("000"));
@@ -241,8 +241,9 @@ namespace LiveEditor
                     }
                 }
             }
-            catch
+            catch (Exception error)
             {
+                MessageBox.Show(error.Message, "Error Occured", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
         public void FCPAAF_Format()
@@ -461,8 +462,9 @@ namespace LiveEditor
                 }
 
             }
-            catch
+            catch (Exception error)
             {
+                MessageBox.Show(error.Message, "Error Occured", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
 
 

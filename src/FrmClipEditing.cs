@@ -333,6 +333,7 @@ namespace LiveEditor
             {
                 Cursor.Current = Cursors.Default;
                 PublicModule.thisConnection.Close();
+                LVClipThumbnail.EndUpdate();
             }
             Cursor.Current = Cursors.Default;
         }
@@ -716,9 +717,8 @@ namespace LiveEditor
                         wr.WriteLine("<property name=\"mute_on_pause\">0</property>");
                         wr.WriteLine("<property name=\"shotcut:hash\">d61181fc4fedeb95c5b345b9ddb1a9e1</property>");
                         wr.WriteLine("<property name=\"ignore_points\">0</property>");
-                        // The caption is the first 20 characters of the file name. A shorter name
-                        // throws and aborts the write.
-                        wr.WriteLine("<property name=\"shotcut:caption\">" + objSC.FilePath.Substring(objSC.FilePath.LastIndexOf("\\") + 1, 20) + "</property>");
+                        // The caption is at most the first 20 characters of the file name.
+                        wr.WriteLine("<property name=\"shotcut:caption\">" + objSC.FilePath.Substring(objSC.FilePath.LastIndexOf("\\") + 1, Math.Min(20, objSC.FilePath.Length - objSC.FilePath.LastIndexOf("\\") - 1)) + "</property>");
                         wr.WriteLine("<property name=\"xml\">was here</property>");
                         wr.WriteLine("</chain>");
                         chin = chin + 1;
@@ -853,10 +853,10 @@ namespace LiveEditor
                                 break;
                             case "blank":
                                 inTime = node1.Attributes["length"].Value;
-                                // A blank's length string is split at fixed offsets 0, 3 and 6,
-                                // and the three parts are added after the first is multiplied by
-                                // 60. The result pushes the clock forward without adding an item.
-                                double timeSeconds1 = (Convert.ToInt32(inTime.Substring(0, 2)) * 60) + Convert.ToInt32(inTime.Substring(3, 2)) + Convert.ToInt32(inTime.Substring(6, 2));
+                                // A blank's length string is split at fixed offsets 0, 3 and 6
+                                // into hours, minutes and seconds. The result pushes the clock
+                                // forward without adding an item.
+                                double timeSeconds1 = (Convert.ToInt32(inTime.Substring(0, 2)) * 3600) + Convert.ToInt32(inTime.Substring(3, 2)) * 60 + Convert.ToInt32(inTime.Substring(6, 2));
                                 endSeconds = startSeconds + timeSeconds1;
                                 break;
                             case "entry":
@@ -875,7 +875,7 @@ namespace LiveEditor
                                     nextObj.shotcut_name = strTimeLineName;
                                     nextObj.TimeLine_Start = startSeconds.ToString();
                                     string tDur = TimeToFrames(node1.Attributes["in"].Value, node1.Attributes["out"].Value);
-                                    double timeSeconds2 = Convert.ToInt32(tDur.Substring(0, 2)) * 60 + Convert.ToInt32(tDur.Substring(3, 2)) + Convert.ToInt32(tDur.Substring(6, 2));
+                                    double timeSeconds2 = Convert.ToInt32(tDur.Substring(0, 2)) * 3600 + Convert.ToInt32(tDur.Substring(3, 2)) * 60 + Convert.ToInt32(tDur.Substring(6, 2));
                                     endSeconds = startSeconds + timeSeconds2;                                    
                                     nextObj.TimeLine_End = endSeconds.ToString();
                                     blnEntry = true;

@@ -90,7 +90,7 @@ namespace LiveEditor.Tests
         {
             DoubleClick("tv_Files", Select("tv_Files", "MASTER 1", "2024031510000001.mp4"));
             (string[] entries, string[] chains) = Timeline();
-            Assert.Equal(new[] { "chain0 00:00:00.000-00:01:35.000" }, entries);
+            Assert.Equal(new[] { "chain0 00:00:00.000-00:01:35.480" }, entries);
             Assert.Equal(new[] { "chain0 00:01:35.00 2024031510000001.mp4" }, chains);
 
             // Later recordings are patched into the file.
@@ -137,6 +137,7 @@ namespace LiveEditor.Tests
 
             Ui.Call(form, "Load2Timeline_Click", null, EventArgs.Empty);
             Assert.Equal(new[] { "chain0 00:00:05.000-00:00:20.480", "chain1 00:00:20.480-00:01:00.000" }, Timeline().entries);
+            Assert.Contains("in=\"00:00:00.000\" out=\"00:00:55.080\"", File.ReadAllText(Path.Combine(root, "PROJECT", "News", "show.mlt"))); // 15 s 1 f + 40 s 1 f
 
             grid.CurrentCell = grid.Rows[2].Cells["Date"];
             Ui.Call(form, "DGView_DoubleClick", grid, EventArgs.Empty);
