@@ -667,8 +667,9 @@ namespace LiveEditor
                         // shrunk to 50×50 for the grid. A missing file gives the bundled
                         // placeholder, as in PopulateGDView.
                         string imagePath = this.DGView.Rows[mj].Cells["ImagePath"].Value.ToString();
-                        System.Drawing.Image thumbnailImage = System.Drawing.Image.FromStream(File.OpenRead(File.Exists(imagePath) ? imagePath : Application.StartupPath + "\\No-image-icon.png"));
-                        this.DGView.Rows[mj].Cells["Thumbnail"].Value = (System.Drawing.Image)resizeImage(thumbnailImage, new Size(50, 50));
+                        using (Stream stream = File.OpenRead(File.Exists(imagePath) ? imagePath : Application.StartupPath + "\\No-image-icon.png"))
+                        using (System.Drawing.Image thumbnailImage = System.Drawing.Image.FromStream(stream))
+                            this.DGView.Rows[mj].Cells["Thumbnail"].Value = (System.Drawing.Image)resizeImage(thumbnailImage, new Size(50, 50));
                     }
                     PublicModule.thisConnection.Close();
 					this.Cursor = Cursors.Default;

@@ -330,10 +330,10 @@ namespace LiveEditor
 
                                 if (TrackNumberDate < 10)
                                 {
-                                    // Counts below 10 get a trailing zero, not a leading one, so
-                                    // group 1 becomes "10" while the track number below is
-                                    // left-padded, e.g. group 1, track 3 gives comment "1003 - 3".
-                                    TrackNumberDate_edl = TrackNumberDate + "0";
+                                    // Counts below 10 get a leading zero, as the track number
+                                    // below does, e.g. group 1, track 3 gives comment "0103 - 3",
+                                    // and group 10 stays "10".
+                                    TrackNumberDate_edl = "0" + TrackNumberDate;
                                 }
                                 else
                                 {
@@ -405,7 +405,7 @@ namespace LiveEditor
 
                                 if (TrackNumberDate < 10)
                                 {
-                                    TrackNumberDate_edl = TrackNumberDate + "0";
+                                    TrackNumberDate_edl = "0" + TrackNumberDate;
                                 }
                                 else
                                 {

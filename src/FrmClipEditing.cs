@@ -318,7 +318,10 @@ namespace LiveEditor
                         {
                             DataRow row = datatable.Rows[i];
                             //First set list view item to ClipGroup_Name
-                            imageList1.Images.Add("Key" + row["Thumbnail"].ToString(), Image.FromStream(File.OpenRead(row["ThumbnailImage"].ToString())));
+                            // The list keeps a copy, so the file and its image are released.
+                            using (Stream stream = File.OpenRead(row["ThumbnailImage"].ToString()))
+                            using (Image image = Image.FromStream(stream))
+                                imageList1.Images.Add("Key" + row["Thumbnail"].ToString(), new Bitmap(image));
                             LVClipThumbnail.LargeImageList = imageList1;
                             ListViewItem lvItem = LVClipThumbnail.Items.Add(row["ClipGroup_Name"].ToString());
                             lvItem.Tag = row["Clip_Id"].ToString();
