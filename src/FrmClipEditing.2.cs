@@ -69,6 +69,14 @@ namespace LiveEditor
 
         }
         /// <summary>
+        /// The span of an "HH:MM:SS:FF" time whose frame field counts 25ths of a second: frame 13
+        /// is 13/25 s, not 0.13 s.
+        /// </summary>
+        private static TimeSpan FramesToSpan(string time)
+        {
+            return TimeSpan.ParseExact(time.Substring(0, 8), @"hh\:mm\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(time.Substring(9)) * 40);
+        }
+        /// <summary>
         /// Returns the total frame count at 25 per second, not seconds. It uses the same input
         /// layout and millisecond-to-frame scaling as TimeToFrames.
         /// </summary>
@@ -463,9 +471,7 @@ namespace LiveEditor
                                 playList.End_Position = EndPosition1.ToString();
                                 playList.Start_Time = StartTime.Value.ToString();
                                 playList.End_Time = EndTime.Value.ToString();
-                                // The frame field counts 25ths of a second: frame 13 is 13/25 s.
-                                string durFrames = TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString());
-                                TimeSpan d = TimeSpan.ParseExact(durFrames.Substring(0, 8), "hh\\:mm\\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(durFrames.Substring(9)) * 1000 / 25);
+                                TimeSpan d = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
                                 playList.TimeLine_Start = global_StPosition.ToString();
                                 // global_StPosition is not reset here. Clips are laid end to end
                                 // in ticks, following anything placed by earlier calls.
@@ -551,8 +557,7 @@ namespace LiveEditor
                                 playList.End_Position = EndPosition1.ToString();
                                 playList.Start_Time = StartTime.Value.ToString();
                                 playList.End_Time = EndTime.Value.ToString();
-                                string durFrames = TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString());
-                                TimeSpan d = TimeSpan.ParseExact(durFrames.Substring(0, 8), "hh\\:mm\\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(durFrames.Substring(9)) * 1000 / 25);
+                                TimeSpan d = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
                                 playList.TimeLine_Start = global_StPosition.ToString();
                                 global_DurPosition = (global_StPosition) + d.Ticks;
                                 playList.TimeLine_End = global_DurPosition.ToString();

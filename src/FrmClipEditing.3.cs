@@ -585,8 +585,7 @@ namespace LiveEditor
 
                                 // TimeToFrames must return "hh:mm:ss:ff", ff in 25ths of a second.
                                 // This span is the clip's length.
-                                string durFrames = TimeToFrames(set.Rows[i]["Start_Time"].ToString(), set.Rows[i]["End_Time"].ToString());
-                                TimeSpan span = TimeSpan.ParseExact(durFrames.Substring(0, 8), @"hh\:mm\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(durFrames.Substring(9)) * 1000 / 25);
+                                TimeSpan span = FramesToSpan(TimeToFrames(set.Rows[i]["Start_Time"].ToString(), set.Rows[i]["End_Time"].ToString()));
 
                                 // global_StPosition carries across calls, so each clip starts where
                                 // the previous one ended. With a 2 s clip (20,000,000 ticks) after

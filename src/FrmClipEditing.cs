@@ -625,8 +625,7 @@ namespace LiveEditor
 
                 // TimeToFrames must return hh:mm:ss:FF, or ParseExact throws. The frame field is
                 // in 1/25 s, so each frame adds 40 ms.
-                string span = TimeToFrames(Start_DateTime, End_DateTime);
-                TimeSpan ts = TimeSpan.ParseExact(span.Substring(0, 8), @"hh\:mm\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(span.Substring(9)) * 40);
+                TimeSpan ts = FramesToSpan(TimeToFrames(Start_DateTime, End_DateTime));
                 // Clips are laid end to end. Each starts where the previous one ended, and
                 // global_StPosition carries that running end in milliseconds between calls.
                 objDT.TimeLine_Start = global_StPosition.ToString();
