@@ -17,65 +17,65 @@ namespace LiveEditor
             Hashtable ht = new Hashtable();  
 
             string filename = Application.StartupPath + "\\setting.xml";
-            XmlDocument obj = new XmlDocument();
+            XmlDocument xmlDoc = new XmlDocument();
             // External DTDs and entities are not fetched while loading.
-            obj.XmlResolver = null;
+            xmlDoc.XmlResolver = null;
             if (System.IO.File.Exists(filename))
             {
-                obj.Load(filename);
-                XmlElement root = obj.DocumentElement;
+                xmlDoc.Load(filename);
+                XmlElement root = xmlDoc.DocumentElement;
                 // Matches elements of this name at any depth, and every match is read.
-                XmlNodeList nodelist = obj.GetElementsByTagName(chan_name);
+                XmlNodeList nodelist = xmlDoc.GetElementsByTagName(chan_name);
                 foreach (XmlNode node in nodelist)
                 {
-                    foreach (XmlNode node1 in node)
+                    foreach (XmlNode child in node)
                     {
                         // Add throws on a repeated key, so a child that appears twice, or a second
                         // matching channel element, stops the read.
-                        switch (node1.Name)
+                        switch (child.Name)
                         {
                             case "ChannelName":
-                                ht.Add("ChannelName", node1.InnerText);
+                                ht.Add("ChannelName", child.InnerText);
                                 break;
 
                             case "ChannelLocation":
 
-                                ht.Add("ChannelLocation", node1.InnerText);
+                                ht.Add("ChannelLocation", child.InnerText);
                                 break;
 
                             case "VideoSource":
 
-                                ht.Add("VideoSource", node1.InnerText);
+                                ht.Add("VideoSource", child.InnerText);
                                 break;
 
                             case "AudioSource":
 
-                                ht.Add("AudioSource", node1.InnerText);
+                                ht.Add("AudioSource", child.InnerText);
                                 break;
 
                             case "FileLocation":
 
-                                ht.Add("FileLocation", node1.InnerText);
+                                ht.Add("FileLocation", child.InnerText);
                                 break;
 
                             case "AudioCapture":
 
-                                ht.Add("AudioCapture", node1.InnerText);
+                                ht.Add("AudioCapture", child.InnerText);
                                 break;
 
                             case "VideoCapture":
 
-                                ht.Add("VideoCapture", node1.InnerText);
+                                ht.Add("VideoCapture", child.InnerText);
                                 break;
 
                             case "MapDrive":
 
-                                ht.Add("MapDrive", node1.InnerText);
+                                ht.Add("MapDrive", child.InnerText);
                                 break;
 
                             case "NovelLoggerIP":
 
-                                ht.Add("NovelLoggerIP", node1.InnerText);
+                                ht.Add("NovelLoggerIP", child.InnerText);
                                 break;
                         }
                     }
