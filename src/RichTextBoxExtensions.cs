@@ -25,10 +25,10 @@ namespace LiveEditor
             box.SelectionColor = color;
             // The two styles are OR-ed, so passing FontStyle.Regular for either argument just
             // leaves the other unchanged.
-            Font style;
-            if (!Fonts.TryGetValue(Style | Underline, out style))
-                Fonts[Style | Underline] = style = new Font("Times New Roman", 12, (Style | Underline));
-            box.SelectionFont = style; 
+            Font font;
+            if (!Fonts.TryGetValue(Style | Underline, out font))
+                Fonts[Style | Underline] = font = new Font("Times New Roman", 12, (Style | Underline));
+            box.SelectionFont = font; 
             box.AppendText(text);
             // Resetting colour and font after the append keeps later typing and the trailing space
             // in the box's default look.
@@ -53,10 +53,10 @@ namespace LiveEditor
             // Same steps as AppendText, including the trailing space.
             box.SelectionStart = box.TextLength;
             box.SelectionColor = color;
-            Font style;
-            if (!Fonts.TryGetValue(Style | Underline, out style))
-                Fonts[Style | Underline] = style = new Font("Times New Roman", 12, (Style | Underline));
-            box.SelectionFont = style;
+            Font font;
+            if (!Fonts.TryGetValue(Style | Underline, out font))
+                Fonts[Style | Underline] = font = new Font("Times New Roman", 12, (Style | Underline));
+            box.SelectionFont = font;
             box.AppendText(text);
             box.SelectionLength = box.TextLength;
             box.SelectionColor = box.ForeColor;
