@@ -1328,33 +1328,33 @@ namespace LiveEditor
             String strSQLQuery = "Select User_Code,User_Firstname,User_Lastname,User_Loginname,User_Password,User_Address,User_Righ from tb_UserMast";
             PublicModule.thisConnection.Open();
 
-            SqlCommand adp = new SqlCommand(strSQLQuery, PublicModule.thisConnection);
+            SqlCommand cmd = new SqlCommand(strSQLQuery, PublicModule.thisConnection);
             try
             {
-                SqlDataReader dt = adp.ExecuteReader();
+                SqlDataReader reader = cmd.ExecuteReader();
                 lv_Registor.Items.Clear();
 
-                while (dt.Read())
+                while (reader.Read())
                 {
-                    ListViewItem item = new ListViewItem(dt.GetInt32(0).ToString());
-                    item.SubItems.Add(dt.GetString(1));             //  1
-                    item.SubItems.Add(dt.GetString(2));             //  2
-                    item.SubItems.Add(dt.GetString(3));             //  3
+                    ListViewItem item = new ListViewItem(reader.GetInt32(0).ToString());
+                    item.SubItems.Add(reader.GetString(1));         //  1
+                    item.SubItems.Add(reader.GetString(2));         //  2
+                    item.SubItems.Add(reader.GetString(3));         //  3
                     // The password is stored as a salted hash: the list shows none, and the
                     // hash is kept in Tag for an edit that leaves the password empty.
                     item.SubItems.Add("");                          //  4
-                    item.Tag = dt.GetString(4);
-                    item.SubItems.Add(dt.GetString(5));             //  5
-                    item.SubItems.Add(dt.GetString(6));             //  6
+                    item.Tag = reader.GetString(4);
+                    item.SubItems.Add(reader.GetString(5));         //  5
+                    item.SubItems.Add(reader.GetString(6));         //  6
                     lv_Registor.Items.Add(item);
                 }
 
-                dt.Close();
+                reader.Close();
             }
             finally
             {
                 PublicModule.thisConnection.Close();
-                adp.Dispose();
+                cmd.Dispose();
             }
         }
         private void btn_RDelete_Click(object sender, System.EventArgs e)
@@ -1484,25 +1484,25 @@ namespace LiveEditor
 
         private void btn_RSave_Click(object sender, System.EventArgs e)
         {
-            String Query2 = "INSERT INTO tb_UserMast (User_Firstname,User_Lastname,User_Loginname,User_Password,User_Address,User_Righ,User_RightID) VALUES (@FirstName,@LastName,@LoginName,@Password,@Address,@Right,@RightID)";
+            String Query = "INSERT INTO tb_UserMast (User_Firstname,User_Lastname,User_Loginname,User_Password,User_Address,User_Righ,User_RightID) VALUES (@FirstName,@LastName,@LoginName,@Password,@Address,@Right,@RightID)";
             PublicModule.thisConnection.Open();
 
-            SqlCommand cmd2 = new SqlCommand(Query2, PublicModule.thisConnection);
-            cmd2.Parameters.AddWithValue("@FirstName", txt_FirstName.Text);
-            cmd2.Parameters.AddWithValue("@LastName", txt_LastName.Text);
-            cmd2.Parameters.AddWithValue("@LoginName", txt_LoginName.Text);
-            cmd2.Parameters.AddWithValue("@Password", FrmLogin.HashPassword(txt_Password.Text));
-            cmd2.Parameters.AddWithValue("@Address", txt_Address.Text);
-            cmd2.Parameters.AddWithValue("@Right", cb_Rights.Text);
-            cmd2.Parameters.AddWithValue("@RightID", cb_Rights.SelectedIndex.ToString());
+            SqlCommand cmd = new SqlCommand(Query, PublicModule.thisConnection);
+            cmd.Parameters.AddWithValue("@FirstName", txt_FirstName.Text);
+            cmd.Parameters.AddWithValue("@LastName", txt_LastName.Text);
+            cmd.Parameters.AddWithValue("@LoginName", txt_LoginName.Text);
+            cmd.Parameters.AddWithValue("@Password", FrmLogin.HashPassword(txt_Password.Text));
+            cmd.Parameters.AddWithValue("@Address", txt_Address.Text);
+            cmd.Parameters.AddWithValue("@Right", cb_Rights.Text);
+            cmd.Parameters.AddWithValue("@RightID", cb_Rights.SelectedIndex.ToString());
             try
             {
-                cmd2.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
             }
             finally
             {
                 PublicModule.thisConnection.Close();
-                cmd2.Dispose();
+                cmd.Dispose();
             }
 
             txt_FirstName.Text = string.Empty;
