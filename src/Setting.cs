@@ -116,7 +116,7 @@ namespace LiveEditor
         string AudioCard3 = "";
         string AudioCard4 = "";
 
-        int DeleteUser = 0;
+        int EditUserCode = 0;
         string EditPassword = "";
 
         /// <summary>
@@ -1414,7 +1414,7 @@ namespace LiveEditor
                 btn_RDelete.Enabled = false;
                 btn_REdit.Enabled = true;
 
-                DeleteUser = Convert.ToInt32(item.SubItems[0].Text);
+                EditUserCode = Convert.ToInt32(item.SubItems[0].Text);
 
             }
             else
@@ -1457,7 +1457,7 @@ namespace LiveEditor
                 cmd.Parameters.AddWithValue("@Address", txt_Address.Text);
                 cmd.Parameters.AddWithValue("@Right", cb_Rights.Text);
                 cmd.Parameters.AddWithValue("@RightID", cb_Rights.SelectedIndex.ToString());
-                cmd.Parameters.AddWithValue("@UserCode", DeleteUser);
+                cmd.Parameters.AddWithValue("@UserCode", EditUserCode);
                 try
                 {
                     cmd.ExecuteNonQuery();
