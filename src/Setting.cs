@@ -408,7 +408,7 @@ namespace LiveEditor
             }
         }
 
-        public void DeleteFunctionKey(string chan_name , string KeyValue)
+        public void DeleteFunctionKey(string chan_name , string KeyName)
         {
             string FilePath = Application.StartupPath + "\\FunctionKey.xml";
 
@@ -417,7 +417,7 @@ namespace LiveEditor
             {
                 xmlDoc.Load(FilePath);
                 
-                XmlNode node = xmlDoc.SelectSingleNode("/Setting/Function/" + KeyValue);
+                XmlNode node = xmlDoc.SelectSingleNode("/Setting/Function/" + KeyName);
 
                 if (node != null)
                 {
@@ -1304,10 +1304,10 @@ namespace LiveEditor
                     {
                         if (each.Selected)
                         {
-                            string chan_type = each.SubItems[1].Text;
+                            string keyName = each.SubItems[1].Text;
 
                             LVFunctionKey.Items.Remove(each);
-                            DeleteFunctionKey("Function", chan_type.Replace("+", "_"));
+                            DeleteFunctionKey("Function", keyName.Replace("+", "_"));
                         }
                     }
                 }
