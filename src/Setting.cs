@@ -535,15 +535,12 @@ namespace LiveEditor
                                 break;
                             case "NovelLoggerIP":
                                 #region IP Address Separation
-                                string fulladddress;
-                                fulladddress = node.InnerText;
+                                string[] parts = node.InnerText.Split('.');
 
-                                string[] A = fulladddress.Split('.');
-
-                                txtip1.Text = A[0];
-                                txtip2.Text = A[1];
-                                txtip3.Text = A[2];
-                                txtip4.Text = A[3];
+                                txtip1.Text = parts[0];
+                                txtip2.Text = parts[1];
+                                txtip3.Text = parts[2];
+                                txtip4.Text = parts[3];
                                 #endregion
 
                                 PublicModule.LoggerIP_Address = node.InnerText;
