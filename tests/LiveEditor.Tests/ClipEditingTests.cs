@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LiveEditor.Tests
 {
-    /// <summary>The editing room's trees, timelines and popups (jobs 23-33).</summary>
+    /// <summary>The editing room's trees, timelines and popups.</summary>
     public class ClipEditingTests : EditingRoom
     {
         [Fact]

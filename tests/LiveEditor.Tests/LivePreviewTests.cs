@@ -80,7 +80,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job1_Load_FillsTheWindowAndWarnsOncePerChannelWithoutACaptureCard()
+        public void Load_FillsTheWindowAndWarnsOncePerChannelWithoutACaptureCard()
         {
             Assert.Equal(Enumerable.Repeat("Please check the Capture Card", 4), Ui.Shown);
             Assert.Contains(Get<TreeView>("treeView1").Nodes.Cast<TreeNode>(), node => node.Text == "");
@@ -95,7 +95,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job2_Live3_ShowsMaster2WithItsMetersAndMuteButton()
+        public void Live3_ShowsMaster2WithItsMetersAndMuteButton()
         {
             Click("Live3_ButtonClick");
 
@@ -110,7 +110,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job3_Mute_TogglesOnlyTheLiveChannelsButton()
+        public void Mute_TogglesOnlyTheLiveChannelsButton()
         {
             ToolStripSplitButton mute = Get<ToolStripSplitButton>("ts1_mute");
 
@@ -126,7 +126,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job4_Meters_ShowTheLevelAgainstThePeakEvenBelowTheLastValue()
+        public void Meters_ShowTheLevelAgainstThePeakEvenBelowTheLastValue()
         {
             ProgressBarGradient left = Get<ProgressBarGradient>("ch1_Bar1");
             ProgressBarGradient right = Get<ProgressBarGradient>("ch1_Bar2");
@@ -151,7 +151,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job5_Return_StartsALineStampedWithTheTime()
+        public void Return_StartsALineStampedWithTheTime()
         {
             KeyEventArgs key = new KeyEventArgs(Keys.Return);
 
@@ -162,7 +162,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job6_PhraseKeys_InsertTheTextsOfFunctionKeyXml()
+        public void PhraseKeys_InsertTheTextsOfFunctionKeyXml()
         {
             Key(Keys.F1);
             Key(Keys.Control | Keys.D1);
@@ -173,7 +173,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job7_CtrlTTwiceOnMaster1_LogsASegmentInTheGridAndTwoDatabaseRows()
+        public void CtrlTTwiceOnMaster1_LogsASegmentInTheGridAndTwoDatabaseRows()
         {
             MarkSegment("Goal by number 9");
 
@@ -199,7 +199,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job8_CtrlN_NamesTheSegmentInTheGrid()
+        public void CtrlN_NamesTheSegmentInTheGrid()
         {
             Key(Keys.Control | Keys.T);
             Key(Keys.Control | Keys.N);
@@ -211,7 +211,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job9_Format_BoldGreenUpperAndSizeApplyToTheSelection()
+        public void Format_BoldGreenUpperAndSizeApplyToTheSelection()
         {
             pad.AppendText("notes");
             pad.SelectAll();
@@ -230,7 +230,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job10_ClearAsksFirst_SaveWritesTheNotesToTheChosenFile()
+        public void ClearAsksFirst_SaveWritesTheNotesToTheChosenFile()
         {
             string file = drive + "notes.txt";
             pad.AppendText("saved notes");
@@ -255,7 +255,7 @@ namespace LiveEditor.Tests
             parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Controls(child)));
 
         [Fact]
-        public void Job11_HourlyCut_ClosesTheSegmentAndFilesItUnderTheHourJustFinished()
+        public void HourlyCut_ClosesTheSegmentAndFilesItUnderTheHourJustFinished()
         {
             // The local clock is set to 10:00 (seconds as UTC's, past second 0), and the last
             // tick was in hour 09, so this tick makes the cut even though it missed 10:00:00.
@@ -298,7 +298,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job12_Clock_ShowsTimeAndElapsedAndChimesAtTenMinutes()
+        public void Clock_ShowsTimeAndElapsedAndChimesAtTenMinutes()
         {
             Ui.Set(form, "iCount", 599);
 
@@ -313,7 +313,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job13_MakeClip_GroupsTheSegmentsOfTheClipId()
+        public void MakeClip_GroupsTheSegmentsOfTheClipId()
         {
             MarkSegment("Corner kick");
             string clipId = Get<string>("SqlClipId");
@@ -329,7 +329,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job14_ClearGrid_RemovesTheRowsAndTheNextCtrlTOpensANewSegment()
+        public void ClearGrid_RemovesTheRowsAndTheNextCtrlTOpensANewSegment()
         {
             MarkSegment("Free kick");
 
@@ -347,7 +347,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job15_ViewScript_ShowsTheRowsNotesInAPopup()
+        public void ViewScript_ShowsTheRowsNotesInAPopup()
         {
             MarkSegment("Header from the left");
             string shown = null;
@@ -360,7 +360,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job16_FolderTree_CountsFoldersAndVideoFiles_AndThePaneHides()
+        public void FolderTree_CountsFoldersAndVideoFiles_AndThePaneHides()
         {
             string folder = drive + "Match";
             Directory.CreateDirectory(folder + "/First half");
@@ -384,7 +384,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job17_Settings_ReloadsAssignedKeysAndRebuildsAChangedChannel()
+        public void Settings_ReloadsAssignedKeysAndRebuildsAChangedChannel()
         {
             Ui.OnDialog = dialog =>
             {
@@ -404,7 +404,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job18_Close_AsksThenSavesTheNotesInTheScriptFolder()
+        public void Close_AsksThenSavesTheNotesInTheScriptFolder()
         {
             string folder = drive + "ScriptFile/MASTER 1/" + DateTime.Now.ToString("dd-MM-yyyy");
             pad.AppendText("closing notes");

@@ -53,7 +53,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job19_ChannelSettings_LoadFromAndSaveToSettingXmlAndFlagAChangedDevice()
+        public void ChannelSettings_LoadFromAndSaveToSettingXmlAndFlagAChangedDevice()
         {
             Assert.Equal("ISO1", Get<TextBox>("txtChennals3").Text);
             Assert.Equal("127", Get<TextBox>("txtip1").Text);
@@ -74,7 +74,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job20_FunctionKeys_AssignWritesTheKeyAndDeleteRemovesTheSelectedOnes()
+        public void FunctionKeys_AssignWritesTheKeyAndDeleteRemovesTheSelectedOnes()
         {
             ListView list = Get<ListView>("LVFunctionKey");
             Assert.Equal(5, list.Items.Count);
@@ -96,7 +96,7 @@ namespace LiveEditor.Tests
         }
 
         [Fact]
-        public void Job21_Users_AnAdministratorAddsEditsAndDeletesAUserWhoCanLogIn()
+        public void Users_AnAdministratorAddsEditsAndDeletesAUserWhoCanLogIn()
         {
             ListView list = Get<ListView>("lv_Registor");
             Click("btn_UserRight_Click");
