@@ -761,36 +761,36 @@ namespace LiveEditor
         {
             int hr;
             Rectangle rc = PreviewWindow.ClientRectangle;
-            int wtmp = rc.Width;
-            int htmp = rc.Height;
-            int wwin = Width;
-            int hwin = Height;
+            int panelWidth = rc.Width;
+            int panelHeight = rc.Height;
+            int videoWidth = Width;
+            int videoHeight = Height;
             int newX, newY;
             int newWidth, newHeight;
 
             // Letterboxes the video inside the panel. The wider ratio decides whether width or
             // height fills the panel, and the other side is centred. A 1920x1080 video in an
             // 800x600 panel scales by 800 / 1920 and gives 800x450 at y = 75.
-            double winRatio = (double)wwin / (double)hwin;
-            double panelRatio = (double)wtmp / (double)htmp;
+            double videoRatio = (double)videoWidth / (double)videoHeight;
+            double panelRatio = (double)panelWidth / (double)panelHeight;
             // A zero Width or Height (before SaveSizeInfo runs) makes these ratios infinite or
             // NaN, and the computed window size is then meaningless.
-            if (winRatio > panelRatio)
+            if (videoRatio > panelRatio)
             {
-                double resizeRatio = (double)wtmp / (double)wwin;
-                newX = (int)((wtmp - (wwin * resizeRatio)) / 2);
-                newY = (int)((htmp - (hwin * resizeRatio)) / 2);
-                newWidth = (int)(wwin * resizeRatio);
-                newHeight = (int)(hwin * resizeRatio);
+                double resizeRatio = (double)panelWidth / (double)videoWidth;
+                newX = (int)((panelWidth - (videoWidth * resizeRatio)) / 2);
+                newY = (int)((panelHeight - (videoHeight * resizeRatio)) / 2);
+                newWidth = (int)(videoWidth * resizeRatio);
+                newHeight = (int)(videoHeight * resizeRatio);
                 hr = videoWindow.SetWindowPosition(newX, newY, newWidth, newHeight);
             }
             else
             {
-                double resizeRatio = (double)htmp / (double)hwin;
-                newX = (int)((wtmp - (wwin * resizeRatio)) / 2);
-                newY = (int)((htmp - (hwin * resizeRatio)) / 2);
-                newWidth = (int)(wwin * resizeRatio);
-                newHeight = (int)(hwin * resizeRatio);
+                double resizeRatio = (double)panelHeight / (double)videoHeight;
+                newX = (int)((panelWidth - (videoWidth * resizeRatio)) / 2);
+                newY = (int)((panelHeight - (videoHeight * resizeRatio)) / 2);
+                newWidth = (int)(videoWidth * resizeRatio);
+                newHeight = (int)(videoHeight * resizeRatio);
                 hr = videoWindow.SetWindowPosition(newX, newY, newWidth, newHeight);
             }
             DsError.ThrowExceptionForHR(hr);
