@@ -416,11 +416,11 @@ namespace LiveEditor
 
             // Registers the graph in the Running Object Table so external graph tools can inspect
             // it; CloseInterfaces removes the entry.
-            m_rot = new DsROTEntry((IFilterGraph)m_FilterGraph);
+            m_rot = new DsROTEntry(m_FilterGraph);
             try
             {
                 capGraph = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
-                hr = capGraph.SetFiltergraph((IGraphBuilder)m_FilterGraph);
+                hr = capGraph.SetFiltergraph(m_FilterGraph);
                 DsError.ThrowExceptionForHR(hr);
                 // The timeline source filter is created from its CLSID, and the module settings
                 // below must be applied after it is added to the graph and before Load opens the
@@ -834,7 +834,7 @@ namespace LiveEditor
         {
             double FrameRate = getFramePerSecond();
             // Converts a frame index into seconds for IMediaPosition; frame 50 at 25 fps is 2.0 s.
-            double second = (double)frame / (double)FrameRate;
+            double second = frame / FrameRate;
             mediaPosition.put_CurrentPosition(second);
 
         }
