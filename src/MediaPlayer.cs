@@ -475,7 +475,7 @@ namespace LiveEditor
 
                 // Pins are matched by their exact names "Output" and "Input". GetPin throws when a
                 // name is absent, which ends the build in the catch below.
-                this.hr = this.m_FilterGraph.ConnectDirect(GetPin((IBaseFilter)this.pFileSourceAsync, "Output"), GetPin(this.MainConceptMPEGDemultiplexer, "Input"), null);
+                this.hr = this.m_FilterGraph.ConnectDirect(GetPin(this.pFileSourceAsync, "Output"), GetPin(this.MainConceptMPEGDemultiplexer, "Input"), null);
                 DsError.ThrowExceptionForHR(hr);
 
                 //Video Decoder
@@ -819,7 +819,7 @@ namespace LiveEditor
                 wfx.nAvgBytesPerSec = wfx.nBlockAlign * wfx.nSamplesPerSec;
                 Marshal.StructureToPtr(wfx, media.formatPtr, false);
                 sampGrabber.SetMediaType(media);
-                Samples = (int)wfx.nSamplesPerSec;
+                Samples = wfx.nSamplesPerSec;
                 // 176400 bytes/s * 8 / 1000 gives a rate of 1411 kbit/s, rounded.
                 m_AudioBiteRate = (int)Math.Round(wfx.nAvgBytesPerSec * 8d / 1000d);
                 // The format block is freed directly and formatPtr is cleared, so the AMMediaType
@@ -984,14 +984,14 @@ namespace LiveEditor
         public void setPosition(int frame)
         {
             double iFrameRate = getFramePerSecond();
-            double destinationPosition = (double)frame / iFrameRate;
+            double destinationPosition = frame / iFrameRate;
             mediaPosition.put_CurrentPosition(destinationPosition);
         }
 
         /// Thumbnail linear position
         public void Position(int frame)
         {
-            mediaPosition.put_CurrentPosition((double)frame);
+            mediaPosition.put_CurrentPosition(frame);
         }
 
         /// <summary>
