@@ -1165,15 +1165,15 @@ namespace LiveEditor
             IModule.IModuleConfig imscalertransform = ImageScaler as IModule.IModuleConfig;
 
             // picture type
-            object pictype = (int)2;
+            object pictype = 2;
             // resize image
-            object resizeimage = (int)1;
+            object resizeimage = 1;
             // resize type
-            object resizetype = (int)3;
+            object resizetype = 3;
             // dest height
-            object destheight = (int)576;
+            object destheight = 576;
             // dest width
-            object destwidth = (int)720;
+            object destwidth = 720;
 
             if (imscalertransform != null)
             {
