@@ -1428,7 +1428,7 @@ namespace LiveEditor
                         hr = videoControl.GetMode(pPin, out lMode);
                         DsError.ThrowExceptionForHR(hr);
 
-                        hr = videoControl.SetMode(pPin, 0);
+                        hr = videoControl.SetMode(pPin, VideoControlFlags.None);
                     }
                 }
             }

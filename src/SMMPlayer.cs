@@ -1073,7 +1073,7 @@ namespace LiveEditor
                         VideoControlFlags pMode;
                         hr = VideoControl.GetMode(pPin, out pMode);
                         DsError.ThrowExceptionForHR(hr);
-                        hr = VideoControl.SetMode(pPin, 0); // VideoControlFlag.None
+                        hr = VideoControl.SetMode(pPin, VideoControlFlags.None);
                     }
                 }
             }
