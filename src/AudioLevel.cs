@@ -58,7 +58,7 @@ namespace LiveEditor
         /// <summary>
         /// Samples are interleaved stereo, with left at even indexes and right at odd ones.
         /// </summary>
-        public void AudioCapture(short[] e, int BufferLen)
+        public void AudioCapture(short[] samples, int BufferLen)
         {
             double tmpL = 0;
             double tmpR = 0;
@@ -66,7 +66,7 @@ namespace LiveEditor
             double sumR = 0;
             double peakR = 0;
             double peakL = 0;
-            int sampleCnt = e.GetLength(0) / 2;
+            int sampleCnt = samples.GetLength(0) / 2;
 
             if (sampleCnt > BufferLen / 2)
             {
@@ -84,13 +84,13 @@ namespace LiveEditor
             {
                 // Math.Abs throws OverflowException on short.MinValue, so -32768 is clamped to
                 // 32767.
-                if (e[i] == -32768)
+                if (samples[i] == -32768)
                 {
                     tmpL = 32767;
                 }
                 else
                 {
-                    tmpL = Math.Abs(e[i]);
+                    tmpL = Math.Abs(samples[i]);
                 }
                 sumL += tmpL;
 
@@ -98,13 +98,13 @@ namespace LiveEditor
                 {
                     peakL = tmpL;
                 }
-                if (e[i + 1] == -32768)
+                if (samples[i + 1] == -32768)
                 {
                     tmpR = 32767;
                 }
                 else
                 {
-                    tmpR = Math.Abs(e[i + 1]);
+                    tmpR = Math.Abs(samples[i + 1]);
                 }
                 sumR += tmpR;
 
