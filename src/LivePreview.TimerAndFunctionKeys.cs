@@ -224,27 +224,27 @@ namespace LiveEditor
         {
             int width = imgToResize.Width;
             int height = imgToResize.Height;
-            float num2 = (float)size.Width / (float)width;
-            float num3 = (float)size.Height / (float)height;
-            float num4;
-            if ((double)num3 < (double)num2)
+            float widthScale = (float)size.Width / width;
+            float heightScale = (float)size.Height / height;
+            float scale;
+            if (heightScale < widthScale)
             {
-                num4 = num3;
+                scale = heightScale;
             }
             else
             {
-                num4 = num2;
+                scale = widthScale;
             }
             // The int casts truncate, so a side can shrink by up to one pixel. A scale that rounds
             // to zero width or height makes new Bitmap throw.
-            int width1 = (int)((double)width * (double)num4);
-            int num5 = (int)((double)height * (double)num4);
-            Bitmap bitmap = new Bitmap(width1, num5);
-            Graphics graphics = Graphics.FromImage((Image)bitmap);
+            int newWidth = (int)((double)width * scale);
+            int newHeight = (int)((double)height * scale);
+            Bitmap bitmap = new Bitmap(newWidth, newHeight);
+            Graphics graphics = Graphics.FromImage(bitmap);
             graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
-            graphics.DrawImage(imgToResize, 0, 0, width1, num5);
+            graphics.DrawImage(imgToResize, 0, 0, newWidth, newHeight);
             graphics.Dispose();
-            return (Image)bitmap;
+            return bitmap;
         }
 
         /// <summary>
