@@ -868,22 +868,20 @@ namespace LiveEditor
         /// </summary>
         public static string Sec2String(double seconds)
         {
-            double num = seconds;
-            int hours = (int)(num / 3600.0);
-            double seconds1 = num % 3600.0;
-            int minutes = (int)(seconds1 / 60.0);
-            double num1 = seconds1 % 60.0;
-            string str1 = ((int)num1).ToString();
-            string str2 = minutes.ToString();
-            string str3 = hours.ToString();
+            int hours = (int)(seconds / 3600.0);
+            double secondsOfHour = seconds % 3600.0;
+            int minutes = (int)(secondsOfHour / 60.0);
+            double secondsOfMinute = secondsOfHour % 60.0;
+            string secondsText = ((int)secondsOfMinute).ToString();
+            string minutesText = minutes.ToString();
+            string hoursText = hours.ToString();
             if (hours < 10)
-                str3 = str3.Insert(0, "0");
+                hoursText = hoursText.Insert(0, "0");
             if (minutes < 10)
-                str2 = str2.Insert(0, "0");
-            if (num1 < 10.0)
-                str1 = str1.Insert(0, "0");
-            string str4 = str1;
-            return str3 + ":" + str2 + ":" + str4;
+                minutesText = minutesText.Insert(0, "0");
+            if (secondsOfMinute < 10.0)
+                secondsText = secondsText.Insert(0, "0");
+            return hoursText + ":" + minutesText + ":" + secondsText;
         }
 
         /// <summary>
@@ -892,27 +890,25 @@ namespace LiveEditor
         /// </summary>
         public static string Sec2StringFrames(double seconds)
         {
-            double num1 = seconds;
-            int num2 = (int)(num1 / 3600.0);
-            double num3 = num1 % 3600.0;
-            int num4 = (int)(num3 / 60.0);
-            double num5 = num3 % 60.0;
-            int num6 = (int)num5 * 1000;
-            int num7 = num6 / 41 % 24;
-            string str1 = ((int)num5).ToString();
-            string str2 = num4.ToString();
-            string str3 = num2.ToString();
-            string str4 = num7.ToString();
-            if (num2 < 10)
-                str3 = str3.Insert(0, "0");
-            if (num4 < 10)
-                str2 = str2.Insert(0, "0");
-            if (num5 < 10.0)
-                str1 = str1.Insert(0, "0");
-            if (num7 < 10)
-                str4 = str4.Insert(0, "0");
-            string str5 = str1;
-            return str3 + ":" + str2 + ":" + str5 + ":" + str4;
+            int hours = (int)(seconds / 3600.0);
+            double secondsOfHour = seconds % 3600.0;
+            int minutes = (int)(secondsOfHour / 60.0);
+            double secondsOfMinute = secondsOfHour % 60.0;
+            int wholeMilliseconds = (int)secondsOfMinute * 1000;
+            int frames = wholeMilliseconds / 41 % 24;
+            string secondsText = ((int)secondsOfMinute).ToString();
+            string minutesText = minutes.ToString();
+            string hoursText = hours.ToString();
+            string framesText = frames.ToString();
+            if (hours < 10)
+                hoursText = hoursText.Insert(0, "0");
+            if (minutes < 10)
+                minutesText = minutesText.Insert(0, "0");
+            if (secondsOfMinute < 10.0)
+                secondsText = secondsText.Insert(0, "0");
+            if (frames < 10)
+                framesText = framesText.Insert(0, "0");
+            return hoursText + ":" + minutesText + ":" + secondsText + ":" + framesText;
         }
 
         private void btn_FolderView_Click(object sender, EventArgs e)
