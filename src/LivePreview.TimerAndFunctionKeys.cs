@@ -54,16 +54,16 @@ namespace LiveEditor
                 tickHour = DateTime.Now.Hour;
                 // The two-digit suffix marks the source in the file name. An unknown SourceName
                 // leaves it empty.
-                string str = "";
+                string feedSuffix = "";
                 SendKeyFunction();
                 if (SourceName == "MASTER 1")
-                    str = "01";
+                    feedSuffix = "01";
                 if (SourceName == "MASTER 2")
-                    str = "03";
+                    feedSuffix = "03";
                 if (SourceName == "ISO 1")
-                    str = "02";
+                    feedSuffix = "02";
                 if (SourceName == "ISO 2")
-                    str = "04";
+                    feedSuffix = "04";
                 // There is one folder per source and per day under Y:\ScriptFile, for example
                 // Y:\ScriptFile\MASTER 1\<dd-MM-yyyy>.
                 var ScriptPath = Path.Combine(ClassCommonpath.Commonpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.AddHours(-1).ToString("dd-MM-yyyy"));
@@ -71,7 +71,7 @@ namespace LiveEditor
                     Directory.CreateDirectory(ScriptPath);
                 // The folder's date and the name's date and hour are those of the hour just
                 // finished: a save at 14:00:00 writes yyyyMMdd + "13" + "0000" + suffix + ".txt".
-                fileName = string.Format(ScriptPath + "\\" + DateTime.Now.AddHours(-1).ToString("yyyyMMddHH") + "0000" + str + ".txt", (object)ClassCommonpath.Commonpath);
+                fileName = string.Format(ScriptPath + "\\" + DateTime.Now.AddHours(-1).ToString("yyyyMMddHH") + "0000" + feedSuffix + ".txt", ClassCommonpath.Commonpath);
                 // The script is saved as plain text, so any rich formatting is dropped. An
                 // existing file with the same name is overwritten.
                 richTextBox1.SaveFile(fileName, RichTextBoxStreamType.PlainText);
@@ -103,15 +103,15 @@ namespace LiveEditor
             // Every branch shows the same iCount, so the timer display does not depend on which
             // channel is visible.
             if (ch1_capture.m_bRunning && ch1_pic.Visible)
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             else if (ch2_capture.m_bRunning && ch2_pic.Visible)
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             else if (ch3_capture.m_bRunning && ch3_pic.Visible)
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             else if (ch4_capture.m_bRunning && ch4_pic.Visible)
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             else
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             // The chime plays at counts 600, 1200, 1800, 2400, 3000 and 3600 only. This method
             // never resets iCount, so there is no chime after 3600 unless the count is reset
             // elsewhere.
