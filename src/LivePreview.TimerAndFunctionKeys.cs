@@ -322,9 +322,9 @@ namespace LiveEditor
             xmlDocument.Load(filename);
             // When several elements share the name, the later ones overwrite earlier values for
             // the same key.
-            foreach (XmlNode elementsByTagName in xmlDocument.GetElementsByTagName(chan_name))
+            foreach (XmlNode groupNode in xmlDocument.GetElementsByTagName(chan_name))
             {
-                foreach (XmlNode xmlNode in elementsByTagName)
+                foreach (XmlNode xmlNode in groupNode)
                 {
                     switch (xmlNode.Name)
                     {
