@@ -126,10 +126,10 @@ namespace LiveEditor
             // gives 0. A level of 100 or less leaves the bar at 0.
             if (ch1_capture.m_bRunning)
             {
-                int AudioLeft = (int)(Math.Log10(LivePreview.ch1_capture.AudioLeft) * 6.0 - 12.0);
-                int PeakLeft = (int)(Math.Log10(LivePreview.ch1_capture.PeakLeft) * 6.0 - 12.0);
-                int AudioRight = (int)(Math.Log10(LivePreview.ch1_capture.AudioRight) * 6.0 - 12.0);
-                int PeakRight = (int)(Math.Log10(LivePreview.ch1_capture.PeakRight) * 6.0 - 12.0);
+                int AudioLeft = (int)(Math.Log10(LivePreview.ch1_capture.AudioLeft) * DbMultiplier - DbOffset);
+                int PeakLeft = (int)(Math.Log10(LivePreview.ch1_capture.PeakLeft) * DbMultiplier - DbOffset);
+                int AudioRight = (int)(Math.Log10(LivePreview.ch1_capture.AudioRight) * DbMultiplier - DbOffset);
+                int PeakRight = (int)(Math.Log10(LivePreview.ch1_capture.PeakRight) * DbMultiplier - DbOffset);
                 // The bar moves only when the level is above zero and the peak is strictly above
                 // it. The peak then becomes the bar maximum, so the bar always shows the level as
                 // a fraction of the latest peak.
@@ -150,10 +150,10 @@ namespace LiveEditor
             }            
             if (ch2_capture.m_bRunning)
             {
-                int AudioLeft = (int)(Math.Log10(LivePreview.ch2_capture.AudioLeft) * 6.0 - 12.0);
-                int PeakLeft = (int)(Math.Log10(LivePreview.ch2_capture.PeakLeft) * 6.0 - 12.0);
-                int AudioRight = (int)(Math.Log10(LivePreview.ch2_capture.AudioRight) * 6.0 - 12.0);
-                int PeakRight = (int)(Math.Log10(LivePreview.ch2_capture.PeakRight) * 6.0 - 12.0);
+                int AudioLeft = (int)(Math.Log10(LivePreview.ch2_capture.AudioLeft) * DbMultiplier - DbOffset);
+                int PeakLeft = (int)(Math.Log10(LivePreview.ch2_capture.PeakLeft) * DbMultiplier - DbOffset);
+                int AudioRight = (int)(Math.Log10(LivePreview.ch2_capture.AudioRight) * DbMultiplier - DbOffset);
+                int PeakRight = (int)(Math.Log10(LivePreview.ch2_capture.PeakRight) * DbMultiplier - DbOffset);
                 if (AudioLeft > 0 && PeakLeft > AudioLeft)
                 {
                     ch2_Bar1.MaximumValue = PeakLeft;
@@ -171,10 +171,10 @@ namespace LiveEditor
             }          
             if (ch3_capture.m_bRunning)
             {
-                int AudioLeft = (int)(Math.Log10(LivePreview.ch3_capture.AudioLeft) * 6.0 - 12.0);
-                int PeakLeft = (int)(Math.Log10(LivePreview.ch3_capture.PeakLeft) * 6.0 - 12.0);
-                int AudioRight = (int)(Math.Log10(LivePreview.ch3_capture.AudioRight) * 6.0 - 12.0);
-                int PeakRight = (int)(Math.Log10(LivePreview.ch3_capture.PeakRight) * 6.0 - 12.0);
+                int AudioLeft = (int)(Math.Log10(LivePreview.ch3_capture.AudioLeft) * DbMultiplier - DbOffset);
+                int PeakLeft = (int)(Math.Log10(LivePreview.ch3_capture.PeakLeft) * DbMultiplier - DbOffset);
+                int AudioRight = (int)(Math.Log10(LivePreview.ch3_capture.AudioRight) * DbMultiplier - DbOffset);
+                int PeakRight = (int)(Math.Log10(LivePreview.ch3_capture.PeakRight) * DbMultiplier - DbOffset);
                 if (AudioLeft > 0 && PeakLeft > AudioLeft)
                 {
                     ch3_Bar1.MaximumValue = PeakLeft;
@@ -192,10 +192,10 @@ namespace LiveEditor
             }
             if (ch4_capture.m_bRunning)
             {
-                int AudioLeft = (int)(Math.Log10(LivePreview.ch4_capture.AudioLeft) * 6.0 - 12.0);
-                int PeakLeft = (int)(Math.Log10(LivePreview.ch4_capture.PeakLeft) * 6.0 - 12.0);
-                int AudioRight = (int)(Math.Log10(LivePreview.ch4_capture.AudioRight) * 6.0 - 12.0);
-                int PeakRight = (int)(Math.Log10(LivePreview.ch4_capture.PeakRight) * 6.0 - 12.0);
+                int AudioLeft = (int)(Math.Log10(LivePreview.ch4_capture.AudioLeft) * DbMultiplier - DbOffset);
+                int PeakLeft = (int)(Math.Log10(LivePreview.ch4_capture.PeakLeft) * DbMultiplier - DbOffset);
+                int AudioRight = (int)(Math.Log10(LivePreview.ch4_capture.AudioRight) * DbMultiplier - DbOffset);
+                int PeakRight = (int)(Math.Log10(LivePreview.ch4_capture.PeakRight) * DbMultiplier - DbOffset);
                 if (AudioLeft > 0 && PeakLeft > AudioLeft)
                 {
                     ch4_Bar1.MaximumValue = PeakLeft;
