@@ -13,15 +13,15 @@ namespace LiveEditor
     {
         private void GoToLineAndColumn(RichTextBox RTB, int Line, int Column)
         {
-            int temp = 0;
+            int offset = 0;
             // Each earlier line adds its length plus one for the newline, so with lines "ab" and
             // "cde", line 3 column 0 maps to offset 3 + 4 = 7.
             for (int i = 0; i < Line - 1 && i < RTB.Lines.Length; i++)
             {
-                temp += RTB.Lines[i].Length + 1;
+                offset += RTB.Lines[i].Length + 1;
             }
             RTB.Focus();
-            RTB.Select(temp + Column, 0);
+            RTB.Select(offset + Column, 0);
         }
 
         public string RemoveAllSpecialCharacters(string text)
@@ -29,8 +29,7 @@ namespace LiveEditor
             
             // Only the characters in the class (colon, caret, pipe, double and single quote, slash
             // and tilde) are removed; everything else stays.
-            string RemovedString = Regex.Replace(text, @"[:^|"":'/~]", "");
-            return RemovedString;
+            return Regex.Replace(text, @"[:^|"":'/~]", "");
         }
 
         private static void AddEntryParameters(SqlCommand cmd, params object[] values)
