@@ -53,7 +53,7 @@ namespace LiveEditor
                 // The position just after the appended stamp becomes the start of the next note's
                 // text, through SelectStart further down.
                 SelectTimeAdd = richTextBox1.TextLength;
-                StartTime = (DateTime.Now.ToString("HH:mm:ss").ToString() + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00"));
+                StartTime = (DateTime.Now.ToString("HH:mm:ss") + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00"));
 
                 //Taking End time
                 if (DateTime.Now.ToString("HH") == "00")
@@ -68,23 +68,23 @@ namespace LiveEditor
 
                 // 60 * 60 - 1 = 3599 seconds, one second short of an hour, stored as the end
                 // position of every entry.
-                int dblSeconds = (1 * ((60 * 60) - 1));
-                Double SLT = dblSeconds;
+                int endSeconds = (1 * ((60 * 60) - 1));
+                Double endPosition = endSeconds;
 
-                SqlEndPosition = SLT.ToString();
+                SqlEndPosition = endPosition.ToString();
                 
                 //Taking End time
-                string EndTime = "";
+                string endClock = "";
 
                 // Notes typed during hour 00 are booked to the previous day, so the end time is
                 // pinned to 23:59:59 plus the current frame instead of the real clock.
                 if (DateTime.Now.ToString("HH") == "00")
                 {
-                    EndTime = "23:" + 59 + ":" + 59 + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
+                    endClock = "23:" + 59 + ":" + 59 + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
                 }
                 else
                 {
-                    EndTime = DateTime.Now.ToString("HH:mm:ss").ToString();
+                    endClock = DateTime.Now.ToString("HH:mm:ss");
                 }
 
                 // The open row from the previous note gets this note's start time as its end, so
@@ -104,14 +104,12 @@ namespace LiveEditor
                     // The clip name is taken from ClipSelectStart up to the first ']', and
                     // Substring(1) drops the first character of that piece before trimming.
                     richTextBox1.Select(ClipSelectStart, richTextBox1.TextLength);
-                    string str = richTextBox1.SelectedText;
+                    string[] clipParts = richTextBox1.SelectedText.Split(']');
+                    string clipText = clipParts[0];
 
-                    string[] words = str.Split(']');
-                    string word = words[0];
-
-                    DGView.Rows[DGView.RowCount - 1].Cells["Clip_Name"].Value = word.Substring(1, word.Length - 1).Trim();
+                    DGView.Rows[DGView.RowCount - 1].Cells["Clip_Name"].Value = clipText.Substring(1, clipText.Length - 1).Trim();
                     DGView.Rows[DGView.RowCount - 1].Cells["Clip_Name"].Style.ForeColor = Color.Green;
-                    SqlClipName = word.Substring(1, word.Length - 1).Trim();
+                    SqlClipName = clipText.Substring(1, clipText.Length - 1).Trim();
 
                     ClipEnable = false;
                 }
@@ -119,21 +117,21 @@ namespace LiveEditor
                 SqlStartTime = DGView.Rows[DGView.RowCount - 1].Cells["Start_Time"].Value.ToString();
 
 
-                string[] sTime = DGView.Rows[DGView.RowCount - 1].Cells["Start_Time"].Value.ToString().Split(':');
-                string[] eTime = EndTime.Split(':');
+                string[] startParts = DGView.Rows[DGView.RowCount - 1].Cells["Start_Time"].Value.ToString().Split(':');
+                string[] endParts = endClock.Split(':');
                 // Only hours, minutes and seconds are parsed, so the frame part of either time
                 // never reaches the duration.
-                TimeSpan t1 = new TimeSpan(Convert.ToInt32(sTime[0]), Convert.ToInt32(sTime[1]), Convert.ToInt32(sTime[2]));
-                TimeSpan t2 = new TimeSpan(Convert.ToInt32(eTime[0]), Convert.ToInt32(eTime[1]), Convert.ToInt32(eTime[2]));
+                TimeSpan startSpan = new TimeSpan(Convert.ToInt32(startParts[0]), Convert.ToInt32(startParts[1]), Convert.ToInt32(startParts[2]));
+                TimeSpan endSpan = new TimeSpan(Convert.ToInt32(endParts[0]), Convert.ToInt32(endParts[1]), Convert.ToInt32(endParts[2]));
 
-                // During hour 00, t2 is 23:59:59, so the duration runs to the end of the previous
-                // day.
-                DGView.Rows[DGView.RowCount - 1].Cells["Duration"].Value = t2 - t1;
-                Time_Duration = t2 - t1;
+                // During hour 00, endSpan is 23:59:59, so the duration runs to the end of the
+                // previous day.
+                DGView.Rows[DGView.RowCount - 1].Cells["Duration"].Value = endSpan - startSpan;
+                Time_Duration = endSpan - startSpan;
 
                 //Adding new row
-                int iii = DGView.Rows.Add();
-                DGView.Rows[iii].Cells["Start_Time"].Value = StartTime;
+                int index = DGView.Rows.Add();
+                DGView.Rows[index].Cells["Start_Time"].Value = StartTime;
 
 
                 //Taking End time
@@ -153,7 +151,7 @@ namespace LiveEditor
                 richTextBox1.SelectionLength = 0;
 
                 ch1_capture.ImageEnable = true;
-                DGView.Rows[iii].Cells["Thumbnail"].Value = ch1_capture.thumbnailImage;
+                DGView.Rows[index].Cells["Thumbnail"].Value = ch1_capture.thumbnailImage;
 
                 ch1_capture.thumbnailEnable = true;
                 // The {0} in the format is filled with ClassCommonpath.Commonpath, giving
