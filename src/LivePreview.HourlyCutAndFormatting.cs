@@ -170,27 +170,26 @@ namespace LiveEditor
                     string channelName = SqlChannels;
                     string channelLocation = SqlLocation;
 
-                    string sourceName = "";
-                    string tempDuration = "01";
+                    string entryDate = "";
+                    string feedSuffix = "01";
 
                     if (DateTime.Now.ToString("HH") == "00")
                     {
                         // During hour 00 the entry date is the previous day, in MM/dd/yyyy form.
-                        sourceName = DateTime.Now.Date.AddDays(-1).ToString("MM/dd/yyyy");
+                        entryDate = DateTime.Now.Date.AddDays(-1).ToString("MM/dd/yyyy");
                     }
                     else
                     {
-                        sourceName = DateTime.Now.ToString("MM/dd/yyyy");
+                        entryDate = DateTime.Now.ToString("MM/dd/yyyy");
                     }
 
-                    string entryDate = sourceName;
                     string startTime = SqlStartTime;
                     string endTime = SqlEndTime;
                     string duration = Time_Duration.ToString();
                     string clipName = SqlClipName;
                     string clipMetadata = SqlMetaData;
-                    string Thumbnail = fileName;
-                    string Thumbnail1 = SqlThumbnail;
+                    string thumbnailImage = fileName;
+                    string sqlThumbnail = SqlThumbnail;
 
                     //Database entry
 
@@ -203,19 +202,19 @@ namespace LiveEditor
                         {
                             PublicModule.thisConnection.Open();
 
-                            tempDuration = "01";
+                            feedSuffix = "01";
 
-                            string forMaster1MP4 = "";
+                            string filePath = "";
                             if (DateTime.Now.ToString("HH") == "00")
                             {
                                 // The file name is yyyyMMdd + HHmmss + a two-digit feed suffix,
                                 // with hour forced to 23 during hour 00, so 14:05:09 on a master 1
                                 // note gives "yyyyMMdd14050901.mp4".
-                                forMaster1MP4 = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + feedSuffix + ".mp4";
                             }
                             else
                             {
-                                forMaster1MP4 = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".mp4";
                             }
                             
                             // The @p0 to @p21 placeholders are filled in the order
@@ -223,26 +222,26 @@ namespace LiveEditor
                             // argument list must change together; Delete_Status is always 1.
                             sqlcmnd = "INSERT INTO tb_MetaDataEntry (Clip_Id,LoginUser,Channel_Name,Channel_Location,Source_Name,Entry_Date,Start_Time,Start_DateTime,Start_Position,Org_Start,End_Time,End_DateTime,End_Position,Org_End,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Thumbnail,FilePath,LocationName,AssigntoUser,Delete_Status) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15,@p16,@p17,@p18,@p19,@p20,@p21,1)";
                             SqlCommand cmd = new SqlCommand(sqlcmnd, PublicModule.thisConnection);
-                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, SourceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), Thumbnail, Thumbnail1, forMaster1MP4, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
+                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, SourceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), thumbnailImage, sqlThumbnail, filePath, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
                             cmd.ExecuteNonQuery();
 
                             // Each master note is also written as an ISO entry, with suffix 02 for
                             // ISO 1; the suffixes 01 to 04 match those used for the saved script
                             // file.
-                            tempDuration = "02";
+                            feedSuffix = "02";
                             if (DateTime.Now.ToString("HH") == "00")
                             {
-                                forMaster1MP4 = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + feedSuffix + ".mp4";
                             }
                             else
                             {
-                                forMaster1MP4 = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".mp4";
                             }
 
                             string ISOsorceName = "ISO 1";
                             sqlcmnd = "INSERT INTO tb_MetaDataEntry (Clip_Id,LoginUser,Channel_Name,Channel_Location,Source_Name,Entry_Date,Start_Time,Start_DateTime,Start_Position,Org_Start,End_Time,End_DateTime,End_Position,Org_End,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Thumbnail,FilePath,LocationName,AssigntoUser,Delete_Status) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15,@p16,@p17,@p18,@p19,@p20,@p21,1)";
                             cmd = new SqlCommand(sqlcmnd, PublicModule.thisConnection);
-                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, ISOsorceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), Thumbnail, Thumbnail1, forMaster1MP4, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
+                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, ISOsorceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), thumbnailImage, sqlThumbnail, filePath, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
                             cmd.ExecuteNonQuery();
 
 
@@ -262,7 +261,7 @@ namespace LiveEditor
                     {
                         // Choosing an ISO feed on its own writes nothing; entries for ISO feeds
                         // come only from the paired master branch.
-                        tempDuration = "02";
+                        feedSuffix = "02";
                     }
                     else if (SourceName == "MASTER 2")
                     {
@@ -271,36 +270,36 @@ namespace LiveEditor
                             PublicModule.thisConnection.Open();
 
                             // Master 2 uses suffix 03 for itself and 04 for its ISO 2 copy.
-                            tempDuration = "03";
-                            string forMaster1MP4 = "";
+                            feedSuffix = "03";
+                            string filePath = "";
                             if (DateTime.Now.ToString("HH") == "00")
                             {
-                                forMaster1MP4 = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + feedSuffix + ".mp4";
                             }
                             else
                             {
-                                forMaster1MP4 = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".mp4";
                             }
 
                             sqlcmnd = "INSERT INTO tb_MetaDataEntry (Clip_Id,LoginUser,Channel_Name,Channel_Location,Source_Name,Entry_Date,Start_Time,Start_DateTime,Start_Position,Org_Start,End_Time,End_DateTime,End_Position,Org_End,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Thumbnail,FilePath,LocationName,AssigntoUser,Delete_Status) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15,@p16,@p17,@p18,@p19,@p20,@p21,1)";
                             SqlCommand cmd = new SqlCommand(sqlcmnd, PublicModule.thisConnection);
-                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, SourceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), Thumbnail, Thumbnail1, forMaster1MP4, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
+                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, SourceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), thumbnailImage, sqlThumbnail, filePath, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
                             cmd.ExecuteNonQuery();
 
-                            tempDuration = "04";
+                            feedSuffix = "04";
                             if (DateTime.Now.ToString("HH") == "00")
                             {
-                                forMaster1MP4 = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + feedSuffix + ".mp4";
                             }
                             else
                             {
-                                forMaster1MP4 = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".mp4";
                             }
 
                             string ISOsorceName = "ISO 2";
                             sqlcmnd = "INSERT INTO tb_MetaDataEntry (Clip_Id,LoginUser,Channel_Name,Channel_Location,Source_Name,Entry_Date,Start_Time,Start_DateTime,Start_Position,Org_Start,End_Time,End_DateTime,End_Position,Org_End,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Thumbnail,FilePath,LocationName,AssigntoUser,Delete_Status) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15,@p16,@p17,@p18,@p19,@p20,@p21,1)";
                             cmd = new SqlCommand(sqlcmnd, PublicModule.thisConnection);
-                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, ISOsorceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), Thumbnail, Thumbnail1, forMaster1MP4, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
+                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, ISOsorceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), thumbnailImage, sqlThumbnail, filePath, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
                             cmd.ExecuteNonQuery();
 
 
@@ -314,7 +313,7 @@ namespace LiveEditor
                     }
                     else if (SourceName == "ISO 2")
                     {
-                        tempDuration = "04";
+                        feedSuffix = "04";
                     }
                 }
                 catch (SqlException)
