@@ -341,11 +341,11 @@ namespace LiveEditor
 
         private void DGView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            using (SolidBrush b = new SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor))
+            using (SolidBrush brush = new SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor))
             {
                 // The row number is drawn one-based in the row header, offset 10 pixels right and
                 // 4 down from the row's corner.
-                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, b, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, brush, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
             }
         }
         private void cmdItalic_Click(object sender, EventArgs e)
@@ -504,16 +504,16 @@ namespace LiveEditor
         }
         private void CBFontName_SelectedIndexChanged(object sender, EventArgs e)
         {
-            Font oldfont;
+            Font newFont;
             if (richTextBox1.SelectionFont == null)
                 return;
             
-                oldfont = new Font(
+                newFont = new Font(
                 (CBFontName.SelectedItem.ToString()),
                 richTextBox1.SelectionFont.Size,
                 richTextBox1.SelectionFont.Style);
 
-            richTextBox1.SelectionFont = oldfont;
+            richTextBox1.SelectionFont = newFont;
 
         }
 
@@ -523,16 +523,16 @@ namespace LiveEditor
             // If the size text does not parse, value stays 0.
             float.TryParse(CBFontSize.SelectedItem.ToString(), out value);
 
-            Font oldfont;
+            Font newFont;
             if (richTextBox1.SelectionFont == null)
                 return;
 
-            oldfont = new Font(
+            newFont = new Font(
                 richTextBox1.SelectionFont.Name,
                 value,
                 richTextBox1.SelectionFont.Style);
 
-            richTextBox1.SelectionFont = oldfont;
+            richTextBox1.SelectionFont = newFont;
 
         }
         private void cmdClear_Click(object sender, EventArgs e)
