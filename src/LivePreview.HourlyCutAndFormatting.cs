@@ -570,42 +570,41 @@ namespace LiveEditor
             if (Result == DialogResult.Yes)
             {
 
-                string saveStagingPath = "";
+                string feedSuffix = "";
 
                 // The suffix matches the feed suffix in the clip file names, and it stays empty if
                 // SourceName is none of the four feeds.
                 if (SourceName == "MASTER 1")
                 {
-                    saveStagingPath = "01";
+                    feedSuffix = "01";
                 }
 
                 if (SourceName == "MASTER 2")
                 {
-                    saveStagingPath = "03";
+                    feedSuffix = "03";
                 }
 
                 if (SourceName == "ISO 1")
                 {
-                    saveStagingPath = "02";
+                    feedSuffix = "02";
                 }
 
                 if (SourceName == "ISO 2")
                 {
-                    saveStagingPath = "04";
+                    feedSuffix = "04";
                 }
 
-                string xpath = ClassCommonpath.Commonpath;
                 // The script goes to Y:\ScriptFile\<SourceName>\dd-MM-yyyy, created on first use.
-                string firstpath = Path.Combine(xpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
+                string scriptFolder = Path.Combine(ClassCommonpath.Commonpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
 
-                if (!Directory.Exists(firstpath))
+                if (!Directory.Exists(scriptFolder))
                 {
-                    Directory.CreateDirectory(firstpath);
+                    Directory.CreateDirectory(scriptFolder);
                 }
 
                 {
                     // The name is yyyyMMddHHmmss plus the suffix.
-                    fileName = string.Format(firstpath + @"\" + DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + saveStagingPath + ".txt", ClassCommonpath.Commonpath);
+                    fileName = string.Format(scriptFolder + @"\" + DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".txt", ClassCommonpath.Commonpath);
 
                     richTextBox1.SaveFile(fileName, RichTextBoxStreamType.PlainText);
 
