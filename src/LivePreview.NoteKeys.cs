@@ -452,7 +452,7 @@ public partial class LivePreview : Form
 						this.richTextBox1.AppendText(string.Concat(timeCode), Color.Blue, FontStyle.Bold, FontStyle.Underline);
 						this.BeginEnd = 1;
 						now = DateTime.Now;
-						string clockText = now.ToString("HH:mm:ss").ToString();
+						string clockText = now.ToString("HH:mm:ss");
 						now = DateTime.Now;
 						this.StartTime = clockText + ":" + Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						now = DateTime.Now;
@@ -465,8 +465,8 @@ public partial class LivePreview : Form
 						now = DateTime.Now;
 						int totalSeconds = minuteSeconds + Convert.ToInt32(now.ToString("ss"));
 						now = DateTime.Now;
-						double fraction = (double)now.Millisecond * 0.001;
-						double position = (double)totalSeconds + fraction;
+						double fraction = now.Millisecond * 0.001;
+						double position = totalSeconds + fraction;
 						this.SqlStartPosition = position.ToString();
 						// A new grid row is opened holding only the start time. The end time,
 						// duration, name and metadata are filled in by the next Ctrl+T.
@@ -549,7 +549,7 @@ public partial class LivePreview : Form
 						this.richTextBox1.AppendText(string.Concat(timeCode), Color.Blue, FontStyle.Bold, FontStyle.Underline);
 						this.BeginEnd = 1;
 						now = DateTime.Now;
-						string clockText = now.ToString("HH:mm:ss").ToString();
+						string clockText = now.ToString("HH:mm:ss");
 						now = DateTime.Now;
 						this.StartTime = clockText + ":" + Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						now = DateTime.Now;
@@ -559,8 +559,8 @@ public partial class LivePreview : Form
 						now = DateTime.Now;
 						int totalSeconds = minuteSeconds + Convert.ToInt32(now.ToString("ss"));
 						now = DateTime.Now;
-						double fraction = (double)now.Millisecond * 0.001;
-						double position = (double)totalSeconds + fraction;
+						double fraction = now.Millisecond * 0.001;
+						double position = totalSeconds + fraction;
 						this.SqlStartPosition = position.ToString();
 						int index = this.DGView.Rows.Add();
 						this.DGView.Rows[index].Cells["Start_Time"].Value = this.StartTime;
@@ -634,7 +634,7 @@ public partial class LivePreview : Form
 						// the next clip's notes begin.
 						this.SelectTimeAdd = this.richTextBox1.TextLength;
 						now = DateTime.Now;
-						string clockText = now.ToString("HH:mm:ss").ToString();
+						string clockText = now.ToString("HH:mm:ss");
 						now = DateTime.Now;
 						this.StartTime = clockText + ":" + Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						now = DateTime.Now;
@@ -644,11 +644,11 @@ public partial class LivePreview : Form
 						now = DateTime.Now;
 						int totalSeconds = minuteSeconds + Convert.ToInt32(now.ToString("ss"));
 						now = DateTime.Now;
-						double fraction = (double)now.Millisecond * 0.001;
-						double position = (double)totalSeconds + fraction;
+						double fraction = now.Millisecond * 0.001;
+						double position = totalSeconds + fraction;
 						this.SqlEndPosition = position.ToString();
 						now = DateTime.Now;
-						string endClock = now.ToString("HH:mm:ss").ToString();
+						string endClock = now.ToString("HH:mm:ss");
 						this.DGView.Rows[this.DGView.RowCount - 1].Cells["End_Time"].Value = this.StartTime;
 						// The clip's notes are selected to copy them into the grid and
 						// SqlMetaData. The selection is then cleared, so later appends do not
