@@ -830,9 +830,9 @@ public partial class LivePreview : Form
 										string isoSourceName = "ISO 2";
 										this.InsertMetaDataEntry(loginName, sqlChannels, sqlLocation, isoSourceName, entryDate, sqlStartTime, sqlEndTime, duration, this.RemoveAllSpecialCharacters(sqlClipName), this.RemoveAllSpecialCharacters(sqlMetaData), thumbnailImage, sqlThumbnail, filePath);
 									}
-									catch (SqlException ex2)
+									catch (SqlException ex)
 									{
-										MessageBox.Show("Execute exception issue: " + ex2.Message);
+										MessageBox.Show("Execute exception issue: " + ex.Message);
 									}
 									finally
 									{
