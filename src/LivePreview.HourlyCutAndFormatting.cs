@@ -46,7 +46,7 @@ namespace LiveEditor
             {
                 // The note text runs from SelectStart to the end of the box, measured before the
                 // new time stamp is appended.
-                SelectEnd = richTextBox1.TextLength - SelectStart;
+                SelectLength = richTextBox1.TextLength - SelectStart;
 
                 //Taking Start time
                 richTextBox1.AppendText("\n[ " + DateTime.Now.ToString("HH:mm:ss") + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00") + " ]", Color.Blue, FontStyle.Bold, FontStyle.Underline);
@@ -93,7 +93,7 @@ namespace LiveEditor
 
                 //Assign Selected Metadata text to String
                 richTextBox1.SelectionStart = SelectStart;
-                richTextBox1.SelectionLength = SelectEnd;
+                richTextBox1.SelectionLength = SelectLength;
                 DGView.Rows[DGView.RowCount - 1].Cells["ClipMetadata"].Value = richTextBox1.SelectedText;
                 SqlMetaData = DGView.Rows[DGView.RowCount - 1].Cells["ClipMetadata"].Value.ToString();
                 richTextBox1.SelectionLength = 0;

@@ -620,7 +620,7 @@ public partial class LivePreview : Form
 						this.iCount = 0;
 						// The metadata length is measured before the closing timecode is appended,
 						// so the timecode is not part of this clip's text.
-						this.SelectEnd = this.richTextBox1.TextLength - this.SelectStart;
+						this.SelectLength = this.richTextBox1.TextLength - this.SelectStart;
 						string[] timeCode = new string[5];
 						timeCode[0] = "\n[ ";
 						DateTime now = DateTime.Now;
@@ -654,7 +654,7 @@ public partial class LivePreview : Form
 						// SqlMetaData. The selection is then cleared, so later appends do not
 						// replace the notes.
 						this.richTextBox1.SelectionStart = this.SelectStart;
-						this.richTextBox1.SelectionLength = this.SelectEnd;
+						this.richTextBox1.SelectionLength = this.SelectLength;
 						this.DGView.Rows[this.DGView.RowCount - 1].Cells["ClipMetadata"].Value = this.richTextBox1.SelectedText;
 						this.SqlMetaData = this.DGView.Rows[this.DGView.RowCount - 1].Cells["ClipMetadata"].Value.ToString();
 						this.richTextBox1.SelectionLength = 0;

@@ -49,7 +49,7 @@ namespace LiveEditor
         string SqlLocation = "";
         int SelectStart = 0;
         int SelectTimeAdd = 0;
-        int SelectEnd = 0;
+        int SelectLength = 0;
         int ClipSelectStart = 0;
         int ClipTextSelectStart = 0;
         int ClipTextSelectEnd = 0;
