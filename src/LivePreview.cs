@@ -512,38 +512,38 @@ namespace LiveEditor
             // BeginUpdate stops the tree from repainting until EndUpdate, while one node per
             // logical drive is added.
             treeView1.BeginUpdate();
-            TreeNode node1;
+            TreeNode driveNode;
             foreach (string drive in strDrives)
             {
                 // TrimEnd drops the trailing separator, so "C:\" becomes "C:" (and a root "/"
                 // becomes ""). The switch below still compares against the untouched drive string.
-                node1 = new TreeNode(drive.TrimEnd('\\', '/'));
+                driveNode = new TreeNode(drive.TrimEnd('\\', '/'));
                 switch (drive)
                 {
                     case "A:\\":
                         {
-                            node1.SelectedImageIndex = 0;
-                            node1.ImageIndex = 0;
+                            driveNode.SelectedImageIndex = 0;
+                            driveNode.ImageIndex = 0;
                         }
                         break;
                     case "C:\\":
                         // This selection is made before the node is added to the tree. The Y:
                         // check after loading can override it.
-                        treeView1.SelectedNode = node1;
-                        node1.SelectedImageIndex = 10;
-                        node1.ImageIndex = 9;
+                        treeView1.SelectedNode = driveNode;
+                        driveNode.SelectedImageIndex = 10;
+                        driveNode.ImageIndex = 9;
 
                         break;
                     case "D:\\":
-                        node1.SelectedImageIndex = 2;
-                        node1.ImageIndex = 2;
+                        driveNode.SelectedImageIndex = 2;
+                        driveNode.ImageIndex = 2;
                         break;
                     default:
-                        node1.SelectedImageIndex = 3;
-                        node1.ImageIndex = 3;
+                        driveNode.SelectedImageIndex = 3;
+                        driveNode.ImageIndex = 3;
                         break;
                 }
-                treeView1.Nodes.Add(node1);
+                treeView1.Nodes.Add(driveNode);
             }
             treeView1.EndUpdate();
 
