@@ -179,7 +179,7 @@ namespace LiveEditor
             AddDirectories(e.Node);
             treeView1.SelectedNode.Expand();
 
-            AddFiles(e.Node, e.Node.FullPath.ToString());
+            AddFiles(e.Node, e.Node.FullPath);
             treeView1.SelectedNode.Expand();
 
             // The counts come from the fields set by the two calls above, so they describe only
