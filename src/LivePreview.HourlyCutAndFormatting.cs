@@ -13,15 +13,15 @@ namespace LiveEditor
     {
         private void GoToLineAndColumn(RichTextBox RTB, int Line, int Column)
         {
-            int temp = 0;
+            int offset = 0;
             // Each earlier line adds its length plus one for the newline, so with lines "ab" and
             // "cde", line 3 column 0 maps to offset 3 + 4 = 7.
             for (int i = 0; i < Line - 1 && i < RTB.Lines.Length; i++)
             {
-                temp += RTB.Lines[i].Length + 1;
+                offset += RTB.Lines[i].Length + 1;
             }
             RTB.Focus();
-            RTB.Select(temp + Column, 0);
+            RTB.Select(offset + Column, 0);
         }
 
         public string RemoveAllSpecialCharacters(string text)
@@ -29,8 +29,7 @@ namespace LiveEditor
             
             // Only the characters in the class (colon, caret, pipe, double and single quote, slash
             // and tilde) are removed; everything else stays.
-            string RemovedString = Regex.Replace(text, @"[:^|"":'/~]", "");
-            return RemovedString;
+            return Regex.Replace(text, @"[:^|"":'/~]", "");
         }
 
         private static void AddEntryParameters(SqlCommand cmd, params object[] values)
@@ -47,14 +46,14 @@ namespace LiveEditor
             {
                 // The note text runs from SelectStart to the end of the box, measured before the
                 // new time stamp is appended.
-                SelectEnd = richTextBox1.TextLength - SelectStart;
+                SelectLength = richTextBox1.TextLength - SelectStart;
 
                 //Taking Start time
                 richTextBox1.AppendText("\n[ " + DateTime.Now.ToString("HH:mm:ss") + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00") + " ]", Color.Blue, FontStyle.Bold, FontStyle.Underline);
                 // The position just after the appended stamp becomes the start of the next note's
                 // text, through SelectStart further down.
                 SelectTimeAdd = richTextBox1.TextLength;
-                StartTime = (DateTime.Now.ToString("HH:mm:ss").ToString() + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00"));
+                StartTime = (DateTime.Now.ToString("HH:mm:ss") + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00"));
 
                 //Taking End time
                 if (DateTime.Now.ToString("HH") == "00")
@@ -69,23 +68,23 @@ namespace LiveEditor
 
                 // 60 * 60 - 1 = 3599 seconds, one second short of an hour, stored as the end
                 // position of every entry.
-                int dblSeconds = (1 * ((60 * 60) - 1));
-                Double SLT = dblSeconds;
+                int endSeconds = (1 * ((60 * 60) - 1));
+                Double endPosition = endSeconds;
 
-                SqlEndPosition = SLT.ToString();
+                SqlEndPosition = endPosition.ToString();
                 
                 //Taking End time
-                string EndTime = "";
+                string endClock = "";
 
                 // Notes typed during hour 00 are booked to the previous day, so the end time is
                 // pinned to 23:59:59 plus the current frame instead of the real clock.
                 if (DateTime.Now.ToString("HH") == "00")
                 {
-                    EndTime = "23:" + 59 + ":" + 59 + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
+                    endClock = "23:" + 59 + ":" + 59 + ":" + Math.Floor((Convert.ToDecimal(DateTime.Now.ToString("fff")) / (1000)) * 25).ToString("00");
                 }
                 else
                 {
-                    EndTime = DateTime.Now.ToString("HH:mm:ss").ToString();
+                    endClock = DateTime.Now.ToString("HH:mm:ss");
                 }
 
                 // The open row from the previous note gets this note's start time as its end, so
@@ -94,7 +93,7 @@ namespace LiveEditor
 
                 //Assign Selected Metadata text to String
                 richTextBox1.SelectionStart = SelectStart;
-                richTextBox1.SelectionLength = SelectEnd;
+                richTextBox1.SelectionLength = SelectLength;
                 DGView.Rows[DGView.RowCount - 1].Cells["ClipMetadata"].Value = richTextBox1.SelectedText;
                 SqlMetaData = DGView.Rows[DGView.RowCount - 1].Cells["ClipMetadata"].Value.ToString();
                 richTextBox1.SelectionLength = 0;
@@ -105,14 +104,12 @@ namespace LiveEditor
                     // The clip name is taken from ClipSelectStart up to the first ']', and
                     // Substring(1) drops the first character of that piece before trimming.
                     richTextBox1.Select(ClipSelectStart, richTextBox1.TextLength);
-                    string str = richTextBox1.SelectedText;
+                    string[] clipParts = richTextBox1.SelectedText.Split(']');
+                    string clipText = clipParts[0];
 
-                    string[] words = str.Split(']');
-                    string word = words[0];
-
-                    DGView.Rows[DGView.RowCount - 1].Cells["Clip_Name"].Value = word.Substring(1, word.Length - 1).Trim();
+                    DGView.Rows[DGView.RowCount - 1].Cells["Clip_Name"].Value = clipText.Substring(1, clipText.Length - 1).Trim();
                     DGView.Rows[DGView.RowCount - 1].Cells["Clip_Name"].Style.ForeColor = Color.Green;
-                    SqlClipName = word.Substring(1, word.Length - 1).Trim();
+                    SqlClipName = clipText.Substring(1, clipText.Length - 1).Trim();
 
                     ClipEnable = false;
                 }
@@ -120,21 +117,21 @@ namespace LiveEditor
                 SqlStartTime = DGView.Rows[DGView.RowCount - 1].Cells["Start_Time"].Value.ToString();
 
 
-                string[] sTime = DGView.Rows[DGView.RowCount - 1].Cells["Start_Time"].Value.ToString().Split(':');
-                string[] eTime = EndTime.Split(':');
+                string[] startParts = DGView.Rows[DGView.RowCount - 1].Cells["Start_Time"].Value.ToString().Split(':');
+                string[] endParts = endClock.Split(':');
                 // Only hours, minutes and seconds are parsed, so the frame part of either time
                 // never reaches the duration.
-                TimeSpan t1 = new TimeSpan(Convert.ToInt32(sTime[0]), Convert.ToInt32(sTime[1]), Convert.ToInt32(sTime[2]));
-                TimeSpan t2 = new TimeSpan(Convert.ToInt32(eTime[0]), Convert.ToInt32(eTime[1]), Convert.ToInt32(eTime[2]));
+                TimeSpan startSpan = new TimeSpan(Convert.ToInt32(startParts[0]), Convert.ToInt32(startParts[1]), Convert.ToInt32(startParts[2]));
+                TimeSpan endSpan = new TimeSpan(Convert.ToInt32(endParts[0]), Convert.ToInt32(endParts[1]), Convert.ToInt32(endParts[2]));
 
-                // During hour 00, t2 is 23:59:59, so the duration runs to the end of the previous
-                // day.
-                DGView.Rows[DGView.RowCount - 1].Cells["Duration"].Value = t2 - t1;
-                Time_Duration = t2 - t1;
+                // During hour 00, endSpan is 23:59:59, so the duration runs to the end of the
+                // previous day.
+                DGView.Rows[DGView.RowCount - 1].Cells["Duration"].Value = endSpan - startSpan;
+                Time_Duration = endSpan - startSpan;
 
                 //Adding new row
-                int iii = DGView.Rows.Add();
-                DGView.Rows[iii].Cells["Start_Time"].Value = StartTime;
+                int index = DGView.Rows.Add();
+                DGView.Rows[index].Cells["Start_Time"].Value = StartTime;
 
 
                 //Taking End time
@@ -154,7 +151,7 @@ namespace LiveEditor
                 richTextBox1.SelectionLength = 0;
 
                 ch1_capture.ImageEnable = true;
-                DGView.Rows[iii].Cells["Thumbnail"].Value = ch1_capture.thumbnailImage;
+                DGView.Rows[index].Cells["Thumbnail"].Value = ch1_capture.thumbnailImage;
 
                 ch1_capture.thumbnailEnable = true;
                 // The {0} in the format is filled with ClassCommonpath.Commonpath, giving
@@ -173,27 +170,26 @@ namespace LiveEditor
                     string channelName = SqlChannels;
                     string channelLocation = SqlLocation;
 
-                    string sourceName = "";
-                    string tempDuration = "01";
+                    string entryDate = "";
+                    string feedSuffix = "01";
 
                     if (DateTime.Now.ToString("HH") == "00")
                     {
                         // During hour 00 the entry date is the previous day, in MM/dd/yyyy form.
-                        sourceName = DateTime.Now.Date.AddDays(-1).ToString("MM/dd/yyyy");
+                        entryDate = DateTime.Now.Date.AddDays(-1).ToString("MM/dd/yyyy");
                     }
                     else
                     {
-                        sourceName = DateTime.Now.ToString("MM/dd/yyyy");
+                        entryDate = DateTime.Now.ToString("MM/dd/yyyy");
                     }
 
-                    string entryDate = sourceName;
                     string startTime = SqlStartTime;
                     string endTime = SqlEndTime;
                     string duration = Time_Duration.ToString();
                     string clipName = SqlClipName;
                     string clipMetadata = SqlMetaData;
-                    string Thumbnail = fileName;
-                    string Thumbnail1 = SqlThumbnail;
+                    string thumbnailImage = fileName;
+                    string sqlThumbnail = SqlThumbnail;
 
                     //Database entry
 
@@ -206,19 +202,19 @@ namespace LiveEditor
                         {
                             PublicModule.thisConnection.Open();
 
-                            tempDuration = "01";
+                            feedSuffix = "01";
 
-                            string forMaster1MP4 = "";
+                            string filePath = "";
                             if (DateTime.Now.ToString("HH") == "00")
                             {
                                 // The file name is yyyyMMdd + HHmmss + a two-digit feed suffix,
                                 // with hour forced to 23 during hour 00, so 14:05:09 on a master 1
                                 // note gives "yyyyMMdd14050901.mp4".
-                                forMaster1MP4 = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + feedSuffix + ".mp4";
                             }
                             else
                             {
-                                forMaster1MP4 = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".mp4";
                             }
                             
                             // The @p0 to @p21 placeholders are filled in the order
@@ -226,26 +222,26 @@ namespace LiveEditor
                             // argument list must change together; Delete_Status is always 1.
                             sqlcmnd = "INSERT INTO tb_MetaDataEntry (Clip_Id,LoginUser,Channel_Name,Channel_Location,Source_Name,Entry_Date,Start_Time,Start_DateTime,Start_Position,Org_Start,End_Time,End_DateTime,End_Position,Org_End,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Thumbnail,FilePath,LocationName,AssigntoUser,Delete_Status) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15,@p16,@p17,@p18,@p19,@p20,@p21,1)";
                             SqlCommand cmd = new SqlCommand(sqlcmnd, PublicModule.thisConnection);
-                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, SourceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), Thumbnail, Thumbnail1, forMaster1MP4, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
+                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, SourceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), thumbnailImage, sqlThumbnail, filePath, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
                             cmd.ExecuteNonQuery();
 
                             // Each master note is also written as an ISO entry, with suffix 02 for
                             // ISO 1; the suffixes 01 to 04 match those used for the saved script
                             // file.
-                            tempDuration = "02";
+                            feedSuffix = "02";
                             if (DateTime.Now.ToString("HH") == "00")
                             {
-                                forMaster1MP4 = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + feedSuffix + ".mp4";
                             }
                             else
                             {
-                                forMaster1MP4 = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".mp4";
                             }
 
                             string ISOsorceName = "ISO 1";
                             sqlcmnd = "INSERT INTO tb_MetaDataEntry (Clip_Id,LoginUser,Channel_Name,Channel_Location,Source_Name,Entry_Date,Start_Time,Start_DateTime,Start_Position,Org_Start,End_Time,End_DateTime,End_Position,Org_End,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Thumbnail,FilePath,LocationName,AssigntoUser,Delete_Status) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15,@p16,@p17,@p18,@p19,@p20,@p21,1)";
                             cmd = new SqlCommand(sqlcmnd, PublicModule.thisConnection);
-                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, ISOsorceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), Thumbnail, Thumbnail1, forMaster1MP4, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
+                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, ISOsorceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), thumbnailImage, sqlThumbnail, filePath, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
                             cmd.ExecuteNonQuery();
 
 
@@ -265,7 +261,7 @@ namespace LiveEditor
                     {
                         // Choosing an ISO feed on its own writes nothing; entries for ISO feeds
                         // come only from the paired master branch.
-                        tempDuration = "02";
+                        feedSuffix = "02";
                     }
                     else if (SourceName == "MASTER 2")
                     {
@@ -274,36 +270,36 @@ namespace LiveEditor
                             PublicModule.thisConnection.Open();
 
                             // Master 2 uses suffix 03 for itself and 04 for its ISO 2 copy.
-                            tempDuration = "03";
-                            string forMaster1MP4 = "";
+                            feedSuffix = "03";
+                            string filePath = "";
                             if (DateTime.Now.ToString("HH") == "00")
                             {
-                                forMaster1MP4 = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + feedSuffix + ".mp4";
                             }
                             else
                             {
-                                forMaster1MP4 = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".mp4";
                             }
 
                             sqlcmnd = "INSERT INTO tb_MetaDataEntry (Clip_Id,LoginUser,Channel_Name,Channel_Location,Source_Name,Entry_Date,Start_Time,Start_DateTime,Start_Position,Org_Start,End_Time,End_DateTime,End_Position,Org_End,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Thumbnail,FilePath,LocationName,AssigntoUser,Delete_Status) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15,@p16,@p17,@p18,@p19,@p20,@p21,1)";
                             SqlCommand cmd = new SqlCommand(sqlcmnd, PublicModule.thisConnection);
-                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, SourceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), Thumbnail, Thumbnail1, forMaster1MP4, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
+                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, SourceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), thumbnailImage, sqlThumbnail, filePath, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
                             cmd.ExecuteNonQuery();
 
-                            tempDuration = "04";
+                            feedSuffix = "04";
                             if (DateTime.Now.ToString("HH") == "00")
                             {
-                                forMaster1MP4 = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.AddDays(-1).ToString("yyyyMMdd") + "23" + DateTime.Now.ToString("mmss") + feedSuffix + ".mp4";
                             }
                             else
                             {
-                                forMaster1MP4 = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + tempDuration + ".mp4";
+                                filePath = DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".mp4";
                             }
 
                             string ISOsorceName = "ISO 2";
                             sqlcmnd = "INSERT INTO tb_MetaDataEntry (Clip_Id,LoginUser,Channel_Name,Channel_Location,Source_Name,Entry_Date,Start_Time,Start_DateTime,Start_Position,Org_Start,End_Time,End_DateTime,End_Position,Org_End,Duration,Clip_Name,Clip_MetaData,ThumbnailImage,Thumbnail,FilePath,LocationName,AssigntoUser,Delete_Status) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15,@p16,@p17,@p18,@p19,@p20,@p21,1)";
                             cmd = new SqlCommand(sqlcmnd, PublicModule.thisConnection);
-                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, ISOsorceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), Thumbnail, Thumbnail1, forMaster1MP4, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
+                            AddEntryParameters(cmd, SqlClipId, loginName, channelName, channelLocation, ISOsorceName, entryDate, startTime, S_Time, SqlStartPosition, SqlStartPosition, endTime, E_Time, SqlEndPosition, SqlEndPosition, duration, RemoveAllSpecialCharacters(clipName), RemoveAllSpecialCharacters(clipMetadata), thumbnailImage, sqlThumbnail, filePath, ts_CmbLocation.Text, ts_AssigntoUser.ComboBox.SelectedValue);
                             cmd.ExecuteNonQuery();
 
 
@@ -317,7 +313,7 @@ namespace LiveEditor
                     }
                     else if (SourceName == "ISO 2")
                     {
-                        tempDuration = "04";
+                        feedSuffix = "04";
                     }
                 }
                 catch (SqlException)
@@ -345,11 +341,11 @@ namespace LiveEditor
 
         private void DGView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            using (SolidBrush b = new SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor))
+            using (SolidBrush brush = new SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor))
             {
                 // The row number is drawn one-based in the row header, offset 10 pixels right and
                 // 4 down from the row's corner.
-                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, b, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, brush, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
             }
         }
         private void cmdItalic_Click(object sender, EventArgs e)
@@ -508,16 +504,16 @@ namespace LiveEditor
         }
         private void CBFontName_SelectedIndexChanged(object sender, EventArgs e)
         {
-            Font oldfont;
+            Font newFont;
             if (richTextBox1.SelectionFont == null)
                 return;
             
-                oldfont = new Font(
+                newFont = new Font(
                 (CBFontName.SelectedItem.ToString()),
                 richTextBox1.SelectionFont.Size,
                 richTextBox1.SelectionFont.Style);
 
-            richTextBox1.SelectionFont = oldfont;
+            richTextBox1.SelectionFont = newFont;
 
         }
 
@@ -527,16 +523,16 @@ namespace LiveEditor
             // If the size text does not parse, value stays 0.
             float.TryParse(CBFontSize.SelectedItem.ToString(), out value);
 
-            Font oldfont;
+            Font newFont;
             if (richTextBox1.SelectionFont == null)
                 return;
 
-            oldfont = new Font(
+            newFont = new Font(
                 richTextBox1.SelectionFont.Name,
                 value,
                 richTextBox1.SelectionFont.Style);
 
-            richTextBox1.SelectionFont = oldfont;
+            richTextBox1.SelectionFont = newFont;
 
         }
         private void cmdClear_Click(object sender, EventArgs e)
@@ -574,42 +570,41 @@ namespace LiveEditor
             if (Result == DialogResult.Yes)
             {
 
-                string saveStagingPath = "";
+                string feedSuffix = "";
 
                 // The suffix matches the feed suffix in the clip file names, and it stays empty if
                 // SourceName is none of the four feeds.
                 if (SourceName == "MASTER 1")
                 {
-                    saveStagingPath = "01";
+                    feedSuffix = "01";
                 }
 
                 if (SourceName == "MASTER 2")
                 {
-                    saveStagingPath = "03";
+                    feedSuffix = "03";
                 }
 
                 if (SourceName == "ISO 1")
                 {
-                    saveStagingPath = "02";
+                    feedSuffix = "02";
                 }
 
                 if (SourceName == "ISO 2")
                 {
-                    saveStagingPath = "04";
+                    feedSuffix = "04";
                 }
 
-                string xpath = ClassCommonpath.Commonpath;
                 // The script goes to Y:\ScriptFile\<SourceName>\dd-MM-yyyy, created on first use.
-                string firstpath = Path.Combine(xpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
+                string scriptFolder = Path.Combine(ClassCommonpath.Commonpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.Date.ToString("dd-MM-yyyy"));
 
-                if (!Directory.Exists(firstpath))
+                if (!Directory.Exists(scriptFolder))
                 {
-                    Directory.CreateDirectory(firstpath);
+                    Directory.CreateDirectory(scriptFolder);
                 }
 
                 {
                     // The name is yyyyMMddHHmmss plus the suffix.
-                    fileName = string.Format(firstpath + @"\" + DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + saveStagingPath + ".txt", ClassCommonpath.Commonpath);
+                    fileName = string.Format(scriptFolder + @"\" + DateTime.Now.Date.ToString("yyyyMMdd") + DateTime.Now.ToString("HHmmss") + feedSuffix + ".txt", ClassCommonpath.Commonpath);
 
                     richTextBox1.SaveFile(fileName, RichTextBoxStreamType.PlainText);
 

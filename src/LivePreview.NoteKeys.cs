@@ -452,7 +452,7 @@ public partial class LivePreview : Form
 						this.richTextBox1.AppendText(string.Concat(timeCode), Color.Blue, FontStyle.Bold, FontStyle.Underline);
 						this.BeginEnd = 1;
 						now = DateTime.Now;
-						string clockText = now.ToString("HH:mm:ss").ToString();
+						string clockText = now.ToString("HH:mm:ss");
 						now = DateTime.Now;
 						this.StartTime = clockText + ":" + Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						now = DateTime.Now;
@@ -465,8 +465,8 @@ public partial class LivePreview : Form
 						now = DateTime.Now;
 						int totalSeconds = minuteSeconds + Convert.ToInt32(now.ToString("ss"));
 						now = DateTime.Now;
-						double fraction = (double)now.Millisecond * 0.001;
-						double position = (double)totalSeconds + fraction;
+						double fraction = now.Millisecond * 0.001;
+						double position = totalSeconds + fraction;
 						this.SqlStartPosition = position.ToString();
 						// A new grid row is opened holding only the start time. The end time,
 						// duration, name and metadata are filled in by the next Ctrl+T.
@@ -549,7 +549,7 @@ public partial class LivePreview : Form
 						this.richTextBox1.AppendText(string.Concat(timeCode), Color.Blue, FontStyle.Bold, FontStyle.Underline);
 						this.BeginEnd = 1;
 						now = DateTime.Now;
-						string clockText = now.ToString("HH:mm:ss").ToString();
+						string clockText = now.ToString("HH:mm:ss");
 						now = DateTime.Now;
 						this.StartTime = clockText + ":" + Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						now = DateTime.Now;
@@ -559,8 +559,8 @@ public partial class LivePreview : Form
 						now = DateTime.Now;
 						int totalSeconds = minuteSeconds + Convert.ToInt32(now.ToString("ss"));
 						now = DateTime.Now;
-						double fraction = (double)now.Millisecond * 0.001;
-						double position = (double)totalSeconds + fraction;
+						double fraction = now.Millisecond * 0.001;
+						double position = totalSeconds + fraction;
 						this.SqlStartPosition = position.ToString();
 						int index = this.DGView.Rows.Add();
 						this.DGView.Rows[index].Cells["Start_Time"].Value = this.StartTime;
@@ -620,7 +620,7 @@ public partial class LivePreview : Form
 						this.iCount = 0;
 						// The metadata length is measured before the closing timecode is appended,
 						// so the timecode is not part of this clip's text.
-						this.SelectEnd = this.richTextBox1.TextLength - this.SelectStart;
+						this.SelectLength = this.richTextBox1.TextLength - this.SelectStart;
 						string[] timeCode = new string[5];
 						timeCode[0] = "\n[ ";
 						DateTime now = DateTime.Now;
@@ -634,7 +634,7 @@ public partial class LivePreview : Form
 						// the next clip's notes begin.
 						this.SelectTimeAdd = this.richTextBox1.TextLength;
 						now = DateTime.Now;
-						string clockText = now.ToString("HH:mm:ss").ToString();
+						string clockText = now.ToString("HH:mm:ss");
 						now = DateTime.Now;
 						this.StartTime = clockText + ":" + Math.Floor(Convert.ToDecimal(now.ToString("fff")) / 1000m * 25m).ToString("00");
 						now = DateTime.Now;
@@ -644,17 +644,17 @@ public partial class LivePreview : Form
 						now = DateTime.Now;
 						int totalSeconds = minuteSeconds + Convert.ToInt32(now.ToString("ss"));
 						now = DateTime.Now;
-						double fraction = (double)now.Millisecond * 0.001;
-						double position = (double)totalSeconds + fraction;
+						double fraction = now.Millisecond * 0.001;
+						double position = totalSeconds + fraction;
 						this.SqlEndPosition = position.ToString();
 						now = DateTime.Now;
-						string endClock = now.ToString("HH:mm:ss").ToString();
+						string endClock = now.ToString("HH:mm:ss");
 						this.DGView.Rows[this.DGView.RowCount - 1].Cells["End_Time"].Value = this.StartTime;
 						// The clip's notes are selected to copy them into the grid and
 						// SqlMetaData. The selection is then cleared, so later appends do not
 						// replace the notes.
 						this.richTextBox1.SelectionStart = this.SelectStart;
-						this.richTextBox1.SelectionLength = this.SelectEnd;
+						this.richTextBox1.SelectionLength = this.SelectLength;
 						this.DGView.Rows[this.DGView.RowCount - 1].Cells["ClipMetadata"].Value = this.richTextBox1.SelectedText;
 						this.SqlMetaData = this.DGView.Rows[this.DGView.RowCount - 1].Cells["ClipMetadata"].Value.ToString();
 						this.richTextBox1.SelectionLength = 0;
@@ -830,9 +830,9 @@ public partial class LivePreview : Form
 										string isoSourceName = "ISO 2";
 										this.InsertMetaDataEntry(loginName, sqlChannels, sqlLocation, isoSourceName, entryDate, sqlStartTime, sqlEndTime, duration, this.RemoveAllSpecialCharacters(sqlClipName), this.RemoveAllSpecialCharacters(sqlMetaData), thumbnailImage, sqlThumbnail, filePath);
 									}
-									catch (SqlException ex2)
+									catch (SqlException ex)
 									{
-										MessageBox.Show("Execute exception issue: " + ex2.Message);
+										MessageBox.Show("Execute exception issue: " + ex.Message);
 									}
 									finally
 									{

@@ -54,16 +54,16 @@ namespace LiveEditor
                 tickHour = DateTime.Now.Hour;
                 // The two-digit suffix marks the source in the file name. An unknown SourceName
                 // leaves it empty.
-                string str = "";
+                string feedSuffix = "";
                 SendKeyFunction();
                 if (SourceName == "MASTER 1")
-                    str = "01";
+                    feedSuffix = "01";
                 if (SourceName == "MASTER 2")
-                    str = "03";
+                    feedSuffix = "03";
                 if (SourceName == "ISO 1")
-                    str = "02";
+                    feedSuffix = "02";
                 if (SourceName == "ISO 2")
-                    str = "04";
+                    feedSuffix = "04";
                 // There is one folder per source and per day under Y:\ScriptFile, for example
                 // Y:\ScriptFile\MASTER 1\<dd-MM-yyyy>.
                 var ScriptPath = Path.Combine(ClassCommonpath.Commonpath, @"ScriptFile\" + SourceName + @"\" + DateTime.Now.AddHours(-1).ToString("dd-MM-yyyy"));
@@ -71,7 +71,7 @@ namespace LiveEditor
                     Directory.CreateDirectory(ScriptPath);
                 // The folder's date and the name's date and hour are those of the hour just
                 // finished: a save at 14:00:00 writes yyyyMMdd + "13" + "0000" + suffix + ".txt".
-                fileName = string.Format(ScriptPath + "\\" + DateTime.Now.AddHours(-1).ToString("yyyyMMddHH") + "0000" + str + ".txt", (object)ClassCommonpath.Commonpath);
+                fileName = string.Format(ScriptPath + "\\" + DateTime.Now.AddHours(-1).ToString("yyyyMMddHH") + "0000" + feedSuffix + ".txt", ClassCommonpath.Commonpath);
                 // The script is saved as plain text, so any rich formatting is dropped. An
                 // existing file with the same name is overwritten.
                 richTextBox1.SaveFile(fileName, RichTextBoxStreamType.PlainText);
@@ -103,15 +103,15 @@ namespace LiveEditor
             // Every branch shows the same iCount, so the timer display does not depend on which
             // channel is visible.
             if (ch1_capture.m_bRunning && ch1_pic.Visible)
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             else if (ch2_capture.m_bRunning && ch2_pic.Visible)
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             else if (ch3_capture.m_bRunning && ch3_pic.Visible)
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             else if (ch4_capture.m_bRunning && ch4_pic.Visible)
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             else
-                ts_TimeDisplay.Text = Sec2String((double)this.iCount);
+                ts_TimeDisplay.Text = Sec2String(this.iCount);
             // The chime plays at counts 600, 1200, 1800, 2400, 3000 and 3600 only. This method
             // never resets iCount, so there is no chime after 3600 unless the count is reset
             // elsewhere.
@@ -126,10 +126,10 @@ namespace LiveEditor
             // gives 0. A level of 100 or less leaves the bar at 0.
             if (ch1_capture.m_bRunning)
             {
-                int AudioLeft = (int)(Math.Log10(LivePreview.ch1_capture.AudioLeft) * 6.0 - 12.0);
-                int PeakLeft = (int)(Math.Log10(LivePreview.ch1_capture.PeakLeft) * 6.0 - 12.0);
-                int AudioRight = (int)(Math.Log10(LivePreview.ch1_capture.AudioRight) * 6.0 - 12.0);
-                int PeakRight = (int)(Math.Log10(LivePreview.ch1_capture.PeakRight) * 6.0 - 12.0);
+                int AudioLeft = (int)(Math.Log10(LivePreview.ch1_capture.AudioLeft) * DbMultiplier - DbOffset);
+                int PeakLeft = (int)(Math.Log10(LivePreview.ch1_capture.PeakLeft) * DbMultiplier - DbOffset);
+                int AudioRight = (int)(Math.Log10(LivePreview.ch1_capture.AudioRight) * DbMultiplier - DbOffset);
+                int PeakRight = (int)(Math.Log10(LivePreview.ch1_capture.PeakRight) * DbMultiplier - DbOffset);
                 // The bar moves only when the level is above zero and the peak is strictly above
                 // it. The peak then becomes the bar maximum, so the bar always shows the level as
                 // a fraction of the latest peak.
@@ -150,10 +150,10 @@ namespace LiveEditor
             }            
             if (ch2_capture.m_bRunning)
             {
-                int AudioLeft = (int)(Math.Log10(LivePreview.ch2_capture.AudioLeft) * 6.0 - 12.0);
-                int PeakLeft = (int)(Math.Log10(LivePreview.ch2_capture.PeakLeft) * 6.0 - 12.0);
-                int AudioRight = (int)(Math.Log10(LivePreview.ch2_capture.AudioRight) * 6.0 - 12.0);
-                int PeakRight = (int)(Math.Log10(LivePreview.ch2_capture.PeakRight) * 6.0 - 12.0);
+                int AudioLeft = (int)(Math.Log10(LivePreview.ch2_capture.AudioLeft) * DbMultiplier - DbOffset);
+                int PeakLeft = (int)(Math.Log10(LivePreview.ch2_capture.PeakLeft) * DbMultiplier - DbOffset);
+                int AudioRight = (int)(Math.Log10(LivePreview.ch2_capture.AudioRight) * DbMultiplier - DbOffset);
+                int PeakRight = (int)(Math.Log10(LivePreview.ch2_capture.PeakRight) * DbMultiplier - DbOffset);
                 if (AudioLeft > 0 && PeakLeft > AudioLeft)
                 {
                     ch2_Bar1.MaximumValue = PeakLeft;
@@ -171,10 +171,10 @@ namespace LiveEditor
             }          
             if (ch3_capture.m_bRunning)
             {
-                int AudioLeft = (int)(Math.Log10(LivePreview.ch3_capture.AudioLeft) * 6.0 - 12.0);
-                int PeakLeft = (int)(Math.Log10(LivePreview.ch3_capture.PeakLeft) * 6.0 - 12.0);
-                int AudioRight = (int)(Math.Log10(LivePreview.ch3_capture.AudioRight) * 6.0 - 12.0);
-                int PeakRight = (int)(Math.Log10(LivePreview.ch3_capture.PeakRight) * 6.0 - 12.0);
+                int AudioLeft = (int)(Math.Log10(LivePreview.ch3_capture.AudioLeft) * DbMultiplier - DbOffset);
+                int PeakLeft = (int)(Math.Log10(LivePreview.ch3_capture.PeakLeft) * DbMultiplier - DbOffset);
+                int AudioRight = (int)(Math.Log10(LivePreview.ch3_capture.AudioRight) * DbMultiplier - DbOffset);
+                int PeakRight = (int)(Math.Log10(LivePreview.ch3_capture.PeakRight) * DbMultiplier - DbOffset);
                 if (AudioLeft > 0 && PeakLeft > AudioLeft)
                 {
                     ch3_Bar1.MaximumValue = PeakLeft;
@@ -192,10 +192,10 @@ namespace LiveEditor
             }
             if (ch4_capture.m_bRunning)
             {
-                int AudioLeft = (int)(Math.Log10(LivePreview.ch4_capture.AudioLeft) * 6.0 - 12.0);
-                int PeakLeft = (int)(Math.Log10(LivePreview.ch4_capture.PeakLeft) * 6.0 - 12.0);
-                int AudioRight = (int)(Math.Log10(LivePreview.ch4_capture.AudioRight) * 6.0 - 12.0);
-                int PeakRight = (int)(Math.Log10(LivePreview.ch4_capture.PeakRight) * 6.0 - 12.0);
+                int AudioLeft = (int)(Math.Log10(LivePreview.ch4_capture.AudioLeft) * DbMultiplier - DbOffset);
+                int PeakLeft = (int)(Math.Log10(LivePreview.ch4_capture.PeakLeft) * DbMultiplier - DbOffset);
+                int AudioRight = (int)(Math.Log10(LivePreview.ch4_capture.AudioRight) * DbMultiplier - DbOffset);
+                int PeakRight = (int)(Math.Log10(LivePreview.ch4_capture.PeakRight) * DbMultiplier - DbOffset);
                 if (AudioLeft > 0 && PeakLeft > AudioLeft)
                 {
                     ch4_Bar1.MaximumValue = PeakLeft;
@@ -224,27 +224,27 @@ namespace LiveEditor
         {
             int width = imgToResize.Width;
             int height = imgToResize.Height;
-            float num2 = (float)size.Width / (float)width;
-            float num3 = (float)size.Height / (float)height;
-            float num4;
-            if ((double)num3 < (double)num2)
+            float widthScale = (float)size.Width / width;
+            float heightScale = (float)size.Height / height;
+            float scale;
+            if (heightScale < widthScale)
             {
-                num4 = num3;
+                scale = heightScale;
             }
             else
             {
-                num4 = num2;
+                scale = widthScale;
             }
             // The int casts truncate, so a side can shrink by up to one pixel. A scale that rounds
             // to zero width or height makes new Bitmap throw.
-            int width1 = (int)((double)width * (double)num4);
-            int num5 = (int)((double)height * (double)num4);
-            Bitmap bitmap = new Bitmap(width1, num5);
-            Graphics graphics = Graphics.FromImage((Image)bitmap);
+            int newWidth = (int)((double)width * scale);
+            int newHeight = (int)((double)height * scale);
+            Bitmap bitmap = new Bitmap(newWidth, newHeight);
+            Graphics graphics = Graphics.FromImage(bitmap);
             graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
-            graphics.DrawImage(imgToResize, 0, 0, width1, num5);
+            graphics.DrawImage(imgToResize, 0, 0, newWidth, newHeight);
             graphics.Dispose();
-            return (Image)bitmap;
+            return bitmap;
         }
 
         /// <summary>
@@ -322,9 +322,9 @@ namespace LiveEditor
             xmlDocument.Load(filename);
             // When several elements share the name, the later ones overwrite earlier values for
             // the same key.
-            foreach (XmlNode elementsByTagName in xmlDocument.GetElementsByTagName(chan_name))
+            foreach (XmlNode groupNode in xmlDocument.GetElementsByTagName(chan_name))
             {
-                foreach (XmlNode xmlNode in elementsByTagName)
+                foreach (XmlNode xmlNode in groupNode)
                 {
                     switch (xmlNode.Name)
                     {
@@ -868,22 +868,20 @@ namespace LiveEditor
         /// </summary>
         public static string Sec2String(double seconds)
         {
-            double num = seconds;
-            int hours = (int)(num / 3600.0);
-            double seconds1 = num % 3600.0;
-            int minutes = (int)(seconds1 / 60.0);
-            double num1 = seconds1 % 60.0;
-            string str1 = ((int)num1).ToString();
-            string str2 = minutes.ToString();
-            string str3 = hours.ToString();
+            int hours = (int)(seconds / 3600.0);
+            double secondsOfHour = seconds % 3600.0;
+            int minutes = (int)(secondsOfHour / 60.0);
+            double secondsOfMinute = secondsOfHour % 60.0;
+            string secondsText = ((int)secondsOfMinute).ToString();
+            string minutesText = minutes.ToString();
+            string hoursText = hours.ToString();
             if (hours < 10)
-                str3 = str3.Insert(0, "0");
+                hoursText = hoursText.Insert(0, "0");
             if (minutes < 10)
-                str2 = str2.Insert(0, "0");
-            if (num1 < 10.0)
-                str1 = str1.Insert(0, "0");
-            string str4 = str1;
-            return str3 + ":" + str2 + ":" + str4;
+                minutesText = minutesText.Insert(0, "0");
+            if (secondsOfMinute < 10.0)
+                secondsText = secondsText.Insert(0, "0");
+            return hoursText + ":" + minutesText + ":" + secondsText;
         }
 
         /// <summary>
@@ -892,27 +890,25 @@ namespace LiveEditor
         /// </summary>
         public static string Sec2StringFrames(double seconds)
         {
-            double num1 = seconds;
-            int num2 = (int)(num1 / 3600.0);
-            double num3 = num1 % 3600.0;
-            int num4 = (int)(num3 / 60.0);
-            double num5 = num3 % 60.0;
-            int num6 = (int)num5 * 1000;
-            int num7 = num6 / 41 % 24;
-            string str1 = ((int)num5).ToString();
-            string str2 = num4.ToString();
-            string str3 = num2.ToString();
-            string str4 = num7.ToString();
-            if (num2 < 10)
-                str3 = str3.Insert(0, "0");
-            if (num4 < 10)
-                str2 = str2.Insert(0, "0");
-            if (num5 < 10.0)
-                str1 = str1.Insert(0, "0");
-            if (num7 < 10)
-                str4 = str4.Insert(0, "0");
-            string str5 = str1;
-            return str3 + ":" + str2 + ":" + str5 + ":" + str4;
+            int hours = (int)(seconds / 3600.0);
+            double secondsOfHour = seconds % 3600.0;
+            int minutes = (int)(secondsOfHour / 60.0);
+            double secondsOfMinute = secondsOfHour % 60.0;
+            int wholeMilliseconds = (int)secondsOfMinute * 1000;
+            int frames = wholeMilliseconds / 41 % 24;
+            string secondsText = ((int)secondsOfMinute).ToString();
+            string minutesText = minutes.ToString();
+            string hoursText = hours.ToString();
+            string framesText = frames.ToString();
+            if (hours < 10)
+                hoursText = hoursText.Insert(0, "0");
+            if (minutes < 10)
+                minutesText = minutesText.Insert(0, "0");
+            if (secondsOfMinute < 10.0)
+                secondsText = secondsText.Insert(0, "0");
+            if (frames < 10)
+                framesText = framesText.Insert(0, "0");
+            return hoursText + ":" + minutesText + ":" + secondsText + ":" + framesText;
         }
 
         private void btn_FolderView_Click(object sender, EventArgs e)
