@@ -669,7 +669,7 @@ namespace LiveEditor
                         string imagePath = this.DGView.Rows[mj].Cells["ImagePath"].Value.ToString();
                         using (Stream stream = File.OpenRead(File.Exists(imagePath) ? imagePath : Application.StartupPath + "\\No-image-icon.png"))
                         using (System.Drawing.Image thumbnailImage = System.Drawing.Image.FromStream(stream))
-                            this.DGView.Rows[mj].Cells["Thumbnail"].Value = (System.Drawing.Image)resizeImage(thumbnailImage, new Size(50, 50));
+                            this.DGView.Rows[mj].Cells["Thumbnail"].Value = resizeImage(thumbnailImage, new Size(50, 50));
                     }
                     PublicModule.thisConnection.Close();
 					this.Cursor = Cursors.Default;

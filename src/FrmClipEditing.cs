@@ -573,14 +573,14 @@ namespace LiveEditor
                 nPercent = nPercentH;
             else
                 nPercent = nPercentW;
-            int id = (int)(sourceWidth * nPercent);
+            int destWidth = (int)(sourceWidth * nPercent);
             int destHeight = (int)(sourceHeight * nPercent);
-            Bitmap b = new Bitmap(id, destHeight);
-            Graphics g = Graphics.FromImage((Image)b);
+            Bitmap bitmap = new Bitmap(destWidth, destHeight);
+            Graphics g = Graphics.FromImage(bitmap);
             g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-            g.DrawImage(imgToResize, 0, 0, id, destHeight);
+            g.DrawImage(imgToResize, 0, 0, destWidth, destHeight);
             g.Dispose();
-            return (Image)b;
+            return bitmap;
         }
 
         private void DGView_DoubleClick(object sender, EventArgs e)
