@@ -653,9 +653,9 @@ namespace LiveEditor
         /// </summary>
         private void DGView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            using (SolidBrush b = new SolidBrush(DGView.RowHeadersDefaultCellStyle.ForeColor))
+            using (SolidBrush brush = new SolidBrush(DGView.RowHeadersDefaultCellStyle.ForeColor))
             {
-                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, b, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, brush, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
             }
         }
         private void HeaderCheckBox_Clicked(object sender, EventArgs e)

@@ -19,9 +19,9 @@ namespace LiveEditor
 	{
 		private void ProjecGridView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
 		{
-			using (SolidBrush b = new SolidBrush(this.DGView.RowHeadersDefaultCellStyle.ForeColor))
+			using (SolidBrush brush = new SolidBrush(this.DGView.RowHeadersDefaultCellStyle.ForeColor))
 			{
-				e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, b, (float)(e.RowBounds.Location.X + 10), (float)(e.RowBounds.Location.Y + 4));
+				e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, brush, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
 			}
 		}
 
@@ -730,7 +730,7 @@ namespace LiveEditor
 					sRect.Width -= 4;
 					e.Graphics.FillRectangle(brush, sRect);
 					SizeF sF = e.Graphics.MeasureString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font);
-					e.Graphics.DrawString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font, Brushes.Black, (float)e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, (float)e.Bounds.Top + (float)(e.Bounds.Height - sF.Height) / 2f + 1f);
+					e.Graphics.DrawString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, e.Bounds.Top + (float)(e.Bounds.Height - sF.Height) / 2f + 1f);
 				}
 				else
 				{
@@ -739,7 +739,7 @@ namespace LiveEditor
 					sRect.Height += 6;
 					e.Graphics.FillRectangle(brush, sRect);
 					SizeF sF = e.Graphics.MeasureString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font);
-					e.Graphics.DrawString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font, Brushes.Black, (float)e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, (float)(e.Bounds.Top + 5));
+					e.Graphics.DrawString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, e.Bounds.Top + 5);
 				}
 			}
 			catch (Exception error)
@@ -760,7 +760,7 @@ namespace LiveEditor
 					sRect.Width -= 4;
 					e.Graphics.FillRectangle(brush, sRect);
 					SizeF sF = e.Graphics.MeasureString(this.tp_Details.TabPages[e.Index].Text, e.Font);
-					e.Graphics.DrawString(this.tp_Details.TabPages[e.Index].Text, e.Font, Brushes.Black, (float)e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, (float)e.Bounds.Top + (float)(e.Bounds.Height - sF.Height) / 2f + 1f);
+					e.Graphics.DrawString(this.tp_Details.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, e.Bounds.Top + (float)(e.Bounds.Height - sF.Height) / 2f + 1f);
 				}
 				else
 				{
@@ -769,7 +769,7 @@ namespace LiveEditor
 					sRect.Height += 6;
 					e.Graphics.FillRectangle(brush, sRect);
 					SizeF sF = e.Graphics.MeasureString(this.tp_Details.TabPages[e.Index].Text, e.Font);
-					e.Graphics.DrawString(this.tp_Details.TabPages[e.Index].Text, e.Font, Brushes.Black, (float)e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, (float)(e.Bounds.Top + 5));
+					e.Graphics.DrawString(this.tp_Details.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, e.Bounds.Top + 5);
 				}
 			}
 			catch (Exception error)
