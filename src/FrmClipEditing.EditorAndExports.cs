@@ -678,12 +678,12 @@ namespace LiveEditor
             //DGView cell click
             if (e.RowIndex >= 0 && e.ColumnIndex == 0)
             {
-                bool b = true;
+                bool allChecked = true;
                 foreach (DataGridViewRow row in DGView.Rows)
                 {
                     if (!Convert.ToBoolean(row.Cells["checkBoxColumn"].EditedFormattedValue))//check if all records are checked
                     {
-                        b = false;
+                        allChecked = false;
                         break;
                     }
                 }
