@@ -29,20 +29,20 @@ namespace LiveEditor
         /// </summary>
         private static string TimeToFrames(string intime, string Outtime)
         {
-            int ConvertInHourToMilliseconds = (Int32.Parse(intime.Substring(0, 2))) * 3600 * 25;
-            int ConvertInMinToMilliseconds = (Int32.Parse(intime.Substring(3, 2))) * 60 * 25;
-            int ConvertInSecToMilliseconds = (Int32.Parse(intime.Substring(6, 2))) * 25;
+            int InHourFrames = (Int32.Parse(intime.Substring(0, 2))) * 3600 * 25;
+            int InMinFrames = (Int32.Parse(intime.Substring(3, 2))) * 60 * 25;
+            int InSecFrames = (Int32.Parse(intime.Substring(6, 2))) * 25;
             // The millisecond part is scaled to whole frames: 520 ms gives 520 / 1000 * 25 = 13
             // frames.
-            int ConvertFramesToMilliseconds = Int32.Parse((Math.Round(Convert.ToDecimal(intime.Substring(9)) / 1000 * 25)).ToString("00"));
-            int ConvertOutHourToMilliseconds = (Int32.Parse(Outtime.Substring(0, 2))) * 3600 * 25;
-            int ConvertOutMinToMilliseconds = (Int32.Parse(Outtime.Substring(3, 2))) * 60 * 25;
-            int ConvertOutSecToMilliseconds = (Int32.Parse(Outtime.Substring(6, 2))) * 25;
-            int ConvertOutFramesToMilliseconds = Int32.Parse((Math.Round(Convert.ToDecimal(Outtime.Substring(9)) / 1000 * 25)).ToString("00"));
+            int InMillisecondFrames = Int32.Parse((Math.Round(Convert.ToDecimal(intime.Substring(9)) / 1000 * 25)).ToString("00"));
+            int OutHourFrames = (Int32.Parse(Outtime.Substring(0, 2))) * 3600 * 25;
+            int OutMinFrames = (Int32.Parse(Outtime.Substring(3, 2))) * 60 * 25;
+            int OutSecFrames = (Int32.Parse(Outtime.Substring(6, 2))) * 25;
+            int OutMillisecondFrames = Int32.Parse((Math.Round(Convert.ToDecimal(Outtime.Substring(9)) / 1000 * 25)).ToString("00"));
             // InTime and OutTime are counted in frames, not milliseconds. For example,
             // "00:00:01.520" gives 25 + 13 = 38 frames.
-            int InTime = ConvertInHourToMilliseconds + ConvertInMinToMilliseconds + ConvertInSecToMilliseconds + ConvertFramesToMilliseconds;
-            int OutTime = ConvertOutHourToMilliseconds + ConvertOutMinToMilliseconds + ConvertOutSecToMilliseconds + ConvertOutFramesToMilliseconds;
+            int InTime = InHourFrames + InMinFrames + InSecFrames + InMillisecondFrames;
+            int OutTime = OutHourFrames + OutMinFrames + OutSecFrames + OutMillisecondFrames;
             // Goes negative if Outtime is earlier than intime, because nothing orders the two
             // inputs.
             int TotalFrame = OutTime - InTime;
@@ -77,17 +77,16 @@ namespace LiveEditor
             return TimeSpan.ParseExact(time.Substring(0, 8), @"hh\:mm\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(time.Substring(9)) * 40);
         }
         /// <summary>
-        /// Returns the total frame count at 25 per second, not seconds. It uses the same input
-        /// layout and millisecond-to-frame scaling as TimeToFrames.
+        /// Returns the total frame count at 25 per second. It uses the same input layout and
+        /// millisecond-to-frame scaling as TimeToFrames.
         /// </summary>
-        private static int TimeToTotalSecond(string time)
+        private static int TimeToTotalFrames(string time)
         {
-            int TimeIntoSeconds = 0;
-            int ConvertHourToMilliseconds = (Int32.Parse(time.Substring(0, 2))) * 3600 * 25;
-            int ConvertMinToMilliseconds = (Int32.Parse(time.Substring(3, 2))) * 60 * 25;
-            int ConvertSecToMilliseconds = (Int32.Parse(time.Substring(6, 2))) * 25;
-            int ConvertFramesToMilliseconds = Int32.Parse((Math.Round(Convert.ToDecimal(time.Substring(9)) / 1000 * 25)).ToString("00"));
-            return TimeIntoSeconds = ConvertHourToMilliseconds + ConvertMinToMilliseconds + ConvertSecToMilliseconds + ConvertFramesToMilliseconds;
+            int HourFrames = (Int32.Parse(time.Substring(0, 2))) * 3600 * 25;
+            int MinFrames = (Int32.Parse(time.Substring(3, 2))) * 60 * 25;
+            int SecFrames = (Int32.Parse(time.Substring(6, 2))) * 25;
+            int MillisecondFrames = Int32.Parse((Math.Round(Convert.ToDecimal(time.Substring(9)) / 1000 * 25)).ToString("00"));
+            return HourFrames + MinFrames + SecFrames + MillisecondFrames;
         }
 
   
