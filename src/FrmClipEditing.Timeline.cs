@@ -132,72 +132,72 @@ namespace LiveEditor
                 XmlNode insertTarget = doc.SelectSingleNode("/mlt/" + NodeName);
                 
                 // To insert: one of the InsertBefore, InsertAfter, PrependChild or AppendChild methods of any XmlNode.               
-                XmlElement Addelement = doc.CreateElement("chain");
-                Addelement.SetAttribute("id", "chain" + ChValue);
+                XmlElement chainElement = doc.CreateElement("chain");
+                chainElement.SetAttribute("id", "chain" + ChValue);
                 // FileDur is truncated to whole seconds before conversion to ticks. The "out"
                 // value is the length string with a "0" appended.
-                Addelement.SetAttribute("out", ConvertTimeToStr((long)FileDur * TimeSpan.TicksPerSecond) + "0");
-                Addelement.IsEmpty = false;
+                chainElement.SetAttribute("out", ConvertTimeToStr((long)FileDur * TimeSpan.TicksPerSecond) + "0");
+                chainElement.IsEmpty = false;
                 
-                XmlElement Addelement1 = doc.CreateElement("property");
-                Addelement1.SetAttribute("name", "length");
-                Addelement1.InnerText = ConvertTimeToStr((long)FileDur * TimeSpan.TicksPerSecond);
-                XmlElement Addelement2 = doc.CreateElement("property");
-                Addelement2.SetAttribute("name", "eof");
-                Addelement2.InnerText = "pause";
+                XmlElement lengthProperty = doc.CreateElement("property");
+                lengthProperty.SetAttribute("name", "length");
+                lengthProperty.InnerText = ConvertTimeToStr((long)FileDur * TimeSpan.TicksPerSecond);
+                XmlElement eofProperty = doc.CreateElement("property");
+                eofProperty.SetAttribute("name", "eof");
+                eofProperty.InnerText = "pause";
 
-                XmlElement Addelement3 = doc.CreateElement("property");
-                Addelement3.SetAttribute("name", "resource");
-                Addelement3.InnerText = VideFile;// Video File Path
+                XmlElement resourceProperty = doc.CreateElement("property");
+                resourceProperty.SetAttribute("name", "resource");
+                resourceProperty.InnerText = VideFile;// Video File Path
 
-                XmlElement Addelement4 = doc.CreateElement("property");
-                Addelement4.SetAttribute("name", "mlt_service");
-                Addelement4.InnerText = "avformat-novalidate";
+                XmlElement serviceProperty = doc.CreateElement("property");
+                serviceProperty.SetAttribute("name", "mlt_service");
+                serviceProperty.InnerText = "avformat-novalidate";
                 
-                XmlElement Addelement5 = doc.CreateElement("property");
-                Addelement5.SetAttribute("name", "seekable");
-                Addelement5.InnerText = "1";
-                XmlElement Addelement6 = doc.CreateElement("property");
-                Addelement6.SetAttribute("name", "audio_index");
-                Addelement6.InnerText = "1";
-                XmlElement Addelement7 = doc.CreateElement("property");
-                Addelement7.SetAttribute("name", "video_index");
-                Addelement7.InnerText = "0";
-                XmlElement Addelement8 = doc.CreateElement("property");
-                Addelement8.SetAttribute("name", "mute_on_pause");
-                Addelement8.InnerText = "0";
-                XmlElement Addelement9 = doc.CreateElement("property");
-                Addelement9.SetAttribute("name", "shotcut:hash");
-                Addelement9.InnerText = "d61181fc4fedeb95c5b345b9ddb1a9e1";
-                XmlElement Addelement10 = doc.CreateElement("property");
-                Addelement10.SetAttribute("name", "ignore_points");
-                Addelement10.InnerText = "0";
-                XmlElement Addelement11 = doc.CreateElement("property");
-                Addelement11.SetAttribute("name", "shotcut:caption");
+                XmlElement seekableProperty = doc.CreateElement("property");
+                seekableProperty.SetAttribute("name", "seekable");
+                seekableProperty.InnerText = "1";
+                XmlElement audioIndexProperty = doc.CreateElement("property");
+                audioIndexProperty.SetAttribute("name", "audio_index");
+                audioIndexProperty.InnerText = "1";
+                XmlElement videoIndexProperty = doc.CreateElement("property");
+                videoIndexProperty.SetAttribute("name", "video_index");
+                videoIndexProperty.InnerText = "0";
+                XmlElement muteOnPauseProperty = doc.CreateElement("property");
+                muteOnPauseProperty.SetAttribute("name", "mute_on_pause");
+                muteOnPauseProperty.InnerText = "0";
+                XmlElement hashProperty = doc.CreateElement("property");
+                hashProperty.SetAttribute("name", "shotcut:hash");
+                hashProperty.InnerText = "d61181fc4fedeb95c5b345b9ddb1a9e1";
+                XmlElement ignorePointsProperty = doc.CreateElement("property");
+                ignorePointsProperty.SetAttribute("name", "ignore_points");
+                ignorePointsProperty.InnerText = "0";
+                XmlElement captionProperty = doc.CreateElement("property");
+                captionProperty.SetAttribute("name", "shotcut:caption");
                 // Takes at most 20 characters after the last backslash, the whole name of a
                 // recording; a shorter file name is taken whole.
-                Addelement11.InnerText = VideFile.Substring(VideFile.LastIndexOf(@"\") + 1, Math.Min(20, VideFile.Length - VideFile.LastIndexOf(@"\") - 1));
+                captionProperty.InnerText = VideFile.Substring(VideFile.LastIndexOf(@"\") + 1, Math.Min(20, VideFile.Length - VideFile.LastIndexOf(@"\") - 1));
 
-                XmlElement Addelement12 = doc.CreateElement("property");
-                Addelement12.SetAttribute("name", "xml");
-                Addelement12.InnerText = "was here";
+                XmlElement xmlProperty = doc.CreateElement("property");
+                xmlProperty.SetAttribute("name", "xml");
+                xmlProperty.InnerText = "was here";
 
                 // The chain is placed in the document first and its properties appended
                 // afterwards. The child order written to the file follows the AppendChild order
                 // below.
-                root.InsertBefore(Addelement, insertTarget);
-                Addelement.AppendChild(Addelement1);
-                Addelement.AppendChild(Addelement2);
-                Addelement.AppendChild(Addelement3);
-                Addelement.AppendChild(Addelement4);
-                Addelement.AppendChild(Addelement5);
-                Addelement.AppendChild(Addelement6);
-                Addelement.AppendChild(Addelement7);
-                Addelement.AppendChild(Addelement8);
-                Addelement.AppendChild(Addelement9);
-                Addelement.AppendChild(Addelement10);
-                Addelement.AppendChild(Addelement11);
-                Addelement.AppendChild(Addelement12);
+                root.InsertBefore(chainElement, insertTarget);
+                chainElement.AppendChild(lengthProperty);
+                chainElement.AppendChild(eofProperty);
+                chainElement.AppendChild(resourceProperty);
+                chainElement.AppendChild(serviceProperty);
+                chainElement.AppendChild(seekableProperty);
+                chainElement.AppendChild(audioIndexProperty);
+                chainElement.AppendChild(videoIndexProperty);
+                chainElement.AppendChild(muteOnPauseProperty);
+                chainElement.AppendChild(hashProperty);
+                chainElement.AppendChild(ignorePointsProperty);
+                chainElement.AppendChild(captionProperty);
+                chainElement.AppendChild(xmlProperty);
                 
                 doc.Save(strFilename);
 
