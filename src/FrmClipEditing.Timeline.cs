@@ -466,22 +466,22 @@ namespace LiveEditor
                                 float StartPostion = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
                                 playList.Start_Position = StartPostion.ToString();
                                 timeStr = System.DateTime.Parse(EndTime.Value.ToString().Substring(0, 8)).ToString("HH:mm:ss");
-                                float EndPosition1 = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
-                                playList.End_Position = EndPosition1.ToString();
+                                float EndPos = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
+                                playList.End_Position = EndPos.ToString();
                                 playList.Start_Time = StartTime.Value.ToString();
                                 playList.End_Time = EndTime.Value.ToString();
-                                TimeSpan d = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
+                                TimeSpan span = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
                                 playList.TimeLine_Start = global_StPosition.ToString();
                                 // global_StPosition is not reset here. Clips are laid end to end
                                 // in ticks, following anything placed by earlier calls.
-                                global_DurPosition = (global_StPosition) + d.Ticks;
+                                global_DurPosition = (global_StPosition) + span.Ticks;
                                 playList.TimeLine_End = global_DurPosition.ToString();
                                 global_StPosition = global_DurPosition;
-                                playList.Duration = Convert.ToString(d.TotalMilliseconds);
-                                playList.Minutes = Convert.ToString(d.Minutes);
-                                playList.Seconds = Convert.ToString(d.Seconds);
-                                playList.Milliseconds = Convert.ToString(d.TotalMilliseconds);
-                                playList.Ticks = Convert.ToString(d.Ticks);
+                                playList.Duration = Convert.ToString(span.TotalMilliseconds);
+                                playList.Minutes = Convert.ToString(span.Minutes);
+                                playList.Seconds = Convert.ToString(span.Seconds);
+                                playList.Milliseconds = Convert.ToString(span.TotalMilliseconds);
+                                playList.Ticks = Convert.ToString(span.Ticks);
                                 playList.ThumbnailImage = ThumbnailImage.Value.ToString();
                                 playList.FilePath = FileName;
                                 TimeLine_Object.Add(playList);
@@ -552,20 +552,20 @@ namespace LiveEditor
                                 float StartPostion = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
                                 playList.Start_Position = StartPostion.ToString();
                                 timeStr = System.DateTime.Parse(EndTime.Value.ToString().Substring(0, 8)).ToString("HH:mm:ss");
-                                float EndPosition1 = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
-                                playList.End_Position = EndPosition1.ToString();
+                                float EndPos = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
+                                playList.End_Position = EndPos.ToString();
                                 playList.Start_Time = StartTime.Value.ToString();
                                 playList.End_Time = EndTime.Value.ToString();
-                                TimeSpan d = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
+                                TimeSpan span = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
                                 playList.TimeLine_Start = global_StPosition.ToString();
-                                global_DurPosition = (global_StPosition) + d.Ticks;
+                                global_DurPosition = (global_StPosition) + span.Ticks;
                                 playList.TimeLine_End = global_DurPosition.ToString();
                                 global_StPosition = global_DurPosition;
-                                playList.Duration = Convert.ToString(d.TotalMilliseconds);
-                                playList.Minutes = Convert.ToString(d.Minutes);
-                                playList.Seconds = Convert.ToString(d.Seconds);
-                                playList.Milliseconds = Convert.ToString(d.TotalMilliseconds);
-                                playList.Ticks = Convert.ToString(d.Ticks);
+                                playList.Duration = Convert.ToString(span.TotalMilliseconds);
+                                playList.Minutes = Convert.ToString(span.Minutes);
+                                playList.Seconds = Convert.ToString(span.Seconds);
+                                playList.Milliseconds = Convert.ToString(span.TotalMilliseconds);
+                                playList.Ticks = Convert.ToString(span.Ticks);
                                 playList.ThumbnailImage = ThumbnailImage.Value.ToString();
                                 playList.FilePath = FileName;
                                 TimeLine_Object.Add(playList);
@@ -630,11 +630,11 @@ namespace LiveEditor
                 int AddCount = 0;
                 PlayList playList = new PlayList();
 
-                double d = getDuration(FileName);
+                double duration = getDuration(FileName);
 
                 string timeStr = FileTitle.Substring(8, 2);
                 playList.Start_Time = timeStr + ":00:00:00";
-                playList.End_Time = timeStr + ":" + Sec2StringFrames(d).Substring(3);
+                playList.End_Time = timeStr + ":" + Sec2StringFrames(duration).Substring(3);
                 playList.FilePath = FileName;
                 TimeLine_Object.Add(playList);
                 AddCount++;
@@ -656,7 +656,7 @@ namespace LiveEditor
                         {
                             ShotcutFileName = NewProject;
                         }
-                        Write2ShotcutTimeLine(ShotcutFileName, Shotcut_Object, d);
+                        Write2ShotcutTimeLine(ShotcutFileName, Shotcut_Object, duration);
                         tp_Details.SelectedTab = tp_Details.TabPages["tp_ProjectDetails"];
                         Cursor.Current = Cursors.Default;
                         firstload = true;
