@@ -392,17 +392,17 @@ namespace LiveEditor
             string[] format = new string[] { "yyyyMMdd" };
 
             CultureInfo enUS = new CultureInfo("en-US");
-            DateTime strdate = DateTime.ParseExact(PlayoutCtr.Substring(0, 8), format, enUS, DateTimeStyles.AdjustToUniversal);
-            PlayList objDT = null;
-            string CashPath = Path.Combine(ClassCommonpath.Commonpath, "ScriptFile\\" + uniqueName + "\\" + strdate.ToString("dd-MM-yyyy") + "\\" + PlayoutCtr.Substring(0, PlayoutCtr.Length - 4) + ".txt");
-            if (File.Exists(CashPath))
+            DateTime fileDate = DateTime.ParseExact(PlayoutCtr.Substring(0, 8), format, enUS, DateTimeStyles.AdjustToUniversal);
+            PlayList clip = null;
+            string scriptPath = Path.Combine(ClassCommonpath.Commonpath, "ScriptFile\\" + uniqueName + "\\" + fileDate.ToString("dd-MM-yyyy") + "\\" + PlayoutCtr.Substring(0, PlayoutCtr.Length - 4) + ".txt");
+            if (File.Exists(scriptPath))
             {
                 // File_Object is shared, so it is cleared first to keep clips from an earlier file
                 // out of the list.
                 File_Object.Clear();
-                using (StreamReader sr = new StreamReader(CashPath))
+                using (StreamReader sr = new StreamReader(scriptPath))
                 {
-                    objDT = new PlayList();
+                    clip = new PlayList();
                     // Only lines containing the "[ HH" marker are examined for timecodes and clip
                     // names. All other lines are gathered into fxLine, which is reset after each
                     // segment.
@@ -421,29 +421,29 @@ namespace LiveEditor
                                 // next seqStart, so consecutive segments share their boundary.
                                 if (sequNo == 1)
                                 {
-                                    objDT.Start_Time = seqStart;
+                                    clip.Start_Time = seqStart;
                                     // A timecode is assumed to be 12 characters, for example
                                     // "10:05:30:12". A shorter remainder of the line throws.
-                                    objDT.End_Time = sLine.Substring(indexOf, 12);
+                                    clip.End_Time = sLine.Substring(indexOf, 12);
 
                                     seqStop = sLine.Substring(indexOf, 12);
                                     sequNo = 0;
                                     seqStart = seqStop;
-                                    objDT.Clip_MetaData = fxLine;
+                                    clip.Clip_MetaData = fxLine;
                                     fxLine = "";
-                                    objDT.FilePath = flnPath;
+                                    clip.FilePath = flnPath;
                                     // The clip name is the most recent "[ CLIPNAME ...]" tag seen
                                     // before the segment closes. It is not reset, so a segment
                                     // with no new tag reuses the previous name.
-                                    objDT.Clip_Name = tagLine; //Clip Name
-                                    objDT.Clip_Id = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");
+                                    clip.Clip_Name = tagLine; //Clip Name
+                                    clip.Clip_Id = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");
                                     // The thumbnail name is ddMMyyyyHH followed by the minutes and
                                     // seconds of the segment end. For example, a segment ending at
                                     // 10:05:30:12 on 15-03-2024 gives 150320241005 30.jpg without
                                     // the space, that is 15032024100530.jpg.
-                                    objDT.ThumbnailImage = string.Format(@"{0}\ThumbNail\" + day + month + year + hour + seqStop.Substring(3, 2) + seqStop.Substring(6, 2) + ".jpg", ClassCommonpath.Commonpath);
-                                    File_Object.Add(objDT);
-                                    objDT = new PlayList();
+                                    clip.ThumbnailImage = string.Format(@"{0}\ThumbNail\" + day + month + year + hour + seqStop.Substring(3, 2) + seqStop.Substring(6, 2) + ".jpg", ClassCommonpath.Commonpath);
+                                    File_Object.Add(clip);
+                                    clip = new PlayList();
                                 }
                                 else
                                 {
@@ -467,13 +467,13 @@ namespace LiveEditor
                     // The trailing open segment is always added. It runs to HH:59:59:00, the end
                     // of the hour, and uses the placeholder image. This means a script with no
                     // timecodes still yields one row, with an empty start time.
-                    objDT.Start_Time = seqStart;
-                    objDT.End_Time = Hourss + ":59:59" + ":00";
-                    objDT.FilePath = flnPath;
-                    objDT.Clip_MetaData = fxLine;
-                    objDT.Clip_Id = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");
-                    objDT.ThumbnailImage = Application.StartupPath + "\\No-image-icon.png";
-                    File_Object.Add(objDT);
+                    clip.Start_Time = seqStart;
+                    clip.End_Time = Hourss + ":59:59" + ":00";
+                    clip.FilePath = flnPath;
+                    clip.Clip_MetaData = fxLine;
+                    clip.Clip_Id = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");
+                    clip.ThumbnailImage = Application.StartupPath + "\\No-image-icon.png";
+                    File_Object.Add(clip);
                 }
                 intRecLoad = 0;
                 foreach (var item in File_Object)
@@ -607,40 +607,40 @@ namespace LiveEditor
                 string Clip_Id = DGView.Rows[ItemSelectIndex].Cells["Clip_Id"].Value.ToString();
                 string ThumbNail = DGView.Rows[ItemSelectIndex].Cells["ImagePath"].Value.ToString();
                 
-                PlayList objDT = new PlayList();
-                objDT.Clip_Id = Clip_Id;
+                PlayList clip = new PlayList();
+                clip.Clip_Id = Clip_Id;
                             
                 string StartDateTime = DateTime.Parse(Start_DateTime.ToString().Substring(0, 8)).ToString("HH:mm:ss");
                 // The seconds are counted within the hour only, as minutes times 60 plus seconds;
                 // the hour and frames are dropped. For example, 10:05:30 gives 330.
                 float startSeconds = (Convert.ToInt32(StartDateTime.Substring(3, 2)) * 60 ) + Convert.ToInt32(StartDateTime.Substring(6, 2));                
-                objDT.Start_Position = startSeconds.ToString();
+                clip.Start_Position = startSeconds.ToString();
 
                 string EndDateTime = DateTime.Parse(End_DateTime.ToString().Substring(0, 8)).ToString("HH:mm:ss");
                 float endSeconds = (Convert.ToInt32(EndDateTime.Substring(3, 2)) * 60) + Convert.ToInt32(EndDateTime.Substring(6, 2));                
-                objDT.End_Position = endSeconds.ToString();
+                clip.End_Position = endSeconds.ToString();
 
-                objDT.Start_Time = Start_DateTime;
-                objDT.End_Time = End_DateTime;
+                clip.Start_Time = Start_DateTime;
+                clip.End_Time = End_DateTime;
 
                 // TimeToFrames must return hh:mm:ss:FF, or ParseExact throws. The frame field is
                 // in 1/25 s, so each frame adds 40 ms.
                 TimeSpan ts = FramesToSpan(TimeToFrames(Start_DateTime, End_DateTime));
                 // Clips are laid end to end. Each starts where the previous one ended, and
                 // global_StPosition carries that running end in milliseconds between calls.
-                objDT.TimeLine_Start = global_StPosition.ToString();
+                clip.TimeLine_Start = global_StPosition.ToString();
                 global_DurPosition = global_StPosition + ts.TotalMilliseconds;
-                objDT.TimeLine_End = global_DurPosition.ToString();
+                clip.TimeLine_End = global_DurPosition.ToString();
                 global_StPosition = global_DurPosition;
 
-                objDT.Duration = Convert.ToString(ts.TotalMilliseconds);
-                objDT.Minutes = Convert.ToString(ts.Minutes);
-                objDT.Seconds = Convert.ToString(ts.Seconds);
-                objDT.Milliseconds = Convert.ToString(ts.TotalMilliseconds);
-                objDT.Ticks = Convert.ToString(ts.Ticks);                
-                objDT.ThumbnailImage = ThumbNail;
-                objDT.FilePath = FilePathName;
-                Shotcut_Object.Add(objDT);
+                clip.Duration = Convert.ToString(ts.TotalMilliseconds);
+                clip.Minutes = Convert.ToString(ts.Minutes);
+                clip.Seconds = Convert.ToString(ts.Seconds);
+                clip.Milliseconds = Convert.ToString(ts.TotalMilliseconds);
+                clip.Ticks = Convert.ToString(ts.Ticks);                
+                clip.ThumbnailImage = ThumbNail;
+                clip.FilePath = FilePathName;
+                Shotcut_Object.Add(clip);
 
                 try
                 {
