@@ -19,8 +19,8 @@ namespace LiveEditor
                 System.Threading.Thread.Sleep(100);
                 playlist_Object.Clear();
                 chain_Object.Clear();
-                playlist_Object = ReadNodeValueToStr(ShotcutFileName, "playlist");
-                chain_Object = ReadNodeValueToStr(ShotcutFileName, "chain");
+                playlist_Object = ReadMltItems(ShotcutFileName, "playlist");
+                chain_Object = ReadMltItems(ShotcutFileName, "chain");
 
                 // Each playlist entry takes the file path of the chain with the same id; with
                 // duplicate ids the last match wins, and entries with no match keep their old
@@ -261,8 +261,8 @@ namespace LiveEditor
                 {
                     ShotcutFileName = NewProject;
                 }
-                playlist_Object = ReadNodeValueToStr(ShotcutFileName, "playlist");
-                chain_Object = ReadNodeValueToStr(ShotcutFileName, "chain");
+                playlist_Object = ReadMltItems(ShotcutFileName, "playlist");
+                chain_Object = ReadMltItems(ShotcutFileName, "chain");
 
                 foreach (PlayList pl in playlist_Object)
                 {

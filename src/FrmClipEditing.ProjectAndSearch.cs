@@ -138,8 +138,8 @@ namespace LiveEditor
 					// the chain that has the same chain id. A playlist entry with no matching
 					// chain keeps whatever FilePath it had before, and the Substring at the insert
 					// can then fail.
-					this.playlist_Object = ReadNodeValueToStr(this.ShotcutFileName, "playlist");
-					this.chain_Object = ReadNodeValueToStr(this.ShotcutFileName, "chain");
+					this.playlist_Object = ReadMltItems(this.ShotcutFileName, "playlist");
+					this.chain_Object = ReadMltItems(this.ShotcutFileName, "chain");
 					foreach (FrmClipEditing.PlayList list in this.playlist_Object)
 					{
 						for (int j = 0; j < this.chain_Object.Count; j++)

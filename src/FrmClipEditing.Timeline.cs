@@ -237,8 +237,8 @@ namespace LiveEditor
                 ShotcutFileName = FileName;
                 NewProject = FileName;
 
-                playlist_Object = ReadNodeValueToStr(ShotcutFileName, "playlist");
-                chain_Object = ReadNodeValueToStr(ShotcutFileName, "chain");
+                playlist_Object = ReadMltItems(ShotcutFileName, "playlist");
+                chain_Object = ReadMltItems(ShotcutFileName, "chain");
 
                 // Joins each playlist entry to its chain by chain id, so entries get the media
                 // path. The first matching chain wins, and entries with no match keep their old

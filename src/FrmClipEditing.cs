@@ -772,7 +772,7 @@ namespace LiveEditor
         /// one item per entry that uses a chain, placed on its named track. It returns null for an
         /// empty file name. Passing NodeName selects which element type is walked.
         /// </summary>
-        private static List<PlayList> ReadNodeValueToStr(string strFilename, string NodeName)
+        private static List<PlayList> ReadMltItems(string strFilename, string NodeName)
         {
             if (strFilename != "")
             {
@@ -792,23 +792,23 @@ namespace LiveEditor
 
                 XmlElement root = xmlDoc.DocumentElement;
                 XmlNodeList nodeList;
-                List<PlayList> objDT = new List<PlayList>();
+                List<PlayList> items = new List<PlayList>();
                 nodeList = xmlDoc.GetElementsByTagName(NodeName);
                 foreach (XmlNode node in nodeList)
                 {
-                    PlayList itemObj = new PlayList();
+                    PlayList chainItem = new PlayList();
                     blnEntry = false;
                     strTimeLineName = "";
-                    foreach (XmlNode node1 in node)
+                    foreach (XmlNode child in node)
                     {
-                        PlayList nextObj = new PlayList();
-                        switch(node1.Name)
+                        PlayList entryItem = new PlayList();
+                        switch(child.Name)
                         {
                             case "property":
-                                if (node1.Attributes["name"].Value == "length")
+                                if (child.Attributes["name"].Value == "length")
                                 {
-                                    strVal = node1.InnerText;
-                                    itemObj.length = node1.InnerText;
+                                    strVal = child.InnerText;
+                                    chainItem.length = child.InnerText;
                                     int Checbool;
                                     // The chain id is read from fixed positions in the parent's
                                     // markup, which begins with <chain id="chain. Characters 11 to
@@ -816,41 +816,41 @@ namespace LiveEditor
                                     // tested for more digits, so ids up to three digits are kept.
                                     // For example, chain7 stays chain7, and chain123 becomes
                                     // chain1 plus 23.
-                                    bool IsDigit = int.TryParse(node1.ParentNode.OuterXml.Substring(17, 1).Trim(), out Checbool);
+                                    bool IsDigit = int.TryParse(child.ParentNode.OuterXml.Substring(17, 1).Trim(), out Checbool);
                                     if (IsDigit == true)
                                     {
-                                        IsDigit = int.TryParse(node1.ParentNode.OuterXml.Substring(18, 1).Trim(), out Checbool);
+                                        IsDigit = int.TryParse(child.ParentNode.OuterXml.Substring(18, 1).Trim(), out Checbool);
                                         if (IsDigit == true)
                                         {
-                                            itemObj.chain = node1.ParentNode.OuterXml.Substring(11, 6).Trim() + node1.ParentNode.OuterXml.Substring(17, 2).Trim();
+                                            chainItem.chain = child.ParentNode.OuterXml.Substring(11, 6).Trim() + child.ParentNode.OuterXml.Substring(17, 2).Trim();
                                         }
                                         else
                                         {
-                                            itemObj.chain = node1.ParentNode.OuterXml.Substring(11, 6).Trim() + node1.ParentNode.OuterXml.Substring(17, 1).Trim();
+                                            chainItem.chain = child.ParentNode.OuterXml.Substring(11, 6).Trim() + child.ParentNode.OuterXml.Substring(17, 1).Trim();
                                         }                                        
                                     }
                                     else
                                     {
-                                        itemObj.chain = node1.ParentNode.OuterXml.Substring(11, 6).Trim();
+                                        chainItem.chain = child.ParentNode.OuterXml.Substring(11, 6).Trim();
                                     }
                                     
                                     blnEntry = true;
                                 }
-                                if (node1.Attributes["name"].Value == "resource")
+                                if (child.Attributes["name"].Value == "resource")
                                 {
-                                    strVal = node1.InnerText;
-                                    itemObj.FilePath = node1.InnerText;
+                                    strVal = child.InnerText;
+                                    chainItem.FilePath = child.InnerText;
                                     blnEntry = true;
                                 }
-                                if (node1.Attributes["name"].Value == "shotcut:video")
+                                if (child.Attributes["name"].Value == "shotcut:video")
                                 {
-                                    strVal = node1.InnerText;
+                                    strVal = child.InnerText;
                                     blnEntry = true;
                                 }
-                                if (node1.Attributes["name"].Value == "shotcut:name")
+                                if (child.Attributes["name"].Value == "shotcut:name")
                                 {
-                                    strVal = node1.InnerText;
-                                    strTimeLineName = node1.InnerText;
+                                    strVal = child.InnerText;
+                                    strTimeLineName = child.InnerText;
                                     // A new shotcut:name starts a new track, so the timeline clock
                                     // restarts at zero.
                                     startSeconds = 0;
@@ -859,32 +859,32 @@ namespace LiveEditor
                                 }
                                 break;
                             case "blank":
-                                inTime = node1.Attributes["length"].Value;
+                                inTime = child.Attributes["length"].Value;
                                 // A blank's length string is split at fixed offsets 0, 3 and 6
                                 // into hours, minutes and seconds. The result pushes the clock
                                 // forward without adding an item.
-                                double timeSeconds1 = (Convert.ToInt32(inTime.Substring(0, 2)) * 3600) + Convert.ToInt32(inTime.Substring(3, 2)) * 60 + Convert.ToInt32(inTime.Substring(6, 2));
-                                endSeconds = startSeconds + timeSeconds1;
+                                double blankSeconds = (Convert.ToInt32(inTime.Substring(0, 2)) * 3600) + Convert.ToInt32(inTime.Substring(3, 2)) * 60 + Convert.ToInt32(inTime.Substring(6, 2));
+                                endSeconds = startSeconds + blankSeconds;
                                 break;
                             case "entry":
                                 blnEntry = false;
-                                strVal = "{" + node1.Attributes["in"].Value + "}" + "{" + node1.Attributes["out"].Value + "}";
-                                if (node1.Attributes["producer"].Value.Contains("chain")==true)
+                                strVal = "{" + child.Attributes["in"].Value + "}" + "{" + child.Attributes["out"].Value + "}";
+                                if (child.Attributes["producer"].Value.Contains("chain")==true)
                                 {
-                                    nextObj.chain = node1.Attributes["producer"].Value;
+                                    entryItem.chain = child.Attributes["producer"].Value;
                                     // This is the inverse of the writer. Milliseconds after the
                                     // dot become frames at 25 fps, for example 00:05:30.480
                                     // becomes 00:05:30:12.
-                                    nextObj.Start_Time = node1.Attributes["in"].Value.Substring(0, 8) + ":" + (Math.Round(Convert.ToDecimal(node1.Attributes["in"].Value.Substring(9)) / 1000 * 25)).ToString("00");
-                                    nextObj.End_Time = node1.Attributes["out"].Value.Substring(0, 8) + ":" + (Math.Round(Convert.ToDecimal(node1.Attributes["out"].Value.Substring(9)) / 1000 * 25)).ToString("00");                                    
-                                    nextObj.Duration = TimeToFrames(node1.Attributes["in"].Value, node1.Attributes["out"].Value);
+                                    entryItem.Start_Time = child.Attributes["in"].Value.Substring(0, 8) + ":" + (Math.Round(Convert.ToDecimal(child.Attributes["in"].Value.Substring(9)) / 1000 * 25)).ToString("00");
+                                    entryItem.End_Time = child.Attributes["out"].Value.Substring(0, 8) + ":" + (Math.Round(Convert.ToDecimal(child.Attributes["out"].Value.Substring(9)) / 1000 * 25)).ToString("00");                                    
+                                    entryItem.Duration = TimeToFrames(child.Attributes["in"].Value, child.Attributes["out"].Value);
 
-                                    nextObj.shotcut_name = strTimeLineName;
-                                    nextObj.TimeLine_Start = startSeconds.ToString();
-                                    string tDur = TimeToFrames(node1.Attributes["in"].Value, node1.Attributes["out"].Value);
-                                    double timeSeconds2 = Convert.ToInt32(tDur.Substring(0, 2)) * 3600 + Convert.ToInt32(tDur.Substring(3, 2)) * 60 + Convert.ToInt32(tDur.Substring(6, 2));
-                                    endSeconds = startSeconds + timeSeconds2;                                    
-                                    nextObj.TimeLine_End = endSeconds.ToString();
+                                    entryItem.shotcut_name = strTimeLineName;
+                                    entryItem.TimeLine_Start = startSeconds.ToString();
+                                    string tDur = TimeToFrames(child.Attributes["in"].Value, child.Attributes["out"].Value);
+                                    double entrySeconds = Convert.ToInt32(tDur.Substring(0, 2)) * 3600 + Convert.ToInt32(tDur.Substring(3, 2)) * 60 + Convert.ToInt32(tDur.Substring(6, 2));
+                                    endSeconds = startSeconds + entrySeconds;                                    
+                                    entryItem.TimeLine_End = endSeconds.ToString();
                                     blnEntry = true;
                                 }
                                 break;
@@ -892,10 +892,10 @@ namespace LiveEditor
 
                         // Only entries whose producer names a chain become items. Other producers
                         // are skipped, but the clock still advances by endSeconds.
-                        if (blnEntry == true && node1.Name == "entry" && node1.Attributes["producer"].Value.Contains("chain") == true)
+                        if (blnEntry == true && child.Name == "entry" && child.Attributes["producer"].Value.Contains("chain") == true)
                         {
                             strElem = strElem + strVal + ",";
-                            objDT.Add(nextObj);
+                            items.Add(entryItem);
                             strVal = "";
                         }
                         // Whatever the child element, the next start is the last computed end.
@@ -906,10 +906,10 @@ namespace LiveEditor
                     // can therefore hold chain items and entry items mixed, in document order.
                     if (blnEntry == true && node.Name == "chain")
                     {
-                        objDT.Add(itemObj);
+                        items.Add(chainItem);
                     }
                 }
-                return objDT;
+                return items;
             }
             else
                 return null;
