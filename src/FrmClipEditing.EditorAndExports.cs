@@ -409,8 +409,8 @@ namespace LiveEditor
             secs %= 3600;
             int m = (int)(secs / 60);
             secs %= 60;
-            int seconds2 = (int)Math.Round(secs * 1000);
-            int frames = ((seconds2 % 1000) * 25) / 1000;
+            int milliseconds = (int)Math.Round(secs * 1000);
+            int frames = ((milliseconds % 1000) * 25) / 1000;
 
             string sSecs = ((int)secs).ToString();
             String sMins = m.ToString();
@@ -437,12 +437,12 @@ namespace LiveEditor
             secs %= 3600;
             int m = (int)(secs / 60);
             secs %= 60;
-            double fil = 0, totfrms = 0;
+            double fraction = 0, totfrms = 0;
 
-            fil = secs - (int)secs;
+            fraction = secs - (int)secs;
             // The fraction is rounded to 3 places before scaling. A fraction of .99 gives 24.75,
             // which rounds to 25 frames.
-            totfrms = Convert.ToInt32(Math.Round(fil, 3) * 25);
+            totfrms = Convert.ToInt32(Math.Round(fraction, 3) * 25);
             // 25 frames carries into the next second with frame 0. The minute value is not
             // recomputed after this carry.
             if (totfrms > 24)
