@@ -270,14 +270,14 @@ namespace LiveEditor
                             String Row_Id = row.Cells["Row_Id"].Value.ToString();
                             String Clip_Id = row.Cells["Clip_Id"].Value.ToString();
 
-                            string dt = "";
+                            string query = "";
                             // Clip_Id is cast to NUMERIC on the database side so the text
                             // parameter matches it as a number.
-                            dt = "UPDATE tb_MetaDataEntry SET Delete_Status=0 WHERE Row_Id= @Row_Id and  CAST(Clip_Id AS NUMERIC(18,0)) = @Clip_Id ";
+                            query = "UPDATE tb_MetaDataEntry SET Delete_Status=0 WHERE Row_Id= @Row_Id and  CAST(Clip_Id AS NUMERIC(18,0)) = @Clip_Id ";
                             // The shared connection is opened and closed once per checked row, so
                             // it must be closed when this handler starts.
                             PublicModule.thisConnection.Open();
-                            SqlCommand cmd = new SqlCommand(dt, PublicModule.thisConnection);
+                            SqlCommand cmd = new SqlCommand(query, PublicModule.thisConnection);
                             cmd.Parameters.AddWithValue("@Row_Id", Row_Id);
                             cmd.Parameters.AddWithValue("@Clip_Id", Clip_Id);
                             cmd.ExecuteNonQuery();
