@@ -557,16 +557,16 @@ namespace LiveEditor
 
                     using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
                     {
-                        using (DataTable set = new DataTable())
+                        using (DataTable table = new DataTable())
                         {
-                            adapter.Fill(set);
+                            adapter.Fill(table);
 
-                            for (int i = 0; i < set.Rows.Count; i++)
+                            for (int i = 0; i < table.Rows.Count; i++)
                             {
                                 PlayList playList = new PlayList();
 
-                                playList.Clip_Id = set.Rows[i]["Clip_Id"].ToString();
-                                string start_Position = set.Rows[i]["Start_Time"].ToString();
+                                playList.Clip_Id = table.Rows[i]["Clip_Id"].ToString();
+                                string start_Position = table.Rows[i]["Start_Time"].ToString();
                                 // Only the first 8 characters (HH:mm:ss) are parsed, so the sub-second
                                 // part is dropped here.
                                 start_Position = DateTime.Parse(start_Position.Substring(0, 8)).ToString("HH:mm:ss"); //("00:15:47.2300000");
@@ -575,17 +575,17 @@ namespace LiveEditor
                                 float StPos = (Convert.ToInt32(start_Position.Substring(3, 2)) * 60) + (Convert.ToInt32(start_Position.Substring(6, 2)));
                                 playList.Start_Position = StPos.ToString();
 
-                                string end_Position = set.Rows[i]["End_Time"].ToString();
+                                string end_Position = table.Rows[i]["End_Time"].ToString();
                                 end_Position = DateTime.Parse(end_Position.Substring(0, 8)).ToString("HH:mm:ss"); //("00:16:11.4640000");
                                 float EndPos = (Convert.ToInt32(end_Position.Substring(3, 2)) * 60) + (Convert.ToInt32(end_Position.Substring(6, 2)));
                                 playList.End_Position = EndPos.ToString();
 
-                                playList.Start_Time = set.Rows[i]["Start_Time"].ToString();
-                                playList.End_Time = set.Rows[i]["End_Time"].ToString();
+                                playList.Start_Time = table.Rows[i]["Start_Time"].ToString();
+                                playList.End_Time = table.Rows[i]["End_Time"].ToString();
 
                                 // TimeToFrames must return "hh:mm:ss:ff", ff in 25ths of a second.
                                 // This span is the clip's length.
-                                TimeSpan span = FramesToSpan(TimeToFrames(set.Rows[i]["Start_Time"].ToString(), set.Rows[i]["End_Time"].ToString()));
+                                TimeSpan span = FramesToSpan(TimeToFrames(table.Rows[i]["Start_Time"].ToString(), table.Rows[i]["End_Time"].ToString()));
 
                                 // global_StPosition carries across calls, so each clip starts where
                                 // the previous one ended. With a 2 s clip (20,000,000 ticks) after
@@ -603,7 +603,7 @@ namespace LiveEditor
 
                                 playList.Ticks = Convert.ToString(span.Ticks);
 
-                                playList.ThumbnailImage = set.Rows[i]["ThumbnailImage"].ToString();
+                                playList.ThumbnailImage = table.Rows[i]["ThumbnailImage"].ToString();
 
                                 playList.FilePath = FilePath;
 
