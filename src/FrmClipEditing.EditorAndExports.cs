@@ -756,20 +756,20 @@ namespace LiveEditor
                         {
                             if ((Boolean)cell.Value)
                             {
-                                DataGridViewTextBoxCell cell1 = row.Cells["Start_Time"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell1.Value.ToString());
+                                DataGridViewTextBoxCell startTimeCell = row.Cells["Start_Time"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(startTimeCell.Value.ToString());
 
-                                DataGridViewTextBoxCell cell2 = row.Cells["End_Time"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell2.Value.ToString());
+                                DataGridViewTextBoxCell endTimeCell = row.Cells["End_Time"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(endTimeCell.Value.ToString());
 
-                                DataGridViewTextBoxCell cell3 = row.Cells["Duration"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell3.Value.ToString());
+                                DataGridViewTextBoxCell durationCell = row.Cells["Duration"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(durationCell.Value.ToString());
 
-                                DataGridViewTextBoxCell cell4 = row.Cells["Clip_Name"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell4.Value.ToString());
+                                DataGridViewTextBoxCell clipNameCell = row.Cells["Clip_Name"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(clipNameCell.Value.ToString());
 
-                                DataGridViewTextBoxCell cell5 = row.Cells["ClipMetadata"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell5.Value.ToString());
+                                DataGridViewTextBoxCell metadataCell = row.Cells["ClipMetadata"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(metadataCell.Value.ToString());
 
                             }
                         }
