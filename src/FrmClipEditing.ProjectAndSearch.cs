@@ -140,13 +140,13 @@ namespace LiveEditor
 					// can then fail.
 					this.playlist_Object = ReadMltItems(this.ShotcutFileName, "playlist");
 					this.chain_Object = ReadMltItems(this.ShotcutFileName, "chain");
-					foreach (FrmClipEditing.PlayList list in this.playlist_Object)
+					foreach (FrmClipEditing.PlayList item in this.playlist_Object)
 					{
 						for (int j = 0; j < this.chain_Object.Count; j++)
 						{
-							if (list.chain == this.chain_Object[j].chain)
+							if (item.chain == this.chain_Object[j].chain)
 							{
-								list.FilePath = this.chain_Object[j].FilePath;
+								item.FilePath = this.chain_Object[j].FilePath;
 							}
 						}
 					}
@@ -177,49 +177,49 @@ namespace LiveEditor
 					// saved in one run shares this id, which ties them to one project.
 					CurrentDateTime = Date + now.ToString("HHmmssfff");
 					PublicModule.thisConnection.Open();
-					string loginLFF = "";
-					string loginLFM = "";
-					foreach (FrmClipEditing.PlayList s in this.playlist_Object.ToList<FrmClipEditing.PlayList>())
+					string storyEditor = "";
+					string dpName = "";
+					foreach (FrmClipEditing.PlayList clip in this.playlist_Object.ToList<FrmClipEditing.PlayList>())
 					{
 						// Login rights "2" and "3" record the user in DP_Name. Every other right
 						// records the user in StoryEditor. The field not used is stored as an
 						// empty string.
 						if ((CurRight.LoginRight == "2") || (CurRight.LoginRight == "3"))
 						{
-							loginLFM = CurUser.LoginName;
-							loginLFF = "";
+							dpName = CurUser.LoginName;
+							storyEditor = "";
 						}
 						else
 						{
-							loginLFM = "";
-							loginLFF = CurUser.LoginName;
+							dpName = "";
+							storyEditor = CurUser.LoginName;
 						}
 						// Takes the first 10 characters of the clip's file name and keeps
 						// characters 8 and 9. For "2023010112_clip.mp4" that is "12". A file name
 						// shorter than 10 characters throws here, and the catch below then ends
 						// the save with the error shown.
-						string END = s.FilePath.Substring(s.FilePath.LastIndexOf("\\") + 1, 10).Substring(8, 2);
+						string fileHour = clip.FilePath.Substring(clip.FilePath.LastIndexOf("\\") + 1, 10).Substring(8, 2);
 						string querry = "INSERT INTO tb_ProjectEntry (Project_Id,Project_Name,StoryEditor,DP_Name,Entry_Date,Start_Time,Start_Position,Org_Start,End_Time,End_Position,Org_End,Duration,Clip_ID,ThumbnailImage,FilePath,Delete_Status) VALUES (@Project_Id,@Project_Name,@StoryEditor,@DP_Name,@Entry_Date,@Start_Time,@Start_Position,@Org_Start,@End_Time,@End_Position,@Org_End,@Duration,@Clip_ID,@ThumbnailImage,@FilePath,1)";
 						sQL = new SqlCommand(querry, PublicModule.thisConnection);
 						sQL.Parameters.AddWithValue("@Project_Id", CurrentDateTime);
-						sQL.Parameters.AddWithValue("@Project_Name", @PName.Substring(@PName.LastIndexOf("\\") + 1));
-						sQL.Parameters.AddWithValue("@StoryEditor", loginLFF ?? "");
-						sQL.Parameters.AddWithValue("@DP_Name", loginLFM ?? "");
+						sQL.Parameters.AddWithValue("@Project_Name", PName.Substring(PName.LastIndexOf("\\") + 1));
+						sQL.Parameters.AddWithValue("@StoryEditor", storyEditor ?? "");
+						sQL.Parameters.AddWithValue("@DP_Name", dpName ?? "");
 						sQL.Parameters.AddWithValue("@Entry_Date", DateTime.Now.ToString());
 						// The stored start time is the two characters taken from the file name
 						// followed by Start_Time without its first two characters. So "12" and
 						// "00:05:10" give "12:05:10". This only works if the file name and
 						// Start_Time line up in that way.
-						sQL.Parameters.AddWithValue("@Start_Time", END + s.Start_Time.Substring(2));
-						sQL.Parameters.AddWithValue("@Start_Position", "" + s.Mediastart);
-						sQL.Parameters.AddWithValue("@Org_Start", "" + s.Start_Position);
-						sQL.Parameters.AddWithValue("@End_Time", END + s.End_Time.Substring(2));
-						sQL.Parameters.AddWithValue("@End_Position", "" + s.End_Position);
-						sQL.Parameters.AddWithValue("@Org_End", "" + s.End_Position);
-						sQL.Parameters.AddWithValue("@Duration", "" + s.Duration);
-						sQL.Parameters.AddWithValue("@Clip_ID", "" + s.Clip_Id);
-						sQL.Parameters.AddWithValue("@ThumbnailImage", "" + s.ThumbnailImage);
-						sQL.Parameters.AddWithValue("@FilePath", s.FilePath);
+						sQL.Parameters.AddWithValue("@Start_Time", fileHour + clip.Start_Time.Substring(2));
+						sQL.Parameters.AddWithValue("@Start_Position", "" + clip.Mediastart);
+						sQL.Parameters.AddWithValue("@Org_Start", "" + clip.Start_Position);
+						sQL.Parameters.AddWithValue("@End_Time", fileHour + clip.End_Time.Substring(2));
+						sQL.Parameters.AddWithValue("@End_Position", "" + clip.End_Position);
+						sQL.Parameters.AddWithValue("@Org_End", "" + clip.End_Position);
+						sQL.Parameters.AddWithValue("@Duration", "" + clip.Duration);
+						sQL.Parameters.AddWithValue("@Clip_ID", "" + clip.Clip_Id);
+						sQL.Parameters.AddWithValue("@ThumbnailImage", "" + clip.ThumbnailImage);
+						sQL.Parameters.AddWithValue("@FilePath", clip.FilePath);
 						sQL.ExecuteNonQuery();
 					}
 					PublicModule.thisConnection.Close();
