@@ -478,8 +478,8 @@ namespace LiveEditor
 				SearchForm.ShowDialog();
 				if (Search.Enable)
 				{
-					string TOpt = "";
-                    string DPot = "";
+					string fromDateOperator = "";
+                    string toDateOperator = "";
                     string And_OrDate = " and ";
 					string And_OrTime = " and ";
 					string ClipName = ClipNameSearch.ClipSearch;
@@ -493,54 +493,54 @@ namespace LiveEditor
                     {
                         if (FromDateSymbol.FromDateSymbolSelect == "=")
                         {
-                            TOpt = FromDateSymbol.FromDateSymbolSelect;
+                            fromDateOperator = FromDateSymbol.FromDateSymbolSelect;
                         }
                         else if (FromDateSymbol.FromDateSymbolSelect == ">")
                         {
-                            TOpt = FromDateSymbol.FromDateSymbolSelect;
+                            fromDateOperator = FromDateSymbol.FromDateSymbolSelect;
                         }
                         else if (FromDateSymbol.FromDateSymbolSelect == "<")
                         {
-                            TOpt = FromDateSymbol.FromDateSymbolSelect;
+                            fromDateOperator = FromDateSymbol.FromDateSymbolSelect;
                         }
                         else if (Convert.ToChar(FromDateSymbol.FromDateSymbolSelect) == '≠')
                         {
-                            TOpt = "!=";
+                            fromDateOperator = "!=";
                         }
                         else if (Convert.ToChar(FromDateSymbol.FromDateSymbolSelect) == '≤')
                         {
-                            TOpt = "<=";
+                            fromDateOperator = "<=";
                         }
                         else if (Convert.ToChar(FromDateSymbol.FromDateSymbolSelect) == '≥')
                         {
-                            TOpt = ">=";
+                            fromDateOperator = ">=";
                         }
                     }
                     if (ToDateSymbol.ToDateSymbolSelect != "")
                     {
                         if (ToDateSymbol.ToDateSymbolSelect == "=")
                         {
-                            DPot = ToDateSymbol.ToDateSymbolSelect;
+                            toDateOperator = ToDateSymbol.ToDateSymbolSelect;
                         }
                         else if (ToDateSymbol.ToDateSymbolSelect == ">")
                         {
-                            DPot = ToDateSymbol.ToDateSymbolSelect;
+                            toDateOperator = ToDateSymbol.ToDateSymbolSelect;
                         }
                         else if (ToDateSymbol.ToDateSymbolSelect == "<")
                         {
-                            DPot = ToDateSymbol.ToDateSymbolSelect;
+                            toDateOperator = ToDateSymbol.ToDateSymbolSelect;
                         }
                         else if (Convert.ToChar(ToDateSymbol.ToDateSymbolSelect) == '≠')
                         {
-                            DPot = "!=";
+                            toDateOperator = "!=";
                         }
                         else if (Convert.ToChar(ToDateSymbol.ToDateSymbolSelect) == '≤')
                         {
-                            DPot = "<=";
+                            toDateOperator = "<=";
                         }
                         else if (Convert.ToChar(ToDateSymbol.ToDateSymbolSelect) == '≥')
                         {
-                            DPot = ">=";
+                            toDateOperator = ">=";
                         }
                     }
                     if (DateAndOr.DateAndOrSelect)
@@ -568,11 +568,11 @@ namespace LiveEditor
                             // parenthesis that the to-date condition closes. This way the user's
                             // and/or choice joins the two dates only, and the rest of the filter
                             // stays joined by "and".
-                            query = query + " and (Entry_Date " + TOpt + " @FromDate";
+                            query = query + " and (Entry_Date " + fromDateOperator + " @FromDate";
                         }
                         else
                         {
-                            query = query + " and Entry_Date " + TOpt + " @FromDate";
+                            query = query + " and Entry_Date " + fromDateOperator + " @FromDate";
                         }
                     }
                     // The to-date condition closes the parenthesis only when a from-date opened
@@ -581,11 +581,11 @@ namespace LiveEditor
                     {
                         if (FromDate.FromDateSelect != "")
                         {
-                            query = query + And_OrDate + " Entry_Date " + DPot + " @ToDate)";
+                            query = query + And_OrDate + " Entry_Date " + toDateOperator + " @ToDate)";
                         }
                         else
                         {
-                            query = query + " and Entry_Date " + DPot + " @ToDate";
+                            query = query + " and Entry_Date " + toDateOperator + " @ToDate";
                         }
                     }
                     if (FromTime.FromTimeSelect != "")
