@@ -41,9 +41,9 @@ namespace LiveEditor
 				newDoc.Load(filePath);
 
 				XmlElement rootElement = newDoc.DocumentElement;
-				XmlNodeList donnees = newDoc.GetElementsByTagName("Content");
+				XmlNodeList contentNodes = newDoc.GetElementsByTagName("Content");
 
-				foreach (XmlNode item in donnees)
+				foreach (XmlNode item in contentNodes)
 				{
 					if (i == Pot)
 					{
