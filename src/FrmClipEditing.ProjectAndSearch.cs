@@ -356,34 +356,34 @@ namespace LiveEditor
 
 						//Exporting to PDF
 						 
-						foreach (DataGridViewRow row in (IEnumerable)this.ProjecGridView.Rows)
+						foreach (DataGridViewRow row in this.ProjecGridView.Rows)
 						{
 			// The first cell of every row is blank so that it lines up under the "Items :" header.
-			PdfPCell itemN = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("             "));
+			PdfPCell itemN = new PdfPCell(new iTextSharp.text.Paragraph("             "));
 			itemN.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(itemN);
 							DataGridViewTextBoxCell pdate=row.Cells["PDate"] as DataGridViewTextBoxCell;
-			PdfPCell dateN = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pdate.Value.ToString()));
+			PdfPCell dateN = new PdfPCell(new iTextSharp.text.Paragraph(pdate.Value.ToString()));
 			dateN.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(dateN);
 							DataGridViewTextBoxCell pstarttime=row.Cells["PStartTime"] as DataGridViewTextBoxCell;
-			PdfPCell timen = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pstarttime.Value.ToString()));
+			PdfPCell timen = new PdfPCell(new iTextSharp.text.Paragraph(pstarttime.Value.ToString()));
 			timen.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(timen);
-			PdfPCell Valuen = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("1"));
+			PdfPCell Valuen = new PdfPCell(new iTextSharp.text.Paragraph("1"));
 						Valuen.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Valuen);
 							DataGridViewTextBoxCell pDuration=row.Cells["PDuration"] as DataGridViewTextBoxCell;
-			PdfPCell Durationn = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pDuration.Value.ToString()));
+			PdfPCell Durationn = new PdfPCell(new iTextSharp.text.Paragraph(pDuration.Value.ToString()));
 						Durationn.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Durationn);
 							// The "Up" column repeats the start time already shown under "Time".
 							DataGridViewTextBoxCell pstarttime1=row.Cells["PStartTime"] as DataGridViewTextBoxCell;
-			PdfPCell Upn = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pstarttime1.Value.ToString()));
+			PdfPCell Upn = new PdfPCell(new iTextSharp.text.Paragraph(pstarttime1.Value.ToString()));
 						Upn.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Upn);
 							DataGridViewTextBoxCell pEndTime=row.Cells["PEndTime"] as DataGridViewTextBoxCell;
-			PdfPCell Down = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pEndTime.Value.ToString()));
+			PdfPCell Down = new PdfPCell(new iTextSharp.text.Paragraph(pEndTime.Value.ToString()));
 						Down.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Down);
 							DataGridViewTextBoxCell pLoginUser=row.Cells["PLoginUser"] as DataGridViewTextBoxCell;
@@ -391,39 +391,39 @@ namespace LiveEditor
 							// cell would shift every following cell by one column.
 							if(pLoginUser.Value!=null)
 							{
-								PdfPCell Creator = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pLoginUser.Value.ToString()));
+								PdfPCell Creator = new PdfPCell(new iTextSharp.text.Paragraph(pLoginUser.Value.ToString()));
 								Creator.Border = iTextSharp.text.Rectangle.NO_BORDER;
 								Ttable.AddCell(Creator);
 							}
 							else
 							{
-								PdfPCell Creator = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("        "));
+								PdfPCell Creator = new PdfPCell(new iTextSharp.text.Paragraph("        "));
 								Creator.Border = iTextSharp.text.Rectangle.NO_BORDER;
 								Ttable.AddCell(Creator);
 							}
-			PdfPCell Reel = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("             "));
+			PdfPCell Reel = new PdfPCell(new iTextSharp.text.Paragraph("             "));
 						Reel.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Reel);
-			PdfPCell In = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("00:00:00"));
+			PdfPCell In = new PdfPCell(new iTextSharp.text.Paragraph("00:00:00"));
 						In.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(In);
-			PdfPCell Out = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("00:00:00"));
+			PdfPCell Out = new PdfPCell(new iTextSharp.text.Paragraph("00:00:00"));
 						Out.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Out);
-			PdfPCell Col = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("             "));
+			PdfPCell Col = new PdfPCell(new iTextSharp.text.Paragraph("             "));
 						Col.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Col);
 							DataGridViewTextBoxCell pClipName=row.Cells["PClipName"] as DataGridViewTextBoxCell;
 							if(pClipName.Value!=null)
 							{
-								PdfPCell ClipName = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pClipName.Value.ToString()));
+								PdfPCell ClipName = new PdfPCell(new iTextSharp.text.Paragraph(pClipName.Value.ToString()));
 								ClipName.Border = iTextSharp.text.Rectangle.NO_BORDER;
 								ClipName.Colspan = 10;
 								Ttable.AddCell(ClipName);
 							}
 							else
 							{
-								PdfPCell ClipName= new PdfPCell((Phrase) new iTextSharp.text.Paragraph("        "));
+								PdfPCell ClipName= new PdfPCell(new iTextSharp.text.Paragraph("        "));
 								ClipName.Border = iTextSharp.text.Rectangle.NO_BORDER;
 								ClipName.Colspan = 10;
 								Ttable.AddCell(ClipName);
@@ -700,7 +700,7 @@ namespace LiveEditor
 							ContextMenu Projectmenu = new ContextMenu();
 								Projectmenu.MenuItems.Add(new MenuItem("&View Script", this.ProjectScript_Click));
 							
-							Projectmenu.Show((Control)this.ProjecGridView, new System.Drawing.Point(e.X, e.Y));
+							Projectmenu.Show(this.ProjecGridView, new System.Drawing.Point(e.X, e.Y));
 						}
 				}
 				}
