@@ -311,7 +311,7 @@ namespace LiveEditor
 						PdfPTable Ttable = new PdfPTable(11);
 						Ttable.DefaultCell.Padding = 3f;
 						Ttable.WidthPercentage = 90f;
-						Ttable.HorizontalAlignment = 1;
+						Ttable.HorizontalAlignment = Element.ALIGN_CENTER;
 						Ttable.DefaultCell.BorderWidth = 1f;
 						this.Cursor = Cursors.WaitCursor;
 						PdfPCell itemh = new PdfPCell(new Phrase("Items :"));
