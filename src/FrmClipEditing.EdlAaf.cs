@@ -201,11 +201,11 @@ namespace LiveEditor
                                 file.Write(" ");
                                 //write another hour value
 
-                                double Average_Hour;
-                                Average_Hour = TotalSecond(TimeLine_Start) + TotalSecond(pl.Duration);
+                                double RecordOutSeconds;
+                                RecordOutSeconds = TotalSecond(TimeLine_Start) + TotalSecond(pl.Duration);
                                 // The ISO hour starts at 01 and rises by one each time the
                                 // running position passes another full hour (3599 s, 7199 s, ...).
-                                while (Average_Hour > 3600 * M1_Hour - 1)
+                                while (RecordOutSeconds > 3600 * M1_Hour - 1)
                                 {
                                     M1_Hour = M1_Hour + 1;
                                 }
