@@ -366,35 +366,35 @@ namespace LiveEditor
             string EntryDate = day + "-" + month + "-" + year;
 
             string flnPath = tv_Files.SelectedNode.FullPath;
-            string PlayoutCtr = tv_Files.SelectedNode.Text;
+            string fileName = tv_Files.SelectedNode.Text;
             // The channel is the two characters just before ".mp4". For example,
             // "2024031510_01.mp4" gives "01". Names shorter than six characters throw here.
-            string ServerChn = PlayoutCtr.Substring(PlayoutCtr.Length - 6, 2);
+            string ServerChn = fileName.Substring(fileName.Length - 6, 2);
 
             // Lines holding "[ " followed by the hour digits mark timecodes. Hourss is the hour
             // from characters 8 and 9 of the file name, for example "10".
-            string ssHour = "[ " + PlayoutCtr.Substring(8, 2);
-            string Hourss =  PlayoutCtr.Substring(8, 2);
+            string ssHour = "[ " + fileName.Substring(8, 2);
+            string Hourss =  fileName.Substring(8, 2);
             string Clipname = "[ CLIPNAME";
-            string uniqueName = "";
+            string channelFolder = "";
             // Channel codes map to folders: 01 is MASTER 1, 02 is ISO 1, 03 is MASTER 2 and 04 is
-            // ISO 2. Any other code leaves uniqueName empty, so the script path points at the
+            // ISO 2. Any other code leaves channelFolder empty, so the script path points at the
             // ScriptFile root.
             if (ServerChn == "01")
-                uniqueName = "MASTER 1";
+                channelFolder = "MASTER 1";
             if (ServerChn == "02")
-                uniqueName = "ISO 1";
+                channelFolder = "ISO 1";
             if (ServerChn == "03")
-                uniqueName = "MASTER 2";
+                channelFolder = "MASTER 2";
             if (ServerChn == "04")
-                uniqueName = "ISO 2";
+                channelFolder = "ISO 2";
 
             string[] format = new string[] { "yyyyMMdd" };
 
             CultureInfo enUS = new CultureInfo("en-US");
-            DateTime fileDate = DateTime.ParseExact(PlayoutCtr.Substring(0, 8), format, enUS, DateTimeStyles.AdjustToUniversal);
+            DateTime fileDate = DateTime.ParseExact(fileName.Substring(0, 8), format, enUS, DateTimeStyles.AdjustToUniversal);
             PlayList clip = null;
-            string scriptPath = Path.Combine(ClassCommonpath.Commonpath, "ScriptFile\\" + uniqueName + "\\" + fileDate.ToString("dd-MM-yyyy") + "\\" + PlayoutCtr.Substring(0, PlayoutCtr.Length - 4) + ".txt");
+            string scriptPath = Path.Combine(ClassCommonpath.Commonpath, "ScriptFile\\" + channelFolder + "\\" + fileDate.ToString("dd-MM-yyyy") + "\\" + fileName.Substring(0, fileName.Length - 4) + ".txt");
             if (File.Exists(scriptPath))
             {
                 // File_Object is shared, so it is cleared first to keep clips from an earlier file
