@@ -41,20 +41,20 @@ namespace LiveEditor
             {
                 doc.Load(LoadFile);
 
-                foreach (XmlNode child in playlist_element)
+                foreach (XmlNode playlist in playlist_element)
                 {
 
                     // The flag is set by the V1 name property and cleared after every child. So
                     // exactly one entry is appended per V1 property, at the end of that playlist.
-                    foreach (XmlNode children in child)
+                    foreach (XmlNode node in playlist)
                     {
-                        switch (children.Name)
+                        switch (node.Name)
                         {
                             case "property":
-                                if (children.Attributes["name"].Value == "shotcut:name")
+                                if (node.Attributes["name"].Value == "shotcut:name")
                                 {
 
-                                    if (children.InnerText == "V1")
+                                    if (node.InnerText == "V1")
                                         playlist_status = true;
                                 }
 
@@ -73,7 +73,7 @@ namespace LiveEditor
                             item.SetAttribute("producer", chain);
                             item.SetAttribute("in", intime);
                             item.SetAttribute("out", outtime);
-                            child.AppendChild(item);
+                            playlist.AppendChild(item);
                         }
                         playlist_status = false;
                     }
