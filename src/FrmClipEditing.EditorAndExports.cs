@@ -41,20 +41,20 @@ namespace LiveEditor
             {
                 doc.Load(LoadFile);
 
-                foreach (XmlNode child in playlist_element)
+                foreach (XmlNode playlist in playlist_element)
                 {
 
                     // The flag is set by the V1 name property and cleared after every child. So
                     // exactly one entry is appended per V1 property, at the end of that playlist.
-                    foreach (XmlNode children in child)
+                    foreach (XmlNode node in playlist)
                     {
-                        switch (children.Name)
+                        switch (node.Name)
                         {
                             case "property":
-                                if (children.Attributes["name"].Value == "shotcut:name")
+                                if (node.Attributes["name"].Value == "shotcut:name")
                                 {
 
-                                    if (children.InnerText == "V1")
+                                    if (node.InnerText == "V1")
                                         playlist_status = true;
                                 }
 
@@ -73,7 +73,7 @@ namespace LiveEditor
                             item.SetAttribute("producer", chain);
                             item.SetAttribute("in", intime);
                             item.SetAttribute("out", outtime);
-                            child.AppendChild(item);
+                            playlist.AppendChild(item);
                         }
                         playlist_status = false;
                     }
@@ -270,14 +270,14 @@ namespace LiveEditor
                             String Row_Id = row.Cells["Row_Id"].Value.ToString();
                             String Clip_Id = row.Cells["Clip_Id"].Value.ToString();
 
-                            string dt = "";
+                            string query = "";
                             // Clip_Id is cast to NUMERIC on the database side so the text
                             // parameter matches it as a number.
-                            dt = "UPDATE tb_MetaDataEntry SET Delete_Status=0 WHERE Row_Id= @Row_Id and  CAST(Clip_Id AS NUMERIC(18,0)) = @Clip_Id ";
+                            query = "UPDATE tb_MetaDataEntry SET Delete_Status=0 WHERE Row_Id= @Row_Id and  CAST(Clip_Id AS NUMERIC(18,0)) = @Clip_Id ";
                             // The shared connection is opened and closed once per checked row, so
                             // it must be closed when this handler starts.
                             PublicModule.thisConnection.Open();
-                            SqlCommand cmd = new SqlCommand(dt, PublicModule.thisConnection);
+                            SqlCommand cmd = new SqlCommand(query, PublicModule.thisConnection);
                             cmd.Parameters.AddWithValue("@Row_Id", Row_Id);
                             cmd.Parameters.AddWithValue("@Clip_Id", Clip_Id);
                             cmd.ExecuteNonQuery();
@@ -409,8 +409,8 @@ namespace LiveEditor
             secs %= 3600;
             int m = (int)(secs / 60);
             secs %= 60;
-            int seconds2 = (int)Math.Round(secs * 1000);
-            int frames = ((seconds2 % 1000) * 25) / 1000;
+            int milliseconds = (int)Math.Round(secs * 1000);
+            int frames = ((milliseconds % 1000) * 25) / 1000;
 
             string sSecs = ((int)secs).ToString();
             String sMins = m.ToString();
@@ -437,12 +437,12 @@ namespace LiveEditor
             secs %= 3600;
             int m = (int)(secs / 60);
             secs %= 60;
-            double fil = 0, totfrms = 0;
+            double fraction = 0, totfrms = 0;
 
-            fil = secs - (int)secs;
+            fraction = secs - (int)secs;
             // The fraction is rounded to 3 places before scaling. A fraction of .99 gives 24.75,
             // which rounds to 25 frames.
-            totfrms = Convert.ToInt32(Math.Round(fil, 3) * 25);
+            totfrms = Convert.ToInt32(Math.Round(fraction, 3) * 25);
             // 25 frames carries into the next second with frame 0. The minute value is not
             // recomputed after this carry.
             if (totfrms > 24)
@@ -557,16 +557,16 @@ namespace LiveEditor
 
                     using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
                     {
-                        using (DataTable set = new DataTable())
+                        using (DataTable table = new DataTable())
                         {
-                            adapter.Fill(set);
+                            adapter.Fill(table);
 
-                            for (int i = 0; i < set.Rows.Count; i++)
+                            for (int i = 0; i < table.Rows.Count; i++)
                             {
                                 PlayList playList = new PlayList();
 
-                                playList.Clip_Id = set.Rows[i]["Clip_Id"].ToString();
-                                string start_Position = set.Rows[i]["Start_Time"].ToString();
+                                playList.Clip_Id = table.Rows[i]["Clip_Id"].ToString();
+                                string start_Position = table.Rows[i]["Start_Time"].ToString();
                                 // Only the first 8 characters (HH:mm:ss) are parsed, so the sub-second
                                 // part is dropped here.
                                 start_Position = DateTime.Parse(start_Position.Substring(0, 8)).ToString("HH:mm:ss"); //("00:15:47.2300000");
@@ -575,17 +575,17 @@ namespace LiveEditor
                                 float StPos = (Convert.ToInt32(start_Position.Substring(3, 2)) * 60) + (Convert.ToInt32(start_Position.Substring(6, 2)));
                                 playList.Start_Position = StPos.ToString();
 
-                                string end_Position = set.Rows[i]["End_Time"].ToString();
+                                string end_Position = table.Rows[i]["End_Time"].ToString();
                                 end_Position = DateTime.Parse(end_Position.Substring(0, 8)).ToString("HH:mm:ss"); //("00:16:11.4640000");
                                 float EndPos = (Convert.ToInt32(end_Position.Substring(3, 2)) * 60) + (Convert.ToInt32(end_Position.Substring(6, 2)));
                                 playList.End_Position = EndPos.ToString();
 
-                                playList.Start_Time = set.Rows[i]["Start_Time"].ToString();
-                                playList.End_Time = set.Rows[i]["End_Time"].ToString();
+                                playList.Start_Time = table.Rows[i]["Start_Time"].ToString();
+                                playList.End_Time = table.Rows[i]["End_Time"].ToString();
 
                                 // TimeToFrames must return "hh:mm:ss:ff", ff in 25ths of a second.
                                 // This span is the clip's length.
-                                TimeSpan span = FramesToSpan(TimeToFrames(set.Rows[i]["Start_Time"].ToString(), set.Rows[i]["End_Time"].ToString()));
+                                TimeSpan span = FramesToSpan(TimeToFrames(table.Rows[i]["Start_Time"].ToString(), table.Rows[i]["End_Time"].ToString()));
 
                                 // global_StPosition carries across calls, so each clip starts where
                                 // the previous one ended. With a 2 s clip (20,000,000 ticks) after
@@ -603,7 +603,7 @@ namespace LiveEditor
 
                                 playList.Ticks = Convert.ToString(span.Ticks);
 
-                                playList.ThumbnailImage = set.Rows[i]["ThumbnailImage"].ToString();
+                                playList.ThumbnailImage = table.Rows[i]["ThumbnailImage"].ToString();
 
                                 playList.FilePath = FilePath;
 
@@ -653,9 +653,9 @@ namespace LiveEditor
         /// </summary>
         private void DGView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            using (SolidBrush b = new SolidBrush(DGView.RowHeadersDefaultCellStyle.ForeColor))
+            using (SolidBrush brush = new SolidBrush(DGView.RowHeadersDefaultCellStyle.ForeColor))
             {
-                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, b, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, brush, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
             }
         }
         private void HeaderCheckBox_Clicked(object sender, EventArgs e)
@@ -678,12 +678,12 @@ namespace LiveEditor
             //DGView cell click
             if (e.RowIndex >= 0 && e.ColumnIndex == 0)
             {
-                bool b = true;
+                bool allChecked = true;
                 foreach (DataGridViewRow row in DGView.Rows)
                 {
                     if (!Convert.ToBoolean(row.Cells["checkBoxColumn"].EditedFormattedValue))//check if all records are checked
                     {
-                        b = false;
+                        allChecked = false;
                         break;
                     }
                 }
@@ -756,20 +756,20 @@ namespace LiveEditor
                         {
                             if ((Boolean)cell.Value)
                             {
-                                DataGridViewTextBoxCell cell1 = row.Cells["Start_Time"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell1.Value.ToString());
+                                DataGridViewTextBoxCell startTimeCell = row.Cells["Start_Time"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(startTimeCell.Value.ToString());
 
-                                DataGridViewTextBoxCell cell2 = row.Cells["End_Time"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell2.Value.ToString());
+                                DataGridViewTextBoxCell endTimeCell = row.Cells["End_Time"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(endTimeCell.Value.ToString());
 
-                                DataGridViewTextBoxCell cell3 = row.Cells["Duration"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell3.Value.ToString());
+                                DataGridViewTextBoxCell durationCell = row.Cells["Duration"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(durationCell.Value.ToString());
 
-                                DataGridViewTextBoxCell cell4 = row.Cells["Clip_Name"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell4.Value.ToString());
+                                DataGridViewTextBoxCell clipNameCell = row.Cells["Clip_Name"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(clipNameCell.Value.ToString());
 
-                                DataGridViewTextBoxCell cell5 = row.Cells["ClipMetadata"] as DataGridViewTextBoxCell;
-                                pdftable.AddCell(cell5.Value.ToString());
+                                DataGridViewTextBoxCell metadataCell = row.Cells["ClipMetadata"] as DataGridViewTextBoxCell;
+                                pdftable.AddCell(metadataCell.Value.ToString());
 
                             }
                         }

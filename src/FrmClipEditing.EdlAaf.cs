@@ -19,8 +19,8 @@ namespace LiveEditor
                 System.Threading.Thread.Sleep(100);
                 playlist_Object.Clear();
                 chain_Object.Clear();
-                playlist_Object = ReadNodeValueToStr(ShotcutFileName, "playlist");
-                chain_Object = ReadNodeValueToStr(ShotcutFileName, "chain");
+                playlist_Object = ReadMltItems(ShotcutFileName, "playlist");
+                chain_Object = ReadMltItems(ShotcutFileName, "chain");
 
                 // Each playlist entry takes the file path of the chain with the same id; with
                 // duplicate ids the last match wins, and entries with no match keep their old
@@ -201,11 +201,11 @@ namespace LiveEditor
                                 file.Write(" ");
                                 //write another hour value
 
-                                double Average_Hour;
-                                Average_Hour = TotalSecond(TimeLine_Start) + TotalSecond(pl.Duration);
+                                double RecordOutSeconds;
+                                RecordOutSeconds = TotalSecond(TimeLine_Start) + TotalSecond(pl.Duration);
                                 // The ISO hour starts at 01 and rises by one each time the
                                 // running position passes another full hour (3599 s, 7199 s, ...).
-                                while (Average_Hour > 3600 * M1_Hour - 1)
+                                while (RecordOutSeconds > 3600 * M1_Hour - 1)
                                 {
                                     M1_Hour = M1_Hour + 1;
                                 }
@@ -261,8 +261,8 @@ namespace LiveEditor
                 {
                     ShotcutFileName = NewProject;
                 }
-                playlist_Object = ReadNodeValueToStr(ShotcutFileName, "playlist");
-                chain_Object = ReadNodeValueToStr(ShotcutFileName, "chain");
+                playlist_Object = ReadMltItems(ShotcutFileName, "playlist");
+                chain_Object = ReadMltItems(ShotcutFileName, "chain");
 
                 foreach (PlayList pl in playlist_Object)
                 {

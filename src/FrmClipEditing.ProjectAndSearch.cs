@@ -19,9 +19,9 @@ namespace LiveEditor
 	{
 		private void ProjecGridView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
 		{
-			using (SolidBrush b = new SolidBrush(this.DGView.RowHeadersDefaultCellStyle.ForeColor))
+			using (SolidBrush brush = new SolidBrush(this.DGView.RowHeadersDefaultCellStyle.ForeColor))
 			{
-				e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, b, (float)(e.RowBounds.Location.X + 10), (float)(e.RowBounds.Location.Y + 4));
+				e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, brush, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
 			}
 		}
 
@@ -41,9 +41,9 @@ namespace LiveEditor
 				newDoc.Load(filePath);
 
 				XmlElement rootElement = newDoc.DocumentElement;
-				XmlNodeList donnees = newDoc.GetElementsByTagName("Content");
+				XmlNodeList contentNodes = newDoc.GetElementsByTagName("Content");
 
-				foreach (XmlNode item in donnees)
+				foreach (XmlNode item in contentNodes)
 				{
 					if (i == Pot)
 					{
@@ -138,15 +138,15 @@ namespace LiveEditor
 					// the chain that has the same chain id. A playlist entry with no matching
 					// chain keeps whatever FilePath it had before, and the Substring at the insert
 					// can then fail.
-					this.playlist_Object = ReadNodeValueToStr(this.ShotcutFileName, "playlist");
-					this.chain_Object = ReadNodeValueToStr(this.ShotcutFileName, "chain");
-					foreach (FrmClipEditing.PlayList list in this.playlist_Object)
+					this.playlist_Object = ReadMltItems(this.ShotcutFileName, "playlist");
+					this.chain_Object = ReadMltItems(this.ShotcutFileName, "chain");
+					foreach (FrmClipEditing.PlayList item in this.playlist_Object)
 					{
 						for (int j = 0; j < this.chain_Object.Count; j++)
 						{
-							if (list.chain == this.chain_Object[j].chain)
+							if (item.chain == this.chain_Object[j].chain)
 							{
-								list.FilePath = this.chain_Object[j].FilePath;
+								item.FilePath = this.chain_Object[j].FilePath;
 							}
 						}
 					}
@@ -177,49 +177,49 @@ namespace LiveEditor
 					// saved in one run shares this id, which ties them to one project.
 					CurrentDateTime = Date + now.ToString("HHmmssfff");
 					PublicModule.thisConnection.Open();
-					string loginLFF = "";
-					string loginLFM = "";
-					foreach (FrmClipEditing.PlayList s in this.playlist_Object.ToList<FrmClipEditing.PlayList>())
+					string storyEditor = "";
+					string dpName = "";
+					foreach (FrmClipEditing.PlayList clip in this.playlist_Object.ToList<FrmClipEditing.PlayList>())
 					{
 						// Login rights "2" and "3" record the user in DP_Name. Every other right
 						// records the user in StoryEditor. The field not used is stored as an
 						// empty string.
 						if ((CurRight.LoginRight == "2") || (CurRight.LoginRight == "3"))
 						{
-							loginLFM = CurUser.LoginName;
-							loginLFF = "";
+							dpName = CurUser.LoginName;
+							storyEditor = "";
 						}
 						else
 						{
-							loginLFM = "";
-							loginLFF = CurUser.LoginName;
+							dpName = "";
+							storyEditor = CurUser.LoginName;
 						}
 						// Takes the first 10 characters of the clip's file name and keeps
 						// characters 8 and 9. For "2023010112_clip.mp4" that is "12". A file name
 						// shorter than 10 characters throws here, and the catch below then ends
 						// the save with the error shown.
-						string END = s.FilePath.Substring(s.FilePath.LastIndexOf("\\") + 1, 10).Substring(8, 2);
+						string fileHour = clip.FilePath.Substring(clip.FilePath.LastIndexOf("\\") + 1, 10).Substring(8, 2);
 						string querry = "INSERT INTO tb_ProjectEntry (Project_Id,Project_Name,StoryEditor,DP_Name,Entry_Date,Start_Time,Start_Position,Org_Start,End_Time,End_Position,Org_End,Duration,Clip_ID,ThumbnailImage,FilePath,Delete_Status) VALUES (@Project_Id,@Project_Name,@StoryEditor,@DP_Name,@Entry_Date,@Start_Time,@Start_Position,@Org_Start,@End_Time,@End_Position,@Org_End,@Duration,@Clip_ID,@ThumbnailImage,@FilePath,1)";
 						sQL = new SqlCommand(querry, PublicModule.thisConnection);
 						sQL.Parameters.AddWithValue("@Project_Id", CurrentDateTime);
-						sQL.Parameters.AddWithValue("@Project_Name", @PName.Substring(@PName.LastIndexOf("\\") + 1));
-						sQL.Parameters.AddWithValue("@StoryEditor", loginLFF ?? "");
-						sQL.Parameters.AddWithValue("@DP_Name", loginLFM ?? "");
+						sQL.Parameters.AddWithValue("@Project_Name", PName.Substring(PName.LastIndexOf("\\") + 1));
+						sQL.Parameters.AddWithValue("@StoryEditor", storyEditor ?? "");
+						sQL.Parameters.AddWithValue("@DP_Name", dpName ?? "");
 						sQL.Parameters.AddWithValue("@Entry_Date", DateTime.Now.ToString());
 						// The stored start time is the two characters taken from the file name
 						// followed by Start_Time without its first two characters. So "12" and
 						// "00:05:10" give "12:05:10". This only works if the file name and
 						// Start_Time line up in that way.
-						sQL.Parameters.AddWithValue("@Start_Time", END + s.Start_Time.Substring(2));
-						sQL.Parameters.AddWithValue("@Start_Position", "" + s.Mediastart);
-						sQL.Parameters.AddWithValue("@Org_Start", "" + s.Start_Position);
-						sQL.Parameters.AddWithValue("@End_Time", END + s.End_Time.Substring(2));
-						sQL.Parameters.AddWithValue("@End_Position", "" + s.End_Position);
-						sQL.Parameters.AddWithValue("@Org_End", "" + s.End_Position);
-						sQL.Parameters.AddWithValue("@Duration", "" + s.Duration);
-						sQL.Parameters.AddWithValue("@Clip_ID", "" + s.Clip_Id);
-						sQL.Parameters.AddWithValue("@ThumbnailImage", "" + s.ThumbnailImage);
-						sQL.Parameters.AddWithValue("@FilePath", s.FilePath);
+						sQL.Parameters.AddWithValue("@Start_Time", fileHour + clip.Start_Time.Substring(2));
+						sQL.Parameters.AddWithValue("@Start_Position", "" + clip.Mediastart);
+						sQL.Parameters.AddWithValue("@Org_Start", "" + clip.Start_Position);
+						sQL.Parameters.AddWithValue("@End_Time", fileHour + clip.End_Time.Substring(2));
+						sQL.Parameters.AddWithValue("@End_Position", "" + clip.End_Position);
+						sQL.Parameters.AddWithValue("@Org_End", "" + clip.End_Position);
+						sQL.Parameters.AddWithValue("@Duration", "" + clip.Duration);
+						sQL.Parameters.AddWithValue("@Clip_ID", "" + clip.Clip_Id);
+						sQL.Parameters.AddWithValue("@ThumbnailImage", "" + clip.ThumbnailImage);
+						sQL.Parameters.AddWithValue("@FilePath", clip.FilePath);
 						sQL.ExecuteNonQuery();
 					}
 					PublicModule.thisConnection.Close();
@@ -311,7 +311,7 @@ namespace LiveEditor
 						PdfPTable Ttable = new PdfPTable(11);
 						Ttable.DefaultCell.Padding = 3f;
 						Ttable.WidthPercentage = 90f;
-						Ttable.HorizontalAlignment = 1;
+						Ttable.HorizontalAlignment = Element.ALIGN_CENTER;
 						Ttable.DefaultCell.BorderWidth = 1f;
 						this.Cursor = Cursors.WaitCursor;
 						PdfPCell itemh = new PdfPCell(new Phrase("Items :"));
@@ -356,34 +356,34 @@ namespace LiveEditor
 
 						//Exporting to PDF
 						 
-						foreach (DataGridViewRow row in (IEnumerable)this.ProjecGridView.Rows)
+						foreach (DataGridViewRow row in this.ProjecGridView.Rows)
 						{
 			// The first cell of every row is blank so that it lines up under the "Items :" header.
-			PdfPCell itemN = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("             "));
+			PdfPCell itemN = new PdfPCell(new iTextSharp.text.Paragraph("             "));
 			itemN.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(itemN);
 							DataGridViewTextBoxCell pdate=row.Cells["PDate"] as DataGridViewTextBoxCell;
-			PdfPCell dateN = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pdate.Value.ToString()));
+			PdfPCell dateN = new PdfPCell(new iTextSharp.text.Paragraph(pdate.Value.ToString()));
 			dateN.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(dateN);
 							DataGridViewTextBoxCell pstarttime=row.Cells["PStartTime"] as DataGridViewTextBoxCell;
-			PdfPCell timen = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pstarttime.Value.ToString()));
+			PdfPCell timen = new PdfPCell(new iTextSharp.text.Paragraph(pstarttime.Value.ToString()));
 			timen.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(timen);
-			PdfPCell Valuen = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("1"));
+			PdfPCell Valuen = new PdfPCell(new iTextSharp.text.Paragraph("1"));
 						Valuen.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Valuen);
 							DataGridViewTextBoxCell pDuration=row.Cells["PDuration"] as DataGridViewTextBoxCell;
-			PdfPCell Durationn = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pDuration.Value.ToString()));
+			PdfPCell Durationn = new PdfPCell(new iTextSharp.text.Paragraph(pDuration.Value.ToString()));
 						Durationn.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Durationn);
 							// The "Up" column repeats the start time already shown under "Time".
 							DataGridViewTextBoxCell pstarttime1=row.Cells["PStartTime"] as DataGridViewTextBoxCell;
-			PdfPCell Upn = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pstarttime1.Value.ToString()));
+			PdfPCell Upn = new PdfPCell(new iTextSharp.text.Paragraph(pstarttime1.Value.ToString()));
 						Upn.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Upn);
 							DataGridViewTextBoxCell pEndTime=row.Cells["PEndTime"] as DataGridViewTextBoxCell;
-			PdfPCell Down = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pEndTime.Value.ToString()));
+			PdfPCell Down = new PdfPCell(new iTextSharp.text.Paragraph(pEndTime.Value.ToString()));
 						Down.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Down);
 							DataGridViewTextBoxCell pLoginUser=row.Cells["PLoginUser"] as DataGridViewTextBoxCell;
@@ -391,39 +391,39 @@ namespace LiveEditor
 							// cell would shift every following cell by one column.
 							if(pLoginUser.Value!=null)
 							{
-								PdfPCell Creator = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pLoginUser.Value.ToString()));
+								PdfPCell Creator = new PdfPCell(new iTextSharp.text.Paragraph(pLoginUser.Value.ToString()));
 								Creator.Border = iTextSharp.text.Rectangle.NO_BORDER;
 								Ttable.AddCell(Creator);
 							}
 							else
 							{
-								PdfPCell Creator = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("        "));
+								PdfPCell Creator = new PdfPCell(new iTextSharp.text.Paragraph("        "));
 								Creator.Border = iTextSharp.text.Rectangle.NO_BORDER;
 								Ttable.AddCell(Creator);
 							}
-			PdfPCell Reel = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("             "));
+			PdfPCell Reel = new PdfPCell(new iTextSharp.text.Paragraph("             "));
 						Reel.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Reel);
-			PdfPCell In = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("00:00:00"));
+			PdfPCell In = new PdfPCell(new iTextSharp.text.Paragraph("00:00:00"));
 						In.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(In);
-			PdfPCell Out = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("00:00:00"));
+			PdfPCell Out = new PdfPCell(new iTextSharp.text.Paragraph("00:00:00"));
 						Out.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Out);
-			PdfPCell Col = new PdfPCell((Phrase) new iTextSharp.text.Paragraph("             "));
+			PdfPCell Col = new PdfPCell(new iTextSharp.text.Paragraph("             "));
 						Col.Border = iTextSharp.text.Rectangle.NO_BORDER;
 			Ttable.AddCell(Col);
 							DataGridViewTextBoxCell pClipName=row.Cells["PClipName"] as DataGridViewTextBoxCell;
 							if(pClipName.Value!=null)
 							{
-								PdfPCell ClipName = new PdfPCell((Phrase) new iTextSharp.text.Paragraph(pClipName.Value.ToString()));
+								PdfPCell ClipName = new PdfPCell(new iTextSharp.text.Paragraph(pClipName.Value.ToString()));
 								ClipName.Border = iTextSharp.text.Rectangle.NO_BORDER;
 								ClipName.Colspan = 10;
 								Ttable.AddCell(ClipName);
 							}
 							else
 							{
-								PdfPCell ClipName= new PdfPCell((Phrase) new iTextSharp.text.Paragraph("        "));
+								PdfPCell ClipName= new PdfPCell(new iTextSharp.text.Paragraph("        "));
 								ClipName.Border = iTextSharp.text.Rectangle.NO_BORDER;
 								ClipName.Colspan = 10;
 								Ttable.AddCell(ClipName);
@@ -478,8 +478,8 @@ namespace LiveEditor
 				SearchForm.ShowDialog();
 				if (Search.Enable)
 				{
-					string TOpt = "";
-                    string DPot = "";
+					string fromDateOperator = "";
+                    string toDateOperator = "";
                     string And_OrDate = " and ";
 					string And_OrTime = " and ";
 					string ClipName = ClipNameSearch.ClipSearch;
@@ -493,54 +493,54 @@ namespace LiveEditor
                     {
                         if (FromDateSymbol.FromDateSymbolSelect == "=")
                         {
-                            TOpt = FromDateSymbol.FromDateSymbolSelect;
+                            fromDateOperator = FromDateSymbol.FromDateSymbolSelect;
                         }
                         else if (FromDateSymbol.FromDateSymbolSelect == ">")
                         {
-                            TOpt = FromDateSymbol.FromDateSymbolSelect;
+                            fromDateOperator = FromDateSymbol.FromDateSymbolSelect;
                         }
                         else if (FromDateSymbol.FromDateSymbolSelect == "<")
                         {
-                            TOpt = FromDateSymbol.FromDateSymbolSelect;
+                            fromDateOperator = FromDateSymbol.FromDateSymbolSelect;
                         }
                         else if (Convert.ToChar(FromDateSymbol.FromDateSymbolSelect) == '≠')
                         {
-                            TOpt = "!=";
+                            fromDateOperator = "!=";
                         }
                         else if (Convert.ToChar(FromDateSymbol.FromDateSymbolSelect) == '≤')
                         {
-                            TOpt = "<=";
+                            fromDateOperator = "<=";
                         }
                         else if (Convert.ToChar(FromDateSymbol.FromDateSymbolSelect) == '≥')
                         {
-                            TOpt = ">=";
+                            fromDateOperator = ">=";
                         }
                     }
                     if (ToDateSymbol.ToDateSymbolSelect != "")
                     {
                         if (ToDateSymbol.ToDateSymbolSelect == "=")
                         {
-                            DPot = ToDateSymbol.ToDateSymbolSelect;
+                            toDateOperator = ToDateSymbol.ToDateSymbolSelect;
                         }
                         else if (ToDateSymbol.ToDateSymbolSelect == ">")
                         {
-                            DPot = ToDateSymbol.ToDateSymbolSelect;
+                            toDateOperator = ToDateSymbol.ToDateSymbolSelect;
                         }
                         else if (ToDateSymbol.ToDateSymbolSelect == "<")
                         {
-                            DPot = ToDateSymbol.ToDateSymbolSelect;
+                            toDateOperator = ToDateSymbol.ToDateSymbolSelect;
                         }
                         else if (Convert.ToChar(ToDateSymbol.ToDateSymbolSelect) == '≠')
                         {
-                            DPot = "!=";
+                            toDateOperator = "!=";
                         }
                         else if (Convert.ToChar(ToDateSymbol.ToDateSymbolSelect) == '≤')
                         {
-                            DPot = "<=";
+                            toDateOperator = "<=";
                         }
                         else if (Convert.ToChar(ToDateSymbol.ToDateSymbolSelect) == '≥')
                         {
-                            DPot = ">=";
+                            toDateOperator = ">=";
                         }
                     }
                     if (DateAndOr.DateAndOrSelect)
@@ -568,11 +568,11 @@ namespace LiveEditor
                             // parenthesis that the to-date condition closes. This way the user's
                             // and/or choice joins the two dates only, and the rest of the filter
                             // stays joined by "and".
-                            query = query + " and (Entry_Date " + TOpt + " @FromDate";
+                            query = query + " and (Entry_Date " + fromDateOperator + " @FromDate";
                         }
                         else
                         {
-                            query = query + " and Entry_Date " + TOpt + " @FromDate";
+                            query = query + " and Entry_Date " + fromDateOperator + " @FromDate";
                         }
                     }
                     // The to-date condition closes the parenthesis only when a from-date opened
@@ -581,11 +581,11 @@ namespace LiveEditor
                     {
                         if (FromDate.FromDateSelect != "")
                         {
-                            query = query + And_OrDate + " Entry_Date " + DPot + " @ToDate)";
+                            query = query + And_OrDate + " Entry_Date " + toDateOperator + " @ToDate)";
                         }
                         else
                         {
-                            query = query + " and Entry_Date " + DPot + " @ToDate";
+                            query = query + " and Entry_Date " + toDateOperator + " @ToDate";
                         }
                     }
                     if (FromTime.FromTimeSelect != "")
@@ -669,7 +669,7 @@ namespace LiveEditor
                         string imagePath = this.DGView.Rows[mj].Cells["ImagePath"].Value.ToString();
                         using (Stream stream = File.OpenRead(File.Exists(imagePath) ? imagePath : Application.StartupPath + "\\No-image-icon.png"))
                         using (System.Drawing.Image thumbnailImage = System.Drawing.Image.FromStream(stream))
-                            this.DGView.Rows[mj].Cells["Thumbnail"].Value = (System.Drawing.Image)resizeImage(thumbnailImage, new Size(50, 50));
+                            this.DGView.Rows[mj].Cells["Thumbnail"].Value = resizeImage(thumbnailImage, new Size(50, 50));
                     }
                     PublicModule.thisConnection.Close();
 					this.Cursor = Cursors.Default;
@@ -700,7 +700,7 @@ namespace LiveEditor
 							ContextMenu Projectmenu = new ContextMenu();
 								Projectmenu.MenuItems.Add(new MenuItem("&View Script", this.ProjectScript_Click));
 							
-							Projectmenu.Show((Control)this.ProjecGridView, new System.Drawing.Point(e.X, e.Y));
+							Projectmenu.Show(this.ProjecGridView, new System.Drawing.Point(e.X, e.Y));
 						}
 				}
 				}
@@ -730,7 +730,7 @@ namespace LiveEditor
 					sRect.Width -= 4;
 					e.Graphics.FillRectangle(brush, sRect);
 					SizeF sF = e.Graphics.MeasureString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font);
-					e.Graphics.DrawString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font, Brushes.Black, (float)e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, (float)e.Bounds.Top + (float)(e.Bounds.Height - sF.Height) / 2f + 1f);
+					e.Graphics.DrawString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, e.Bounds.Top + (float)(e.Bounds.Height - sF.Height) / 2f + 1f);
 				}
 				else
 				{
@@ -739,7 +739,7 @@ namespace LiveEditor
 					sRect.Height += 6;
 					e.Graphics.FillRectangle(brush, sRect);
 					SizeF sF = e.Graphics.MeasureString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font);
-					e.Graphics.DrawString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font, Brushes.Black, (float)e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, (float)(e.Bounds.Top + 5));
+					e.Graphics.DrawString(this.tabControl_Browser.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, e.Bounds.Top + 5);
 				}
 			}
 			catch (Exception error)
@@ -760,7 +760,7 @@ namespace LiveEditor
 					sRect.Width -= 4;
 					e.Graphics.FillRectangle(brush, sRect);
 					SizeF sF = e.Graphics.MeasureString(this.tp_Details.TabPages[e.Index].Text, e.Font);
-					e.Graphics.DrawString(this.tp_Details.TabPages[e.Index].Text, e.Font, Brushes.Black, (float)e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, (float)e.Bounds.Top + (float)(e.Bounds.Height - sF.Height) / 2f + 1f);
+					e.Graphics.DrawString(this.tp_Details.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, e.Bounds.Top + (float)(e.Bounds.Height - sF.Height) / 2f + 1f);
 				}
 				else
 				{
@@ -769,7 +769,7 @@ namespace LiveEditor
 					sRect.Height += 6;
 					e.Graphics.FillRectangle(brush, sRect);
 					SizeF sF = e.Graphics.MeasureString(this.tp_Details.TabPages[e.Index].Text, e.Font);
-					e.Graphics.DrawString(this.tp_Details.TabPages[e.Index].Text, e.Font, Brushes.Black, (float)e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, (float)(e.Bounds.Top + 5));
+					e.Graphics.DrawString(this.tp_Details.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds.Left + (float)(e.Bounds.Width - sF.Width) / 2f, e.Bounds.Top + 5);
 				}
 			}
 			catch (Exception error)

@@ -29,20 +29,20 @@ namespace LiveEditor
         /// </summary>
         private static string TimeToFrames(string intime, string Outtime)
         {
-            int ConvertInHourToMilliseconds = (Int32.Parse(intime.Substring(0, 2))) * 3600 * 25;
-            int ConvertInMinToMilliseconds = (Int32.Parse(intime.Substring(3, 2))) * 60 * 25;
-            int ConvertInSecToMilliseconds = (Int32.Parse(intime.Substring(6, 2))) * 25;
+            int InHourFrames = (Int32.Parse(intime.Substring(0, 2))) * 3600 * 25;
+            int InMinFrames = (Int32.Parse(intime.Substring(3, 2))) * 60 * 25;
+            int InSecFrames = (Int32.Parse(intime.Substring(6, 2))) * 25;
             // The millisecond part is scaled to whole frames: 520 ms gives 520 / 1000 * 25 = 13
             // frames.
-            int ConvertFramesToMilliseconds = Int32.Parse((Math.Round(Convert.ToDecimal(intime.Substring(9)) / 1000 * 25)).ToString("00"));
-            int ConvertOutHourToMilliseconds = (Int32.Parse(Outtime.Substring(0, 2))) * 3600 * 25;
-            int ConvertOutMinToMilliseconds = (Int32.Parse(Outtime.Substring(3, 2))) * 60 * 25;
-            int ConvertOutSecToMilliseconds = (Int32.Parse(Outtime.Substring(6, 2))) * 25;
-            int ConvertOutFramesToMilliseconds = Int32.Parse((Math.Round(Convert.ToDecimal(Outtime.Substring(9)) / 1000 * 25)).ToString("00"));
+            int InMillisecondFrames = Int32.Parse((Math.Round(Convert.ToDecimal(intime.Substring(9)) / 1000 * 25)).ToString("00"));
+            int OutHourFrames = (Int32.Parse(Outtime.Substring(0, 2))) * 3600 * 25;
+            int OutMinFrames = (Int32.Parse(Outtime.Substring(3, 2))) * 60 * 25;
+            int OutSecFrames = (Int32.Parse(Outtime.Substring(6, 2))) * 25;
+            int OutMillisecondFrames = Int32.Parse((Math.Round(Convert.ToDecimal(Outtime.Substring(9)) / 1000 * 25)).ToString("00"));
             // InTime and OutTime are counted in frames, not milliseconds. For example,
             // "00:00:01.520" gives 25 + 13 = 38 frames.
-            int InTime = ConvertInHourToMilliseconds + ConvertInMinToMilliseconds + ConvertInSecToMilliseconds + ConvertFramesToMilliseconds;
-            int OutTime = ConvertOutHourToMilliseconds + ConvertOutMinToMilliseconds + ConvertOutSecToMilliseconds + ConvertOutFramesToMilliseconds;
+            int InTime = InHourFrames + InMinFrames + InSecFrames + InMillisecondFrames;
+            int OutTime = OutHourFrames + OutMinFrames + OutSecFrames + OutMillisecondFrames;
             // Goes negative if Outtime is earlier than intime, because nothing orders the two
             // inputs.
             int TotalFrame = OutTime - InTime;
@@ -77,17 +77,16 @@ namespace LiveEditor
             return TimeSpan.ParseExact(time.Substring(0, 8), @"hh\:mm\:ss", null) + TimeSpan.FromMilliseconds(Convert.ToInt32(time.Substring(9)) * 40);
         }
         /// <summary>
-        /// Returns the total frame count at 25 per second, not seconds. It uses the same input
-        /// layout and millisecond-to-frame scaling as TimeToFrames.
+        /// Returns the total frame count at 25 per second. It uses the same input layout and
+        /// millisecond-to-frame scaling as TimeToFrames.
         /// </summary>
-        private static int TimeToTotalSecond(string time)
+        private static int TimeToTotalFrames(string time)
         {
-            int TimeIntoSeconds = 0;
-            int ConvertHourToMilliseconds = (Int32.Parse(time.Substring(0, 2))) * 3600 * 25;
-            int ConvertMinToMilliseconds = (Int32.Parse(time.Substring(3, 2))) * 60 * 25;
-            int ConvertSecToMilliseconds = (Int32.Parse(time.Substring(6, 2))) * 25;
-            int ConvertFramesToMilliseconds = Int32.Parse((Math.Round(Convert.ToDecimal(time.Substring(9)) / 1000 * 25)).ToString("00"));
-            return TimeIntoSeconds = ConvertHourToMilliseconds + ConvertMinToMilliseconds + ConvertSecToMilliseconds + ConvertFramesToMilliseconds;
+            int HourFrames = (Int32.Parse(time.Substring(0, 2))) * 3600 * 25;
+            int MinFrames = (Int32.Parse(time.Substring(3, 2))) * 60 * 25;
+            int SecFrames = (Int32.Parse(time.Substring(6, 2))) * 25;
+            int MillisecondFrames = Int32.Parse((Math.Round(Convert.ToDecimal(time.Substring(9)) / 1000 * 25)).ToString("00"));
+            return HourFrames + MinFrames + SecFrames + MillisecondFrames;
         }
 
   
@@ -133,72 +132,72 @@ namespace LiveEditor
                 XmlNode insertTarget = doc.SelectSingleNode("/mlt/" + NodeName);
                 
                 // To insert: one of the InsertBefore, InsertAfter, PrependChild or AppendChild methods of any XmlNode.               
-                XmlElement Addelement = doc.CreateElement("chain");
-                Addelement.SetAttribute("id", "chain" + ChValue);
+                XmlElement chainElement = doc.CreateElement("chain");
+                chainElement.SetAttribute("id", "chain" + ChValue);
                 // FileDur is truncated to whole seconds before conversion to ticks. The "out"
                 // value is the length string with a "0" appended.
-                Addelement.SetAttribute("out", ConvertTimeToStr((long)FileDur * TimeSpan.TicksPerSecond) + "0");
-                Addelement.IsEmpty = false;
+                chainElement.SetAttribute("out", ConvertTimeToStr((long)FileDur * TimeSpan.TicksPerSecond) + "0");
+                chainElement.IsEmpty = false;
                 
-                XmlElement Addelement1 = doc.CreateElement("property");
-                Addelement1.SetAttribute("name", "length");
-                Addelement1.InnerText = ConvertTimeToStr((long)FileDur * TimeSpan.TicksPerSecond);
-                XmlElement Addelement2 = doc.CreateElement("property");
-                Addelement2.SetAttribute("name", "eof");
-                Addelement2.InnerText = "pause";
+                XmlElement lengthProperty = doc.CreateElement("property");
+                lengthProperty.SetAttribute("name", "length");
+                lengthProperty.InnerText = ConvertTimeToStr((long)FileDur * TimeSpan.TicksPerSecond);
+                XmlElement eofProperty = doc.CreateElement("property");
+                eofProperty.SetAttribute("name", "eof");
+                eofProperty.InnerText = "pause";
 
-                XmlElement Addelement3 = doc.CreateElement("property");
-                Addelement3.SetAttribute("name", "resource");
-                Addelement3.InnerText = VideFile;// Video File Path
+                XmlElement resourceProperty = doc.CreateElement("property");
+                resourceProperty.SetAttribute("name", "resource");
+                resourceProperty.InnerText = VideFile;// Video File Path
 
-                XmlElement Addelement4 = doc.CreateElement("property");
-                Addelement4.SetAttribute("name", "mlt_service");
-                Addelement4.InnerText = "avformat-novalidate";
+                XmlElement serviceProperty = doc.CreateElement("property");
+                serviceProperty.SetAttribute("name", "mlt_service");
+                serviceProperty.InnerText = "avformat-novalidate";
                 
-                XmlElement Addelement5 = doc.CreateElement("property");
-                Addelement5.SetAttribute("name", "seekable");
-                Addelement5.InnerText = "1";
-                XmlElement Addelement6 = doc.CreateElement("property");
-                Addelement6.SetAttribute("name", "audio_index");
-                Addelement6.InnerText = "1";
-                XmlElement Addelement7 = doc.CreateElement("property");
-                Addelement7.SetAttribute("name", "video_index");
-                Addelement7.InnerText = "0";
-                XmlElement Addelement8 = doc.CreateElement("property");
-                Addelement8.SetAttribute("name", "mute_on_pause");
-                Addelement8.InnerText = "0";
-                XmlElement Addelement9 = doc.CreateElement("property");
-                Addelement9.SetAttribute("name", "shotcut:hash");
-                Addelement9.InnerText = "d61181fc4fedeb95c5b345b9ddb1a9e1";
-                XmlElement Addelement10 = doc.CreateElement("property");
-                Addelement10.SetAttribute("name", "ignore_points");
-                Addelement10.InnerText = "0";
-                XmlElement Addelement11 = doc.CreateElement("property");
-                Addelement11.SetAttribute("name", "shotcut:caption");
+                XmlElement seekableProperty = doc.CreateElement("property");
+                seekableProperty.SetAttribute("name", "seekable");
+                seekableProperty.InnerText = "1";
+                XmlElement audioIndexProperty = doc.CreateElement("property");
+                audioIndexProperty.SetAttribute("name", "audio_index");
+                audioIndexProperty.InnerText = "1";
+                XmlElement videoIndexProperty = doc.CreateElement("property");
+                videoIndexProperty.SetAttribute("name", "video_index");
+                videoIndexProperty.InnerText = "0";
+                XmlElement muteOnPauseProperty = doc.CreateElement("property");
+                muteOnPauseProperty.SetAttribute("name", "mute_on_pause");
+                muteOnPauseProperty.InnerText = "0";
+                XmlElement hashProperty = doc.CreateElement("property");
+                hashProperty.SetAttribute("name", "shotcut:hash");
+                hashProperty.InnerText = "d61181fc4fedeb95c5b345b9ddb1a9e1";
+                XmlElement ignorePointsProperty = doc.CreateElement("property");
+                ignorePointsProperty.SetAttribute("name", "ignore_points");
+                ignorePointsProperty.InnerText = "0";
+                XmlElement captionProperty = doc.CreateElement("property");
+                captionProperty.SetAttribute("name", "shotcut:caption");
                 // Takes at most 20 characters after the last backslash, the whole name of a
                 // recording; a shorter file name is taken whole.
-                Addelement11.InnerText = VideFile.Substring(VideFile.LastIndexOf(@"\") + 1, Math.Min(20, VideFile.Length - VideFile.LastIndexOf(@"\") - 1));
+                captionProperty.InnerText = VideFile.Substring(VideFile.LastIndexOf(@"\") + 1, Math.Min(20, VideFile.Length - VideFile.LastIndexOf(@"\") - 1));
 
-                XmlElement Addelement12 = doc.CreateElement("property");
-                Addelement12.SetAttribute("name", "xml");
-                Addelement12.InnerText = "was here";
+                XmlElement xmlProperty = doc.CreateElement("property");
+                xmlProperty.SetAttribute("name", "xml");
+                xmlProperty.InnerText = "was here";
 
                 // The chain is placed in the document first and its properties appended
                 // afterwards. The child order written to the file follows the AppendChild order
                 // below.
-                root.InsertBefore(Addelement, insertTarget);
-                Addelement.AppendChild(Addelement1);
-                Addelement.AppendChild(Addelement2);
-                Addelement.AppendChild(Addelement3);
-                Addelement.AppendChild(Addelement4);
-                Addelement.AppendChild(Addelement5);
-                Addelement.AppendChild(Addelement6);
-                Addelement.AppendChild(Addelement7);
-                Addelement.AppendChild(Addelement8);
-                Addelement.AppendChild(Addelement9);
-                Addelement.AppendChild(Addelement10);
-                Addelement.AppendChild(Addelement11);
-                Addelement.AppendChild(Addelement12);
+                root.InsertBefore(chainElement, insertTarget);
+                chainElement.AppendChild(lengthProperty);
+                chainElement.AppendChild(eofProperty);
+                chainElement.AppendChild(resourceProperty);
+                chainElement.AppendChild(serviceProperty);
+                chainElement.AppendChild(seekableProperty);
+                chainElement.AppendChild(audioIndexProperty);
+                chainElement.AppendChild(videoIndexProperty);
+                chainElement.AppendChild(muteOnPauseProperty);
+                chainElement.AppendChild(hashProperty);
+                chainElement.AppendChild(ignorePointsProperty);
+                chainElement.AppendChild(captionProperty);
+                chainElement.AppendChild(xmlProperty);
                 
                 doc.Save(strFilename);
 
@@ -238,8 +237,8 @@ namespace LiveEditor
                 ShotcutFileName = FileName;
                 NewProject = FileName;
 
-                playlist_Object = ReadNodeValueToStr(ShotcutFileName, "playlist");
-                chain_Object = ReadNodeValueToStr(ShotcutFileName, "chain");
+                playlist_Object = ReadMltItems(ShotcutFileName, "playlist");
+                chain_Object = ReadMltItems(ShotcutFileName, "chain");
 
                 // Joins each playlist entry to its chain by chain id, so entries get the media
                 // path. The first matching chain wins, and entries with no match keep their old
@@ -467,22 +466,22 @@ namespace LiveEditor
                                 float StartPostion = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
                                 playList.Start_Position = StartPostion.ToString();
                                 timeStr = System.DateTime.Parse(EndTime.Value.ToString().Substring(0, 8)).ToString("HH:mm:ss");
-                                float EndPosition1 = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
-                                playList.End_Position = EndPosition1.ToString();
+                                float EndPos = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
+                                playList.End_Position = EndPos.ToString();
                                 playList.Start_Time = StartTime.Value.ToString();
                                 playList.End_Time = EndTime.Value.ToString();
-                                TimeSpan d = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
+                                TimeSpan span = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
                                 playList.TimeLine_Start = global_StPosition.ToString();
                                 // global_StPosition is not reset here. Clips are laid end to end
                                 // in ticks, following anything placed by earlier calls.
-                                global_DurPosition = (global_StPosition) + d.Ticks;
+                                global_DurPosition = (global_StPosition) + span.Ticks;
                                 playList.TimeLine_End = global_DurPosition.ToString();
                                 global_StPosition = global_DurPosition;
-                                playList.Duration = Convert.ToString(d.TotalMilliseconds);
-                                playList.Minutes = Convert.ToString(d.Minutes);
-                                playList.Seconds = Convert.ToString(d.Seconds);
-                                playList.Milliseconds = Convert.ToString(d.TotalMilliseconds);
-                                playList.Ticks = Convert.ToString(d.Ticks);
+                                playList.Duration = Convert.ToString(span.TotalMilliseconds);
+                                playList.Minutes = Convert.ToString(span.Minutes);
+                                playList.Seconds = Convert.ToString(span.Seconds);
+                                playList.Milliseconds = Convert.ToString(span.TotalMilliseconds);
+                                playList.Ticks = Convert.ToString(span.Ticks);
                                 playList.ThumbnailImage = ThumbnailImage.Value.ToString();
                                 playList.FilePath = FileName;
                                 TimeLine_Object.Add(playList);
@@ -553,20 +552,20 @@ namespace LiveEditor
                                 float StartPostion = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
                                 playList.Start_Position = StartPostion.ToString();
                                 timeStr = System.DateTime.Parse(EndTime.Value.ToString().Substring(0, 8)).ToString("HH:mm:ss");
-                                float EndPosition1 = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
-                                playList.End_Position = EndPosition1.ToString();
+                                float EndPos = Convert.ToInt32(timeStr.Substring(3, 2)) * 60 + Convert.ToInt32(timeStr.Substring(6, 2));
+                                playList.End_Position = EndPos.ToString();
                                 playList.Start_Time = StartTime.Value.ToString();
                                 playList.End_Time = EndTime.Value.ToString();
-                                TimeSpan d = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
+                                TimeSpan span = FramesToSpan(TimeToFrames(StartTime.Value.ToString(), EndTime.Value.ToString()));
                                 playList.TimeLine_Start = global_StPosition.ToString();
-                                global_DurPosition = (global_StPosition) + d.Ticks;
+                                global_DurPosition = (global_StPosition) + span.Ticks;
                                 playList.TimeLine_End = global_DurPosition.ToString();
                                 global_StPosition = global_DurPosition;
-                                playList.Duration = Convert.ToString(d.TotalMilliseconds);
-                                playList.Minutes = Convert.ToString(d.Minutes);
-                                playList.Seconds = Convert.ToString(d.Seconds);
-                                playList.Milliseconds = Convert.ToString(d.TotalMilliseconds);
-                                playList.Ticks = Convert.ToString(d.Ticks);
+                                playList.Duration = Convert.ToString(span.TotalMilliseconds);
+                                playList.Minutes = Convert.ToString(span.Minutes);
+                                playList.Seconds = Convert.ToString(span.Seconds);
+                                playList.Milliseconds = Convert.ToString(span.TotalMilliseconds);
+                                playList.Ticks = Convert.ToString(span.Ticks);
                                 playList.ThumbnailImage = ThumbnailImage.Value.ToString();
                                 playList.FilePath = FileName;
                                 TimeLine_Object.Add(playList);
@@ -631,11 +630,11 @@ namespace LiveEditor
                 int AddCount = 0;
                 PlayList playList = new PlayList();
 
-                double d = getDuration(FileName);
+                double duration = getDuration(FileName);
 
                 string timeStr = FileTitle.Substring(8, 2);
                 playList.Start_Time = timeStr + ":00:00:00";
-                playList.End_Time = timeStr + ":" + Sec2StringFrames(d).Substring(3);
+                playList.End_Time = timeStr + ":" + Sec2StringFrames(duration).Substring(3);
                 playList.FilePath = FileName;
                 TimeLine_Object.Add(playList);
                 AddCount++;
@@ -657,7 +656,7 @@ namespace LiveEditor
                         {
                             ShotcutFileName = NewProject;
                         }
-                        Write2ShotcutTimeLine(ShotcutFileName, Shotcut_Object, d);
+                        Write2ShotcutTimeLine(ShotcutFileName, Shotcut_Object, duration);
                         tp_Details.SelectedTab = tp_Details.TabPages["tp_ProjectDetails"];
                         Cursor.Current = Cursors.Default;
                         firstload = true;

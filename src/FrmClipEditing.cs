@@ -366,43 +366,43 @@ namespace LiveEditor
             string EntryDate = day + "-" + month + "-" + year;
 
             string flnPath = tv_Files.SelectedNode.FullPath;
-            string PlayoutCtr = tv_Files.SelectedNode.Text;
+            string fileName = tv_Files.SelectedNode.Text;
             // The channel is the two characters just before ".mp4". For example,
             // "2024031510_01.mp4" gives "01". Names shorter than six characters throw here.
-            string ServerChn = PlayoutCtr.Substring(PlayoutCtr.Length - 6, 2);
+            string ServerChn = fileName.Substring(fileName.Length - 6, 2);
 
             // Lines holding "[ " followed by the hour digits mark timecodes. Hourss is the hour
             // from characters 8 and 9 of the file name, for example "10".
-            string ssHour = "[ " + PlayoutCtr.Substring(8, 2);
-            string Hourss =  PlayoutCtr.Substring(8, 2);
+            string ssHour = "[ " + fileName.Substring(8, 2);
+            string Hourss =  fileName.Substring(8, 2);
             string Clipname = "[ CLIPNAME";
-            string uniqueName = "";
+            string channelFolder = "";
             // Channel codes map to folders: 01 is MASTER 1, 02 is ISO 1, 03 is MASTER 2 and 04 is
-            // ISO 2. Any other code leaves uniqueName empty, so the script path points at the
+            // ISO 2. Any other code leaves channelFolder empty, so the script path points at the
             // ScriptFile root.
             if (ServerChn == "01")
-                uniqueName = "MASTER 1";
+                channelFolder = "MASTER 1";
             if (ServerChn == "02")
-                uniqueName = "ISO 1";
+                channelFolder = "ISO 1";
             if (ServerChn == "03")
-                uniqueName = "MASTER 2";
+                channelFolder = "MASTER 2";
             if (ServerChn == "04")
-                uniqueName = "ISO 2";
+                channelFolder = "ISO 2";
 
             string[] format = new string[] { "yyyyMMdd" };
 
             CultureInfo enUS = new CultureInfo("en-US");
-            DateTime strdate = DateTime.ParseExact(PlayoutCtr.Substring(0, 8), format, enUS, DateTimeStyles.AdjustToUniversal);
-            PlayList objDT = null;
-            string CashPath = Path.Combine(ClassCommonpath.Commonpath, "ScriptFile\\" + uniqueName + "\\" + strdate.ToString("dd-MM-yyyy") + "\\" + PlayoutCtr.Substring(0, PlayoutCtr.Length - 4) + ".txt");
-            if (File.Exists(CashPath))
+            DateTime fileDate = DateTime.ParseExact(fileName.Substring(0, 8), format, enUS, DateTimeStyles.AdjustToUniversal);
+            PlayList clip = null;
+            string scriptPath = Path.Combine(ClassCommonpath.Commonpath, "ScriptFile\\" + channelFolder + "\\" + fileDate.ToString("dd-MM-yyyy") + "\\" + fileName.Substring(0, fileName.Length - 4) + ".txt");
+            if (File.Exists(scriptPath))
             {
                 // File_Object is shared, so it is cleared first to keep clips from an earlier file
                 // out of the list.
                 File_Object.Clear();
-                using (StreamReader sr = new StreamReader(CashPath))
+                using (StreamReader sr = new StreamReader(scriptPath))
                 {
-                    objDT = new PlayList();
+                    clip = new PlayList();
                     // Only lines containing the "[ HH" marker are examined for timecodes and clip
                     // names. All other lines are gathered into fxLine, which is reset after each
                     // segment.
@@ -421,29 +421,29 @@ namespace LiveEditor
                                 // next seqStart, so consecutive segments share their boundary.
                                 if (sequNo == 1)
                                 {
-                                    objDT.Start_Time = seqStart;
+                                    clip.Start_Time = seqStart;
                                     // A timecode is assumed to be 12 characters, for example
                                     // "10:05:30:12". A shorter remainder of the line throws.
-                                    objDT.End_Time = sLine.Substring(indexOf, 12);
+                                    clip.End_Time = sLine.Substring(indexOf, 12);
 
                                     seqStop = sLine.Substring(indexOf, 12);
                                     sequNo = 0;
                                     seqStart = seqStop;
-                                    objDT.Clip_MetaData = fxLine;
+                                    clip.Clip_MetaData = fxLine;
                                     fxLine = "";
-                                    objDT.FilePath = flnPath;
+                                    clip.FilePath = flnPath;
                                     // The clip name is the most recent "[ CLIPNAME ...]" tag seen
                                     // before the segment closes. It is not reset, so a segment
                                     // with no new tag reuses the previous name.
-                                    objDT.Clip_Name = tagLine; //Clip Name
-                                    objDT.Clip_Id = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");
+                                    clip.Clip_Name = tagLine; //Clip Name
+                                    clip.Clip_Id = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");
                                     // The thumbnail name is ddMMyyyyHH followed by the minutes and
                                     // seconds of the segment end. For example, a segment ending at
                                     // 10:05:30:12 on 15-03-2024 gives 150320241005 30.jpg without
                                     // the space, that is 15032024100530.jpg.
-                                    objDT.ThumbnailImage = string.Format(@"{0}\ThumbNail\" + day + month + year + hour + seqStop.Substring(3, 2) + seqStop.Substring(6, 2) + ".jpg", ClassCommonpath.Commonpath);
-                                    File_Object.Add(objDT);
-                                    objDT = new PlayList();
+                                    clip.ThumbnailImage = string.Format(@"{0}\ThumbNail\" + day + month + year + hour + seqStop.Substring(3, 2) + seqStop.Substring(6, 2) + ".jpg", ClassCommonpath.Commonpath);
+                                    File_Object.Add(clip);
+                                    clip = new PlayList();
                                 }
                                 else
                                 {
@@ -467,13 +467,13 @@ namespace LiveEditor
                     // The trailing open segment is always added. It runs to HH:59:59:00, the end
                     // of the hour, and uses the placeholder image. This means a script with no
                     // timecodes still yields one row, with an empty start time.
-                    objDT.Start_Time = seqStart;
-                    objDT.End_Time = Hourss + ":59:59" + ":00";
-                    objDT.FilePath = flnPath;
-                    objDT.Clip_MetaData = fxLine;
-                    objDT.Clip_Id = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");
-                    objDT.ThumbnailImage = Application.StartupPath + "\\No-image-icon.png";
-                    File_Object.Add(objDT);
+                    clip.Start_Time = seqStart;
+                    clip.End_Time = Hourss + ":59:59" + ":00";
+                    clip.FilePath = flnPath;
+                    clip.Clip_MetaData = fxLine;
+                    clip.Clip_Id = DateTime.Now.Date.ToString("ddMMyyyy") + DateTime.Now.ToString("HHmmssfff");
+                    clip.ThumbnailImage = Application.StartupPath + "\\No-image-icon.png";
+                    File_Object.Add(clip);
                 }
                 intRecLoad = 0;
                 foreach (var item in File_Object)
@@ -573,14 +573,14 @@ namespace LiveEditor
                 nPercent = nPercentH;
             else
                 nPercent = nPercentW;
-            int id = (int)(sourceWidth * nPercent);
+            int destWidth = (int)(sourceWidth * nPercent);
             int destHeight = (int)(sourceHeight * nPercent);
-            Bitmap b = new Bitmap(id, destHeight);
-            Graphics g = Graphics.FromImage((Image)b);
+            Bitmap bitmap = new Bitmap(destWidth, destHeight);
+            Graphics g = Graphics.FromImage(bitmap);
             g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-            g.DrawImage(imgToResize, 0, 0, id, destHeight);
+            g.DrawImage(imgToResize, 0, 0, destWidth, destHeight);
             g.Dispose();
-            return (Image)b;
+            return bitmap;
         }
 
         private void DGView_DoubleClick(object sender, EventArgs e)
@@ -607,40 +607,40 @@ namespace LiveEditor
                 string Clip_Id = DGView.Rows[ItemSelectIndex].Cells["Clip_Id"].Value.ToString();
                 string ThumbNail = DGView.Rows[ItemSelectIndex].Cells["ImagePath"].Value.ToString();
                 
-                PlayList objDT = new PlayList();
-                objDT.Clip_Id = Clip_Id;
+                PlayList clip = new PlayList();
+                clip.Clip_Id = Clip_Id;
                             
                 string StartDateTime = DateTime.Parse(Start_DateTime.ToString().Substring(0, 8)).ToString("HH:mm:ss");
                 // The seconds are counted within the hour only, as minutes times 60 plus seconds;
                 // the hour and frames are dropped. For example, 10:05:30 gives 330.
                 float startSeconds = (Convert.ToInt32(StartDateTime.Substring(3, 2)) * 60 ) + Convert.ToInt32(StartDateTime.Substring(6, 2));                
-                objDT.Start_Position = startSeconds.ToString();
+                clip.Start_Position = startSeconds.ToString();
 
                 string EndDateTime = DateTime.Parse(End_DateTime.ToString().Substring(0, 8)).ToString("HH:mm:ss");
                 float endSeconds = (Convert.ToInt32(EndDateTime.Substring(3, 2)) * 60) + Convert.ToInt32(EndDateTime.Substring(6, 2));                
-                objDT.End_Position = endSeconds.ToString();
+                clip.End_Position = endSeconds.ToString();
 
-                objDT.Start_Time = Start_DateTime;
-                objDT.End_Time = End_DateTime;
+                clip.Start_Time = Start_DateTime;
+                clip.End_Time = End_DateTime;
 
                 // TimeToFrames must return hh:mm:ss:FF, or ParseExact throws. The frame field is
                 // in 1/25 s, so each frame adds 40 ms.
                 TimeSpan ts = FramesToSpan(TimeToFrames(Start_DateTime, End_DateTime));
                 // Clips are laid end to end. Each starts where the previous one ended, and
                 // global_StPosition carries that running end in milliseconds between calls.
-                objDT.TimeLine_Start = global_StPosition.ToString();
+                clip.TimeLine_Start = global_StPosition.ToString();
                 global_DurPosition = global_StPosition + ts.TotalMilliseconds;
-                objDT.TimeLine_End = global_DurPosition.ToString();
+                clip.TimeLine_End = global_DurPosition.ToString();
                 global_StPosition = global_DurPosition;
 
-                objDT.Duration = Convert.ToString(ts.TotalMilliseconds);
-                objDT.Minutes = Convert.ToString(ts.Minutes);
-                objDT.Seconds = Convert.ToString(ts.Seconds);
-                objDT.Milliseconds = Convert.ToString(ts.TotalMilliseconds);
-                objDT.Ticks = Convert.ToString(ts.Ticks);                
-                objDT.ThumbnailImage = ThumbNail;
-                objDT.FilePath = FilePathName;
-                Shotcut_Object.Add(objDT);
+                clip.Duration = Convert.ToString(ts.TotalMilliseconds);
+                clip.Minutes = Convert.ToString(ts.Minutes);
+                clip.Seconds = Convert.ToString(ts.Seconds);
+                clip.Milliseconds = Convert.ToString(ts.TotalMilliseconds);
+                clip.Ticks = Convert.ToString(ts.Ticks);                
+                clip.ThumbnailImage = ThumbNail;
+                clip.FilePath = FilePathName;
+                Shotcut_Object.Add(clip);
 
                 try
                 {
@@ -772,7 +772,7 @@ namespace LiveEditor
         /// one item per entry that uses a chain, placed on its named track. It returns null for an
         /// empty file name. Passing NodeName selects which element type is walked.
         /// </summary>
-        private static List<PlayList> ReadNodeValueToStr(string strFilename, string NodeName)
+        private static List<PlayList> ReadMltItems(string strFilename, string NodeName)
         {
             if (strFilename != "")
             {
@@ -792,23 +792,23 @@ namespace LiveEditor
 
                 XmlElement root = xmlDoc.DocumentElement;
                 XmlNodeList nodeList;
-                List<PlayList> objDT = new List<PlayList>();
+                List<PlayList> items = new List<PlayList>();
                 nodeList = xmlDoc.GetElementsByTagName(NodeName);
                 foreach (XmlNode node in nodeList)
                 {
-                    PlayList itemObj = new PlayList();
+                    PlayList chainItem = new PlayList();
                     blnEntry = false;
                     strTimeLineName = "";
-                    foreach (XmlNode node1 in node)
+                    foreach (XmlNode child in node)
                     {
-                        PlayList nextObj = new PlayList();
-                        switch(node1.Name)
+                        PlayList entryItem = new PlayList();
+                        switch(child.Name)
                         {
                             case "property":
-                                if (node1.Attributes["name"].Value == "length")
+                                if (child.Attributes["name"].Value == "length")
                                 {
-                                    strVal = node1.InnerText;
-                                    itemObj.length = node1.InnerText;
+                                    strVal = child.InnerText;
+                                    chainItem.length = child.InnerText;
                                     int Checbool;
                                     // The chain id is read from fixed positions in the parent's
                                     // markup, which begins with <chain id="chain. Characters 11 to
@@ -816,41 +816,41 @@ namespace LiveEditor
                                     // tested for more digits, so ids up to three digits are kept.
                                     // For example, chain7 stays chain7, and chain123 becomes
                                     // chain1 plus 23.
-                                    bool IsDigit = int.TryParse(node1.ParentNode.OuterXml.Substring(17, 1).Trim(), out Checbool);
+                                    bool IsDigit = int.TryParse(child.ParentNode.OuterXml.Substring(17, 1).Trim(), out Checbool);
                                     if (IsDigit == true)
                                     {
-                                        IsDigit = int.TryParse(node1.ParentNode.OuterXml.Substring(18, 1).Trim(), out Checbool);
+                                        IsDigit = int.TryParse(child.ParentNode.OuterXml.Substring(18, 1).Trim(), out Checbool);
                                         if (IsDigit == true)
                                         {
-                                            itemObj.chain = node1.ParentNode.OuterXml.Substring(11, 6).Trim() + node1.ParentNode.OuterXml.Substring(17, 2).Trim();
+                                            chainItem.chain = child.ParentNode.OuterXml.Substring(11, 6).Trim() + child.ParentNode.OuterXml.Substring(17, 2).Trim();
                                         }
                                         else
                                         {
-                                            itemObj.chain = node1.ParentNode.OuterXml.Substring(11, 6).Trim() + node1.ParentNode.OuterXml.Substring(17, 1).Trim();
+                                            chainItem.chain = child.ParentNode.OuterXml.Substring(11, 6).Trim() + child.ParentNode.OuterXml.Substring(17, 1).Trim();
                                         }                                        
                                     }
                                     else
                                     {
-                                        itemObj.chain = node1.ParentNode.OuterXml.Substring(11, 6).Trim();
+                                        chainItem.chain = child.ParentNode.OuterXml.Substring(11, 6).Trim();
                                     }
                                     
                                     blnEntry = true;
                                 }
-                                if (node1.Attributes["name"].Value == "resource")
+                                if (child.Attributes["name"].Value == "resource")
                                 {
-                                    strVal = node1.InnerText;
-                                    itemObj.FilePath = node1.InnerText;
+                                    strVal = child.InnerText;
+                                    chainItem.FilePath = child.InnerText;
                                     blnEntry = true;
                                 }
-                                if (node1.Attributes["name"].Value == "shotcut:video")
+                                if (child.Attributes["name"].Value == "shotcut:video")
                                 {
-                                    strVal = node1.InnerText;
+                                    strVal = child.InnerText;
                                     blnEntry = true;
                                 }
-                                if (node1.Attributes["name"].Value == "shotcut:name")
+                                if (child.Attributes["name"].Value == "shotcut:name")
                                 {
-                                    strVal = node1.InnerText;
-                                    strTimeLineName = node1.InnerText;
+                                    strVal = child.InnerText;
+                                    strTimeLineName = child.InnerText;
                                     // A new shotcut:name starts a new track, so the timeline clock
                                     // restarts at zero.
                                     startSeconds = 0;
@@ -859,32 +859,32 @@ namespace LiveEditor
                                 }
                                 break;
                             case "blank":
-                                inTime = node1.Attributes["length"].Value;
+                                inTime = child.Attributes["length"].Value;
                                 // A blank's length string is split at fixed offsets 0, 3 and 6
                                 // into hours, minutes and seconds. The result pushes the clock
                                 // forward without adding an item.
-                                double timeSeconds1 = (Convert.ToInt32(inTime.Substring(0, 2)) * 3600) + Convert.ToInt32(inTime.Substring(3, 2)) * 60 + Convert.ToInt32(inTime.Substring(6, 2));
-                                endSeconds = startSeconds + timeSeconds1;
+                                double blankSeconds = (Convert.ToInt32(inTime.Substring(0, 2)) * 3600) + Convert.ToInt32(inTime.Substring(3, 2)) * 60 + Convert.ToInt32(inTime.Substring(6, 2));
+                                endSeconds = startSeconds + blankSeconds;
                                 break;
                             case "entry":
                                 blnEntry = false;
-                                strVal = "{" + node1.Attributes["in"].Value + "}" + "{" + node1.Attributes["out"].Value + "}";
-                                if (node1.Attributes["producer"].Value.Contains("chain")==true)
+                                strVal = "{" + child.Attributes["in"].Value + "}" + "{" + child.Attributes["out"].Value + "}";
+                                if (child.Attributes["producer"].Value.Contains("chain")==true)
                                 {
-                                    nextObj.chain = node1.Attributes["producer"].Value;
+                                    entryItem.chain = child.Attributes["producer"].Value;
                                     // This is the inverse of the writer. Milliseconds after the
                                     // dot become frames at 25 fps, for example 00:05:30.480
                                     // becomes 00:05:30:12.
-                                    nextObj.Start_Time = node1.Attributes["in"].Value.Substring(0, 8) + ":" + (Math.Round(Convert.ToDecimal(node1.Attributes["in"].Value.Substring(9)) / 1000 * 25)).ToString("00");
-                                    nextObj.End_Time = node1.Attributes["out"].Value.Substring(0, 8) + ":" + (Math.Round(Convert.ToDecimal(node1.Attributes["out"].Value.Substring(9)) / 1000 * 25)).ToString("00");                                    
-                                    nextObj.Duration = TimeToFrames(node1.Attributes["in"].Value, node1.Attributes["out"].Value);
+                                    entryItem.Start_Time = child.Attributes["in"].Value.Substring(0, 8) + ":" + (Math.Round(Convert.ToDecimal(child.Attributes["in"].Value.Substring(9)) / 1000 * 25)).ToString("00");
+                                    entryItem.End_Time = child.Attributes["out"].Value.Substring(0, 8) + ":" + (Math.Round(Convert.ToDecimal(child.Attributes["out"].Value.Substring(9)) / 1000 * 25)).ToString("00");                                    
+                                    entryItem.Duration = TimeToFrames(child.Attributes["in"].Value, child.Attributes["out"].Value);
 
-                                    nextObj.shotcut_name = strTimeLineName;
-                                    nextObj.TimeLine_Start = startSeconds.ToString();
-                                    string tDur = TimeToFrames(node1.Attributes["in"].Value, node1.Attributes["out"].Value);
-                                    double timeSeconds2 = Convert.ToInt32(tDur.Substring(0, 2)) * 3600 + Convert.ToInt32(tDur.Substring(3, 2)) * 60 + Convert.ToInt32(tDur.Substring(6, 2));
-                                    endSeconds = startSeconds + timeSeconds2;                                    
-                                    nextObj.TimeLine_End = endSeconds.ToString();
+                                    entryItem.shotcut_name = strTimeLineName;
+                                    entryItem.TimeLine_Start = startSeconds.ToString();
+                                    string tDur = TimeToFrames(child.Attributes["in"].Value, child.Attributes["out"].Value);
+                                    double entrySeconds = Convert.ToInt32(tDur.Substring(0, 2)) * 3600 + Convert.ToInt32(tDur.Substring(3, 2)) * 60 + Convert.ToInt32(tDur.Substring(6, 2));
+                                    endSeconds = startSeconds + entrySeconds;                                    
+                                    entryItem.TimeLine_End = endSeconds.ToString();
                                     blnEntry = true;
                                 }
                                 break;
@@ -892,10 +892,10 @@ namespace LiveEditor
 
                         // Only entries whose producer names a chain become items. Other producers
                         // are skipped, but the clock still advances by endSeconds.
-                        if (blnEntry == true && node1.Name == "entry" && node1.Attributes["producer"].Value.Contains("chain") == true)
+                        if (blnEntry == true && child.Name == "entry" && child.Attributes["producer"].Value.Contains("chain") == true)
                         {
                             strElem = strElem + strVal + ",";
-                            objDT.Add(nextObj);
+                            items.Add(entryItem);
                             strVal = "";
                         }
                         // Whatever the child element, the next start is the last computed end.
@@ -906,10 +906,10 @@ namespace LiveEditor
                     // can therefore hold chain items and entry items mixed, in document order.
                     if (blnEntry == true && node.Name == "chain")
                     {
-                        objDT.Add(itemObj);
+                        items.Add(chainItem);
                     }
                 }
-                return objDT;
+                return items;
             }
             else
                 return null;
